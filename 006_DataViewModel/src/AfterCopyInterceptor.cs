@@ -1,0 +1,1 @@
+using System;using System.Threading.Tasks;namespace Evvezo.Content.ViewModel.CopyPaste{public abstract class AfterCopyInterceptor<T>:ICopyInterceptor<T>{public async Task OnBeforeCopy(ICopyContent<T>content){await Task.FromResult(true);}public abstract Task OnAfterCopy(ICopyContent<T>content);}}

@@ -1,0 +1,13 @@
+namespace DataViewModel
+{
+    /// <summary>
+    /// Holds no state or behaviour beyond the empty constructor.
+    /// </summary>
+    class GlossaryModel
+    {
+        public GlossaryModel()
+        {
+        }
+
+    }
+}

@@ -1,0 +1,18 @@
+using Evvezo.DataAccess;
+using Evvezo.DataAccess.BookReader;
+using Misc;
+using Evvezo.ContentDelivery.Sync.Dto;
+
+namespace Evvezo.ContentDelivery.Sync.Pull.Handlers
+{
+    /// <summary>
+    /// Fallback for entity kinds without a handler; it stores nothing and always reports false.
+    /// </summary>
+    class DefaultSyncPullHandler : SyncPullHandler
+    {
+        public bool Handle(SyncEntityDtoMetadata entityDtoMetadata)
+        {
+            return false;
+        }
+    }
+}

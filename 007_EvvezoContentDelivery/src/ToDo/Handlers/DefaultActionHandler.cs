@@ -1,0 +1,16 @@
+using System.Threading.Tasks;
+using Misc;
+
+namespace Evvezo.ContentDelivery.ToDo.Handlers
+{
+    /// <summary>
+    /// Gives any action it receives a failed result without looking at it.
+    /// </summary>
+    internal class DefaultActionHandler : ActionHandler
+    {
+        protected async override Task<DeviceActionHandlingResult> HandleInternal(DeviceAction action)
+        {
+            return DeviceActionHandlingResult.Failed;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Misc
+{
+    /// <summary>
+    /// Three kinds of book: Dropbox PDFs, user PDFs and regular books.
+    /// </summary>
+    public enum BookKind
+    {
+        DropboxPDF,
+        UserPDF,
+        Book
+    }
+}
