@@ -7,14 +7,14 @@ using System.Threading.Tasks;
 
 namespace ReadiumBridge.Internals
 {
-    internal class Util
+    internal static class Util
     {
         /// <summary>
         /// Converts a script response into a typed result. A response with Success set returns
         /// Result cast directly to T, so Result must already be a T; a number boxed as long, for
         /// example, does not cast to int and throws.
         /// </summary>
-        public static Task<T> GetJsResult<T>(Task<JsResponse> task)
+        public static Task<T> GetJsResult<T>(this Task<JsResponse> task)
         {
             return task.ContinueWith(t =>
             {
@@ -69,7 +69,7 @@ namespace ReadiumBridge.Internals
         /// arrives here and comes out quoted by the JSON serializer, not by the string overload
         /// below.
         /// </summary>
-        public static string JsStringEncodeObject(object obj)
+        public static string JsStringEncodeObject(this object obj)
         {
             if (obj == null)
                 return "null";

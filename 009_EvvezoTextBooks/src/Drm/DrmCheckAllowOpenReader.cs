@@ -38,7 +38,7 @@ namespace Evvezo.TextBooks.Drm {
         public DrmCheckAllowOpenReader(string productId) {
             _mProductId = productId;
             _mRules.Add(CheckPONRZero);
-            _mRules.Add(CheckPearson);
+            _mRules.Add(CheckEvsanor);
             _mRules.Add(CheckRentalValidDisplayFirstDialog);
             _mRules.Add(CheckRentalValidDisplaySecondDialog);
             _mRules.Add(CheckRentalExpiredGracePeriod);
@@ -80,7 +80,7 @@ namespace Evvezo.TextBooks.Drm {
         /// Both the trusted-time range and the server-auth window must pass, unless the licence is
         /// enterprise. On failure the book stays closed and only the dialog is shown.
         /// </summary>
-        private bool CheckPearson(Func<bool> mFctReaderOpen) {
+        private bool CheckEvsanor(Func<bool> mFctReaderOpen) {
             var lastTrustedServerSec = DeviceUtils.LastTrustedServerTimeSec;
             DrmCheckAttribute checkTrustedTimeRange = _mDrmRes.CheckDeviceWithinTrustedTimeRange(lastTrustedServerSec);
             DrmCheckAttribute checkServerAuthWindow = _mDrmRes.CheckDeviceWithinServerAuthWindow(lastTrustedServerSec);
@@ -95,10 +95,10 @@ namespace Evvezo.TextBooks.Drm {
             // The wording differs when the system clock was changed. Either text takes the
             // server-auth window length in days as {0}.
             var message = wasSystemTimeModified
-                ? AppResources.AppResourceManager.Instance.Pearson_Message_Internet_Time
-                : AppResources.AppResourceManager.Instance.Pearson_Message_Internet;
+                ? AppResources.AppResourceManager.Instance.Evsanor_Message_Internet_Time
+                : AppResources.AppResourceManager.Instance.Evsanor_Message_Internet;
 
-            DisplayNotification(AppResources.AppResourceManager.Instance.Pearson_Title, string.Format(message, _mDrmRes.getServerAuthWindowDays()), () => {
+            DisplayNotification(AppResources.AppResourceManager.Instance.Evsanor_Title, string.Format(message, _mDrmRes.getServerAuthWindowDays()), () => {
                 LoggerFactory.Logger.LogInfo($"ServerAuth message displayed for book {_mProductId}");
                 BookViewModel.Instance.Book = null;
             });

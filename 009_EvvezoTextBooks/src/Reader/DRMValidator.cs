@@ -50,11 +50,11 @@ namespace Evvezo.TextBooks.Reader
             }
         }
 
-        private async Task<DrmCheckExit> ShowPearsonMsg(int days)
+        private async Task<DrmCheckExit> ShowEvsanorMsg(int days)
         {
             var isTimeReset = DeviceUtils.WasSystemTimeModified();
-            var message = isTimeReset ? Strings.Pearson_Message_Internet_Time : Strings.Pearson_Message_Internet;
-            await ((MainWindow)Application.Current.As<ApplicationShell>().MainWindow).DisplayConfirmation(Strings.Pearson_Title, String.Format(message, days), Strings.ConfirmationPopup_OK, () => { });
+            var message = isTimeReset ? Strings.Evsanor_Message_Internet_Time : Strings.Evsanor_Message_Internet;
+            await ((MainWindow)Application.Current.As<ApplicationShell>().MainWindow).DisplayConfirmation(Strings.Evsanor_Title, String.Format(message, days), Strings.ConfirmationPopup_OK, () => { });
             NavigationController.Instance.GoBack();
             return new DrmCheckExit(_currentPageExtractor(),  true);
         }
@@ -103,7 +103,7 @@ namespace Evvezo.TextBooks.Reader
                         // process normally.
                         return await CheckPonr(requestedPageNo, productLicense);
                     }
-                    return await ShowPearsonMsg(productLicense.getServerAuthWindowDays());
+                    return await ShowEvsanorMsg(productLicense.getServerAuthWindowDays());
                 }
             }
             catch (Exception e)
