@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using ReadiumBridge;
+using ReadiumBridge.Exceptions;
+using ReadiumBridge.Models;
+using ReadiumBridgeExample;
+using Xunit;
+
+namespace Evvezo.Tests
+{
+    /// <summary>
+    /// Readium, ReaderApi and AnnotationsApi with their embedded scripts, in the example's
+    /// JintBrowser over the stand-in engine, on the example's TinyBook (ch1 with two pages, ch2).
+    /// </summary>
+    public class ReadiumTests
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+        private static async Task<Readium> Open(JintBrowser browser, InitialOpenPageRequest request, Action<bool> opened = null)
+        {
+            await browser.Load(Path.Combine(AppContext.BaseDirectory, "Readium", "readium.js"));
+            var readium = new Readium(browser, null, CallbackObjects.CreateFactory());
+            var loaded = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            readium.OnBookLoadStart += opened ?? (rtl => { });
+            readium.OnBookLoadEnd += (s, e) => loaded.TrySetResult(true);
+            readium.Initialize();
+            readium.OpenPackageDocument(new Uri(Path.Combine(AppContext.BaseDirectory, "TinyBook")).AbsoluteUri, request);
+            await loaded.Task.WaitAsync(Wait);
+            return readium;
+        }
+
+        [Fact]
+        public async Task OpeningAPackageReachesTheOpenCallbackAndTheReaderShowsTheFirstSpineItem()
+        {
+            using (var browser = new JintBrowser())
+            {
+                var rightToLeft = new List<bool>();
+                var readium = await Open(browser, null, rightToLeft.Add);
+
+                Assert.Equal(new[] { false }, rightToLeft);
+                var item = Assert.Single(await readium.Reader.GetLoadedSpineItems());
+                Assert.Equal(("ch1", 0, true), (item.idref, item.index, item.isReflowable));
+                Assert.Equal("/4/2/1:0", (await readium.Reader.BookmarkCurrentPage()).contentCFI);
+            }
+        }
+
+        [Fact]
+        public void InitializeWithoutTheEngineThrowsReadiumNotFound()
+        {
+            using (var browser = new JintBrowser())
+            {
+                var readium = new Readium(browser, null, CallbackObjects.CreateFactory());
+                Assert.Throws<ReadiumNotFoundException>(() => readium.Initialize());
+                Assert.Null(readium.Reader);
+            }
+        }
+
+        [Fact]
+        public async Task PageTurnsGoFromTheRequestedItemBackToTheLastPageOfThePreviousOne()
+        {
+            using (var browser = new JintBrowser())
+            {
+                var readium = await Open(browser, new InitialOpenPageRequest { idref = "ch2", elementCfi = "/4/2/1:0" });
+                Assert.Equal("ch2", (await readium.Reader.BookmarkCurrentPage()).idref);
+
+                Assert.True(await readium.Reader.OpenPageLeftWithSuccess());
+                var location = await readium.Reader.BookmarkCurrentPage();
+                Assert.Equal(("ch1", "/4/4/1:0"), (location.idref, location.contentCFI));
+            }
+        }
+
+        [Fact]
+        public async Task HighlightsAddedAsJsonTextAreFoundById()
+        {
+            using (var browser = new JintBrowser())
+            {
+                var readium = await Open(browser, null);
+                await readium.Annotations.AddHighlights("ch1", "[{\"cfi\":\"/4/2,/1:0,/1:7\",\"id\":\"h1\",\"type\":\"highlight\"}]", "{\"color\":\"yellow\"}");
+
+                var highlight = await readium.Annotations.GetHighlight("h1");
+                Assert.Equal(("ch1", "/4/2,/1:0,/1:7", "highlight"), (highlight.idref, highlight.CFI, highlight.type));
+            }
+        }
+    }
+}
