@@ -8,7 +8,7 @@ namespace NativeReader
         private BookMetadata m_metadata;
 
         unsafe private Kakai.MuBook* m_muBook;
-        unsafe private global::BookMetadata* m_nativeMetadata;
+        unsafe private NativeEngine.BookMetadata* m_nativeMetadata;
         unsafe private std.NativeString* m_deviceId;
         unsafe private std.NativeString* m_sushiStoragePath;
 

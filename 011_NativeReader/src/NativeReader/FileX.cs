@@ -4,6 +4,7 @@ namespace NativeReader
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using NativeEngine;
 
     /// <summary>
     /// Holds the license fields as plain managed data beside a native result pointer. The property
@@ -36,6 +37,15 @@ namespace NativeReader
         private string m_publisherOneoffs;
         private int m_errorCode;
         private string m_errorMsg;
+
+        public DrmAttributes()
+        {
+        }
+
+        internal unsafe DrmAttributes(EvvezoDrmResult* drmResult)
+        {
+            this.m_drmResult = drmResult;
+        }
 
         public bool isReturnable
         {
@@ -515,7 +525,7 @@ namespace NativeReader
     /// </summary>
     public sealed class SearchResult : IDisposable
     {
-        public unsafe global::SearchResult* m_searchResultCPP;
+        public unsafe NativeEngine.SearchResult* m_searchResultCPP;
 
         private void releaseNative()
         {
@@ -530,6 +540,12 @@ namespace NativeReader
         public unsafe int getHighlightId()
         {
             int result = Module1.abx(this.m_searchResultCPP);
+            return result;
+        }
+
+        public unsafe string getProductId()
+        {
+            string result = Module1.GetSearchResultProductId(this.m_searchResultCPP);
             return result;
         }
 
@@ -562,7 +578,7 @@ namespace NativeReader
             return result;
         }
 
-        public unsafe SearchResult(global::SearchResult* searchResultCPP)
+        public unsafe SearchResult(NativeEngine.SearchResult* searchResultCPP)
         {
             this.m_searchResultCPP = searchResultCPP;
         }
@@ -588,7 +604,7 @@ namespace NativeReader
     /// </summary>
     public sealed class SearchOptionValue : IDisposable
     {
-        public unsafe global::SearchOptionValue* m_searchOptionValueCPP;
+        public unsafe NativeEngine.SearchOptionValue* m_searchOptionValueCPP;
 
         private void releaseNative()
         {
@@ -621,7 +637,7 @@ namespace NativeReader
             return result;
         }
 
-        public unsafe SearchOptionValue(global::SearchOptionValue* searchOptionValueCPP)
+        public unsafe SearchOptionValue(NativeEngine.SearchOptionValue* searchOptionValueCPP)
         {
             this.m_searchOptionValueCPP = searchOptionValueCPP;
         }
@@ -647,7 +663,7 @@ namespace NativeReader
     /// </summary>
     public sealed class SearchOption : IDisposable
     {
-        private unsafe global::SearchOption* m_searchOptionCPP;
+        private unsafe NativeEngine.SearchOption* m_searchOptionCPP;
 
         public unsafe int getType()
         {
@@ -681,7 +697,7 @@ namespace NativeReader
                 // Each element of the native list is itself a pointer to a value, so the address
                 // from Module1.adu is read once more to reach it. The wrappers share those values
                 // and do not own them.
-                global::SearchOptionValue* valuePtr = *(global::SearchOptionValue**) Module1.adu(ptr, index);
+                NativeEngine.SearchOptionValue* valuePtr = *(NativeEngine.SearchOptionValue**) Module1.adu(ptr, index);
                 searchOptionValue = new SearchOptionValue(valuePtr);
                 result[(int) index] = searchOptionValue;
             }
@@ -693,12 +709,12 @@ namespace NativeReader
             SearchOptionValue result;
             // A wrapper is built whatever bkh returns. If it returns null, the wrapper's pointer
             // is null too, so check before calling its methods.
-            global::SearchOptionValue* ptr = Module1.bkh(this.m_searchOptionCPP);
+            NativeEngine.SearchOptionValue* ptr = Module1.bkh(this.m_searchOptionCPP);
             result = new SearchOptionValue(ptr);
             return result;
         }
 
-        public unsafe SearchOption(global::SearchOption* searchOptionCPP)
+        public unsafe SearchOption(NativeEngine.SearchOption* searchOptionCPP)
         {
             this.m_searchOptionCPP = searchOptionCPP;
         }
@@ -728,12 +744,17 @@ namespace NativeReader
     public sealed class Options : IDisposable
     {
         private OptionsModified m_optionsModifiedHandler;
-        private unsafe global::Options* m_optionsPtrCPP;
+        private unsafe NativeEngine.Options* m_optionsPtrCPP;
         private unsafe OptionsObserverWin* m_optionsObserverCPP;
+
+        public unsafe Options(NativeEngine.Options* optionsPtrCPP)
+        {
+            this.m_optionsPtrCPP = optionsPtrCPP;
+        }
 
         private unsafe void releaseNative()
         {
-            global::Options* optionsPtr;
+            NativeEngine.Options* optionsPtr;
             OptionsObserverWin* observer;
             void* deleted;
             // The observer is released first, then the options. Each pointer is set to null after
@@ -794,9 +815,8 @@ namespace NativeReader
 
         public unsafe void copyFrom(Options otherOption)
         {
-            // Reads the other object's native options through the int returned by
-            // getOptionsPtrCPP.
-            Module1.bjx(this.m_optionsPtrCPP, otherOption.getOptionsPtrCPP());
+            // Reads the other object's native options through its pointer.
+            Module1.bjx(this.m_optionsPtrCPP, otherOption.m_optionsPtrCPP);
         }
 
         public unsafe int getOptionsPtrCPP()

@@ -1,4 +1,5 @@
 using System;
+using NativeEngine;
 
 namespace NativeReader
 {

@@ -1,0 +1,137 @@
+using System.IO.Compression;
+using System.Text;
+using NativeReader;
+using Xunit;
+
+namespace Evvezo.Tests.NativeReader
+{
+    public class NativeReaderTests
+    {
+        [Fact]
+        public void AnAddedLicenceRefusesEveryCheck()
+        {
+            var manager = ProductLicenseManager.Instance();
+            manager.addLicense(new ProductLicense { productId = "licensed-book", licenseInfo = "licence", licenseUpdate = 0 });
+
+            using (var drm = manager.playByProductId("sushi.db", "device", "licensed-book"))
+            {
+                Assert.True(drm.hasLicense());
+                Assert.False(drm.isDeviceWithinTrustedTimeRange(0));
+                Assert.False(drm.isDeviceWithinServerAuthWindow(0));
+                Assert.True(drm.isExpired(0));
+                Assert.True(drm.isInPreviewMode(0));
+                Assert.False(drm.isEnterprise());
+                Assert.Equal(0, drm.getFirstPageOfNoReturn(0));
+                Assert.Equal(0, drm.drmCopyPaste);
+                Assert.Equal(0, drm.totalCharacters);
+                Assert.True(drm.CheckPONRZero(0).DisplayDialog());
+                Assert.All(new[] { drm.CheckDeviceWithinTrustedTimeRange(0), drm.CheckDeviceWithinServerAuthWindow(0),
+                    drm.CheckRentalValidDisplayFirstDialog(0), drm.CheckRentalValidDisplaySecondDialog(0),
+                    drm.CheckRentalValidDisplayMiddleDialog(0), drm.CheckRentalExpiredGracePeriod(0), drm.CheckRentalPreviewOnly(0) },
+                    check => Assert.False(check.Passed()));
+            }
+            Assert.False(manager.invalidateReturn("sushi.db", "device", "licensed-book"));
+            // A product without licence is a DRM-free book, such as a user-imported PDF.
+            using (var none = manager.playByProductId("sushi.db", "device", "imported-book"))
+            {
+                Assert.False(none.hasLicense());
+            }
+        }
+
+        [Fact]
+        public void AnImportedPdfGivesItsPageCountAndAPngOfPageOne()
+        {
+            var pdf = WritePdf(false, "Introduction", "Mitochondria are organelles");
+            var png = Path.ChangeExtension(pdf, ".png");
+            using (var book = new Book(pdf))
+            {
+                Assert.Equal(2, book.getPageCount());
+                Assert.Equal(200, book.getNaturalPageDims().width);
+                book.dumpToPngFile(1, 100, 150, png);
+            }
+
+            var file = File.ReadAllBytes(png);
+            Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, file.Take(8));
+            Assert.Equal(100, BigEndian(file, 16));
+            Assert.Equal(150, BigEndian(file, 20));
+            var rows = new MemoryStream();
+            using (var zlib = new ZLibStream(new MemoryStream(file, 41, BigEndian(file, 33)), CompressionMode.Decompress))
+            {
+                zlib.CopyTo(rows);
+            }
+            // Each row is a filter byte and 100 RGBA pixels; the page's text leaves dark pixels on white.
+            Assert.Equal(150 * 401, rows.Length);
+            Assert.Contains(rows.ToArray().Where((b, i) => i % 401 != 0), b => b < 100);
+        }
+
+        [Fact]
+        public void ABookThatNeedsAKeyDoesNotOpen()
+        {
+            var pdf = WritePdf(true, "Chapter 1");
+            Assert.ThrowsAny<Exception>(() => new Book("device", "sushi.db", new BookMetadata { m_pdfFileName = pdf, m_productId = "protected-book", m_pageCount = -1 }));
+        }
+
+        [Fact]
+        public void SearchFindsAWordOnItsPageInBooksWithoutLicence()
+        {
+            var pdf = WritePdf(false, "Introduction", "Mitochondria are organelles");
+            ProductLicenseManager.Instance().addLicense(new ProductLicense { productId = "licensed-search", licenseInfo = "licence" });
+            var hits = new List<string>();
+            SearchResultProcessed collect = (index, result) => hits.Add(result.getProductId() + "@" + result.getAbsolutPageNumber());
+
+            var engine = SearchEngineRT.getInstance();
+            engine.searchResultProcessed += collect;
+            var count = engine.search("mitochondria", new[]
+            {
+                new BookMetadata { m_pdfFileName = pdf, m_productId = "licensed-search" },
+                new BookMetadata { m_pdfFileName = pdf, m_productId = "imported-search" }
+            });
+            engine.searchResultProcessed -= collect;
+
+            Assert.Equal(1, count);
+            Assert.Equal(new[] { "imported-search@2" }, hits);
+        }
+
+        private static int BigEndian(byte[] bytes, int offset)
+        {
+            return (bytes[offset] << 24) | (bytes[offset + 1] << 16) | (bytes[offset + 2] << 8) | bytes[offset + 3];
+        }
+
+        /// <summary>
+        /// Writes a PDF of 200 x 300 point pages, one line of Helvetica text on each; an encrypted
+        /// one has a user password, so it needs a key to open.
+        /// </summary>
+        private static string WritePdf(bool encrypted, params string[] pageTexts)
+        {
+            var objects = new List<string>
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [" + string.Concat(pageTexts.Select((t, i) => (4 + 2 * i) + " 0 R ")) + "] /Count " + pageTexts.Length + " >>",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>"
+            };
+            for (int i = 0; i < pageTexts.Length; i++)
+            {
+                var content = "BT /F1 24 Tf 20 150 Td (" + pageTexts[i] + ") Tj ET";
+                objects.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 200 300] /Resources << /Font << /F1 3 0 R >> >> /Contents " + (5 + 2 * i) + " 0 R >>");
+                objects.Add("<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream");
+            }
+            var pdf = new StringBuilder("%PDF-1.4\n");
+            var offsets = new List<int>();
+            for (int i = 0; i < objects.Count; i++)
+            {
+                offsets.Add(pdf.Length);
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+            }
+            var xref = pdf.Length;
+            pdf.Append("xref\n0 ").Append(objects.Count + 1).Append("\n0000000000 65535 f \n");
+            offsets.ForEach(o => pdf.Append(o.ToString("D10")).Append(" 00000 n \n"));
+            pdf.Append("trailer\n<< /Size ").Append(objects.Count + 1).Append(" /Root 1 0 R ")
+                .Append(encrypted ? "/Encrypt << /Filter /Standard /V 1 /R 2 /P -4 /O <" + new string('a', 64) + "> /U <" + new string('b', 64) + "> >> /ID [<0123456789abcdef0123456789abcdef> <0123456789abcdef0123456789abcdef>] " : "")
+                .Append(">>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+
+            var path = Path.Combine(Path.GetTempPath(), "evvezo-nativereader-" + Guid.NewGuid().ToString("N") + ".pdf");
+            File.WriteAllBytes(path, Encoding.ASCII.GetBytes(pdf.ToString()));
+            return path;
+        }
+    }
+}
