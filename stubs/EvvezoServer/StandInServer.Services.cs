@@ -387,6 +387,12 @@ namespace EvvezoServer
                 return;
             }
             var file = FindPackageFile(relative);
+            if (file == null && relative.Length > 0 && relative[0] == "oobe")
+            {
+                // No out-of-box package list in the folder: an empty list, so the program's out-of-box step completes.
+                Reply(context, 200, "application/json", "{\"packages\":[]}");
+                return;
+            }
             if (file == null)
             {
                 Reply(context, 404, "text/plain", "no such file");
