@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Evvezo.AuthenticationModule;
 using Misc;
 
 namespace Evvezo.Analytics
@@ -436,6 +435,10 @@ namespace Evvezo.Analytics
                     typeString = "cardSession";
                     break;
 
+                case SESSION_TYPE.TAP2ZOOM:
+                    typeString = "tap2zoomSession";
+                    break;
+
                 case SESSION_TYPE.EVVEZO_ME:
                     typeString = "evvezoMe";
                     break;
@@ -644,7 +647,13 @@ namespace Evvezo.Analytics
             Terms,
 
             [EnumStringValue("Defs")]
-            Defs
+            Defs,
+
+            [EnumStringValue("Grid")]
+            Grid,
+
+            [EnumStringValue("Normal")]
+            Normal
         }
 
         public enum FlashCardsReferrer
@@ -653,7 +662,13 @@ namespace Evvezo.Analytics
             BookReader,
 
             [EnumStringValue("ContentManager")]
-            ContentManager
+            ContentManager,
+
+            [EnumStringValue("Book")]
+            Book,
+
+            [EnumStringValue("Read")]
+            Read
         }
 
         public enum SearchType

@@ -4,7 +4,6 @@ using System.Linq;
 using Misc;
 
 using AppResources;
-using Evvezo.AuthenticationModule;
 
 namespace Evvezo.Analytics
 {

@@ -1,4 +1,3 @@
-using Evvezo.AuthenticationModule;
 using Misc;
 using System;
 using System.Linq;

@@ -71,7 +71,7 @@ namespace Evvezo.Analytics
         {
             await AnalyticsLoggerFactory.Logger.Pop(AnalyticsDefs.SESSION_TYPE.PAGE);
         }
-        public static async Task PushGallerySession(bool gallerybuttonPressed)
+        public static async Task PushGallerySession(bool gallerybuttonPressed = false)
         {
             AnalyticsItemSession analyticsItemSession = new AnalyticsItemSession(AnalyticsDefs.SESSION_TYPE.BOOKGALLERY, AnalyticsDefs.APP_TYPE.BOOKREADER, AnalyticsDefs.FEATURE_TYPE.GALLERY);
             // The referrer key is only present when the gallery button opened the view. Other

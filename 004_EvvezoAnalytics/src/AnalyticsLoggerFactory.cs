@@ -1,6 +1,6 @@
 namespace Evvezo.Analytics
 {
-    using Evvezo.Analytics.Misc;
+    using Misc;
 
     using System;
     using System.Collections.Generic;

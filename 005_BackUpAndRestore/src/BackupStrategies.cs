@@ -41,7 +41,7 @@ namespace BackUpAndRestore
             }
         }
 
-        protected abstract void DoInternal();
+        protected abstract Task DoInternal();
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ namespace BackUpAndRestore
         {
         }
 
-        protected override async void DoInternal()
+        protected override async Task DoInternal()
         {
             // Uses the log credentials, not the backup ones. With any of the three empty, no file
             // is read or sent.
@@ -100,9 +100,12 @@ namespace BackUpAndRestore
 
             try 
             {
-                var success = await ToDoManager.SendFileToCloud(requestURI, outZipFileName,
-                    new System.Net.Http.StreamContent(outzipFile.OpenRead()), DeviceUtils.DeviceName, DeviceUtils.LogUsername, DeviceUtils.LogPassword);
+                using (var streamContent = new System.Net.Http.StreamContent(outzipFile.OpenRead()))
+                {
+                    var success = await ToDoManager.SendFileToCloud(requestURI, outZipFileName,
+                        streamContent, DeviceUtils.DeviceName, DeviceUtils.LogUsername, DeviceUtils.LogPassword);
                     return success;
+                }
             }
             catch (Exception ex)
             {
@@ -204,7 +207,7 @@ namespace BackUpAndRestore
         {
         }
 
-        protected override async void DoInternal()
+        protected override async Task DoInternal()
         {
             if (string.IsNullOrEmpty(DeviceUtils.DeviceName) || string.IsNullOrEmpty(DeviceUtils.BackupUsername) || string.IsNullOrEmpty(DeviceUtils.BackupPassword))
             {
@@ -265,7 +268,8 @@ namespace BackUpAndRestore
                     if (this.CancellationToken.IsCancellationRequested) { return; }
 
                     // A cancel just before this leaves the archive on disk. The next run removes
-                    // it before zipping.
+                    // it before zipping. Exists was cached before the archive was written.
+                    outzipFile.Refresh();
                     if (outzipFile.Exists) outzipFile.Delete();
                 }            
             }
@@ -282,9 +286,12 @@ namespace BackUpAndRestore
 
             try 
             {
-                var success = await ToDoManager.SendFileToCloud(requestURI, outZipFileName,
-                    new System.Net.Http.StreamContent(outzipFile.OpenRead()), DeviceUtils.DeviceName, DeviceUtils.BackupUsername, DeviceUtils.BackupPassword);
+                using (var streamContent = new System.Net.Http.StreamContent(outzipFile.OpenRead()))
+                {
+                    var success = await ToDoManager.SendFileToCloud(requestURI, outZipFileName,
+                        streamContent, DeviceUtils.DeviceName, DeviceUtils.BackupUsername, DeviceUtils.BackupPassword);
                     return success;
+                }
             }
             catch (Exception ex)
             {

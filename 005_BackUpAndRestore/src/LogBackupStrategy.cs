@@ -14,7 +14,7 @@ namespace BackUpAndRestore {
         CancellationToken cancellationToken) : base(backupFolder, cancellationToken) {
     }
 
-    protected async override void DoInternal() {
+    protected async override Task DoInternal() {
       // All three values are passed to the upload, so none may be empty.
       if (string.IsNullOrEmpty(DeviceUtils.DeviceName) ||
           string.IsNullOrEmpty(DeviceUtils.LogUsername) ||
@@ -108,8 +108,9 @@ namespace BackUpAndRestore {
       try {
         if (outzipFile == null)
           return false;
-        var streamContent = new StreamContent(outzipFile.OpenRead());
-        return await ToDoManager.SendFileToCloud(url, outZipFileName, streamContent, DeviceUtils.DeviceName, DeviceUtils.LogUsername, DeviceUtils.LogPassword);
+        using (var streamContent = new StreamContent(outzipFile.OpenRead())) {
+          return await ToDoManager.SendFileToCloud(url, outZipFileName, streamContent, DeviceUtils.DeviceName, DeviceUtils.LogUsername, DeviceUtils.LogPassword);
+        }
       } catch (SendFileToCloudException ex) {
         LoggerFactory.Logger.LogError(ex);
       }

@@ -9,6 +9,12 @@ namespace Misc
         ProgressChange,
         StatusChange,
         SearchIndexChange,
-        EnhancedContentChange
+        EnhancedContentChange,
+        // Other names the program uses for the same events; each shares its event's description.
+        Item = StatusChange,
+        Completed = StatusChange,
+        BOOK_DOWNLOAD_COMPLETE = StatusChange,
+        BOOK_DOWNLOAD_UPDATE = ProgressChange,
+        ContentDataProcessing = EnhancedContentChange
     }
 }

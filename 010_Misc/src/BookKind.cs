@@ -7,6 +7,10 @@ namespace Misc
     {
         DropboxPDF,
         UserPDF,
-        Book
+        Book,
+        // Other names the program uses for the same kinds.
+        CoursePackage = Book,
+        Pdf = UserPDF,
+        UserBook = UserPDF
     }
 }

@@ -7,6 +7,7 @@ namespace Misc
     public enum ContentMarkupType
     {
         Sticky = 1,
+        Note = Sticky,
         Highlight = 2,
         Bookmark = 3
     }

@@ -29,6 +29,12 @@ namespace Misc
         UserDefined,
         Pronunciation,
         Width,
-        Height
+        Height,
+        LinkIndicator,
+        URL,
+        MetafileUniqueId,
+        IndicatorPath,
+        IndicatorWidth,
+        IndicatorHeight
     }
 }

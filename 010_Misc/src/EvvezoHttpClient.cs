@@ -23,7 +23,7 @@ namespace Misc
         private HttpResponseMessage _response;
         public HttpResponseMessage Response => this._response;
         private HttpClient _innerClient;
-        private WebRequestHandler _clientHandler;
+        private HttpClientHandler _clientHandler;
         private NetworkCredential _credentials;
 
         public EvvezoHttpClient(string url)
@@ -92,11 +92,11 @@ namespace Misc
             {
                 try
                 {
-                    this._clientHandler = new WebRequestHandler();
+                    this._clientHandler = new HttpClientHandler();
 
                     // The callback is attached per handler, so it applies only to requests sent
                     // through this client.
-                    this._clientHandler.ServerCertificateValidationCallback += this.MscomCertificateValidation;
+                    this._clientHandler.ServerCertificateCustomValidationCallback = (request, cert, chain, errors) => this.MscomCertificateValidation(request, cert, chain, errors);
                     // The certificate is loaded from ClientCertificate with its password. A wrong
                     // password or damaged data throws here, and that exception is logged and
                     // rethrown.

@@ -16,6 +16,8 @@ namespace Misc
         Highlight,
         Archive,
         Audio,
-        Assessment
+        Assessment,
+        Image,
+        AssetImage
     }
 }

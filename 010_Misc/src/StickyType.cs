@@ -6,5 +6,6 @@ namespace Misc
     public enum StickyType
     {
         Text = 2,
+        Contextual,
     }
 }

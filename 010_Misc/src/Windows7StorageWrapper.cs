@@ -452,7 +452,7 @@ namespace Misc
 
         public async Task<string> GetApplicationPath()
         {
-            return Path.GetDirectoryName(Assembly.GetEntryAssembly().GetName().CodeBase.Replace(@"file:///", ""));
+            return Path.GetDirectoryName(new Uri(Assembly.GetEntryAssembly().GetName().CodeBase).LocalPath);
         }
 
         public async Task<string> GetAppDataPath()
@@ -567,9 +567,9 @@ namespace Misc
             // can pass through the same path as a downloaded package.
             var tempFolderDir = Directory.CreateDirectory(Path.Combine(currentFolder, prodId));
 
-            Directory.CreateDirectory(tempFolderDir.FullName + @"\var\data\bookImages");
-            var pageImagesFolder = Directory.CreateDirectory(tempFolderDir.FullName + @"\var\data\pageimages");
-            var bookDataFolder = Directory.CreateDirectory(tempFolderDir.FullName + @"\var\data\books");
+            Directory.CreateDirectory(Path.Combine(tempFolderDir.FullName, "var", "data", "bookImages"));
+            var pageImagesFolder = Directory.CreateDirectory(Path.Combine(tempFolderDir.FullName, "var", "data", "pageimages"));
+            var bookDataFolder = Directory.CreateDirectory(Path.Combine(tempFolderDir.FullName, "var", "data", "books"));
             Directory.CreateDirectory(Path.Combine(pageImagesFolder.FullName, prodId));
 
             // For prodId "abc" the file is "abc_snapshot.json". File.CreateText overwrites any
@@ -594,7 +594,7 @@ namespace Misc
         {
             var currentFolder = WorkingFolders.Instance.TemporaryFolder.FullName;
             var tempFolderDir = Directory.CreateDirectory(Path.Combine(currentFolder, prodId));
-            var pdfBookFolder = Directory.CreateDirectory(tempFolderDir.FullName + @"\var\data\books");
+            var pdfBookFolder = Directory.CreateDirectory(Path.Combine(tempFolderDir.FullName, "var", "data", "books"));
 
             var pdfName = prodId + @".pdf";
             if (Directory.Exists(pdfBookFolder.FullName))

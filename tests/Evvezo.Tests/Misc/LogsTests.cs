@@ -1,0 +1,62 @@
+using System.Threading.Tasks.Dataflow;
+using Evvezo.Analytics;
+using Misc;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Evvezo.Tests.Misc
+{
+    // Shares the "server" collection with the backup test: both use Upload\Logs.
+    [Collection("server")]
+    public class LogsTests
+    {
+        [Fact]
+        public async Task DiagnosticsLogWritesAndRotatesIntoUploadFolder()
+        {
+            var rotated = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            Action onRotated = () => rotated.TrySetResult(true);
+            LoggerFactory.OnLogsRotated += onRotated;
+            try
+            {
+                await LoggerFactory.StartConsumer();
+                var marker = "marker-" + Guid.NewGuid();
+                LoggerFactory.Logger.LogInfo(marker);
+                LoggerFactory.Logger.MessagesQueue.Post(FileLogger.ForceRotateLogs);
+
+                Assert.Same(rotated.Task, await Task.WhenAny(rotated.Task, Task.Delay(10000)));
+                var uploadLogs = await WorkingFolders.Instance.UploadLogsFolder();
+                Assert.Contains(marker + Environment.NewLine, File.ReadAllText(Path.Combine(uploadLogs.FullName, "Diagnostics.log")));
+                var logs = await WorkingFolders.Instance.LogsFolder();
+                // Logging goes on in a new file (the writer holds it exclusively).
+                Assert.True(File.Exists(Path.Combine(logs.FullName, "Diagnostics.log")));
+            }
+            finally
+            {
+                LoggerFactory.OnLogsRotated -= onRotated;
+                await LoggerFactory.StopConsumer();
+            }
+        }
+
+        [Fact]
+        public async Task AnalyticsSessionsPushAndPopAsJsonLines()
+        {
+            await AnalyticsLoggerFactory.StartConsumer();
+            await AnalyticsLogger.PushBookReaderAppSession("p1", "library");
+            await AnalyticsLogger.Push2Tap2ZoomSession("p1", 3);
+            await AnalyticsLogger.LogFlashcardsPressResetAction();
+            // Closing the book closes the zoom session opened inside it first.
+            await AnalyticsLogger.PopBookReaderAppSession();
+            await AnalyticsLogger.PopIdleSession();
+            Assert.Equal("", AnalyticsLoggerFactory.Logger.GiveMeEveryThingOnStackWithOutPop());
+            await AnalyticsLoggerFactory.StopConsumer();
+
+            var folder = await WorkingFolders.Instance.AnalyticsLogsFolder();
+            var lines = File.ReadAllLines(Path.Combine(folder.FullName, "Analytics.log"))
+                            .Where(l => l.Length > 0).Select(JObject.Parse).ToList();
+            Assert.Equal(new[] { "bookSession/Open", "tap2zoomSession/Open", "/Reset", "tap2zoomSession/Close", "bookSession/Close" },
+                         lines.Select(l => (string)l["sessionType"] + "/" + (string)l["action"]));
+            Assert.Equal((string)lines[0]["sessionId"], (string)lines[2]["bookSession"]);
+            Assert.Equal("p1", (string)lines[1]["productId"]);
+        }
+    }
+}
