@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-using Evvezo.Log;
-using Evvezo.Utils;
 using Massive.SQLite;
 
 using Evvezo.DataAccess.ContentManager;

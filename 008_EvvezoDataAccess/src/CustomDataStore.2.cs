@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Evvezo.DataAccess.BookReader;
-using Evvezo.DataAccess.LearnIt;
 using Journal = Evvezo.DataAccess.Journal;
 
 namespace Evvezo.DataAccess

@@ -1,7 +1,6 @@
 namespace Evvezo.DataAccess
 {
     using Evvezo.DataAccess.BookReader;
-    using Evvezo.Utils.Wrappers;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -9,29 +8,8 @@ namespace Evvezo.DataAccess
     using System.Runtime.CompilerServices;
     using System.Windows;
 
-    public class CustomDataStore
+    public partial class CustomDataStore
     {
-        private const string SmartlinksQueryByPageNoAndProductId = @"SELECT at.*
-                               FROM anchor_term at
-                               INNER JOIN (SELECT id, page_number, term_id
-                                            FROM anchor_pos_page 
-                                            WHERE page_number = @0) cm 
-                                            ON cm.term_id = at.id
-                               WHERE at.product_id = @1 AND (at.entity_guid = '' OR (at.entity_guid <> '' AND at.user_id= @2)) AND at.status = @3";
-
-        private const string MedialinksQueryByTermId = @"SELECT id, asset_type, term_id, title, created_ts, modified_ts, target 
-                                            FROM media_link 
-                                            WHERE term_id = @0";
-
-        private const string MediaLinkPropertiesByMediaLinkId = @"SELECT at.name as name, at.value as value
-                               FROM media_link_properties at
-                               where media_link_id = @0";
-
-        /// <summary>
-        /// LazyInit per http://csharpindepth.com/Articles/General/Singleton.aspx
-        /// </summary>
-        public static readonly CustomDataStore Instance = new CustomDataStore();
-
         /// <summary>
         /// The empty static constructor keeps the type from being marked beforefieldinit, so
         /// Instance is created when the class is first used.

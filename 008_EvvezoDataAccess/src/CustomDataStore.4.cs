@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
-using Evvezo.Utils;
 using Evvezo.DataAccess.BookReader;
 using Evvezo.DataAccess.TodoClient;
 
@@ -32,7 +31,7 @@ namespace Evvezo.DataAccess
 
         public IEnumerable<MediaLinkPropertiesDAO> GetMediaLinkPropertiesForMediaLinkId(int mediaLinkId)
         {
-            // Properties are read through MediaLinkTable, not a separate properties table.
+            // The query names media_link_properties, so MediaLinkTable only supplies the connection.
             IEnumerable<dynamic> medialink_properties = BookReaderStore.Instance.MediaLinkTable.Query(MediaLinkPropertiesWithMediaLinkIdQuery, mediaLinkId);
             // MediaLinkId is set from the argument after construction, so it overrides any value
             // the row gave the constructor.

@@ -9,47 +9,8 @@ using Misc;
 
 namespace Evvezo.DataAccess
 {
-    public class CustomDataStore
+    public partial class CustomDataStore
     {
-        #region Constants
-        private const string GetAssociatedHighlightByContentMarkupQuery = @"SELECT hl.id as id, hl.type as type
-                       FROM highlight hl INNER JOIN content_markup cm 
-                                         ON cm.id = hl.content_markup_id 
-                                         INNER JOIN (SELECT parent_entity_guid
-                                                     FROM content_markup_link
-                                                     WHERE child_entity_guid = @0) cml
-                                         ON cml.parent_entity_guid = cm.entity_guid";
-
-        /// <summary>
-        /// Counts only rows in the READY status, so rows already INITIATED do not make a book need
-        /// sync.
-        /// </summary>
-        private const string CheckIfSyncIsNeededForBookQuery = "SELECT count (*) FROM sync_ugc_to_cloud WHERE product_id = @0 AND sync_status = @1";
-
-        // Sync Ugc to cloud
-        // Content Markup updations
-        private const string UpdateContentMarkupVersionQuery = "UPDATE content_markup SET version = {0} WHERE entity_guid = {1}";
-
-        // Anchor 
-        private const string UpdateAnchorTermVersionQuery = "UPDATE anchor_term SET version = {0} WHERE entity_guid = {1}";
-        
-        /// <summary>
-        /// {1} receives a generated list of positional placeholders, not raw guids, so each guid is
-        /// still bound as a parameter.
-        /// </summary>
-        private const string UpdateSyncUgcToCloudStatusQuery = "UPDATE sync_ugc_to_cloud SET sync_status = {0} WHERE entity_guid IN ({1})";
-        private const string DeleteSyncUgcToCloudStatusQuery = "DELETE FROM sync_ugc_to_cloud WHERE entity_guid = {0} AND sync_status = {1}";
-
-        // Associated Content_markup
-        private const string GetContentMarkupGuidByHighlightIdQuery = @"SELECT cm.entity_guid FROM content_markup cm, highlight hl 
-                                                                    WHERE cm.id = hl.content_markup_id 
-                                                                    AND hl.id=@0";
-        private const string GetContentMarkupIDByHighlightIdQuery = @"SELECT cm.id FROM content_markup cm, highlight hl 
-                                                                    WHERE cm.id = hl.content_markup_id 
-                                                                    AND hl.id=@0";
-        #endregion
-        public static readonly CustomDataStore Instance = new CustomDataStore();
-
         #region Note / Highlight Methods
 
         public System.Tuple<int, int> GetHighlightData(string stickyContentMarkupGuid)

@@ -13,7 +13,7 @@ namespace Evvezo.DataAccess
         public IEnumerable<HighlightDAOView> LoadCustomHighlightDAOs(string productId, int userId)
         {
             var query = "select h.content_markup_id, h.type, h.text, h.start_position,cm.absolute_page_number, cm.entity_guid  From highlight h,content_markup cm where h.content_markup_id=cm.id and  cm.content_markup_type_id = @0 AND cm.status = @1 and product_Id=@2  and cm.user_id=@3 and entity_guid not in (select parent_entity_guid from content_markup_link)";
-            var result = BookReaderStore.Instance.HighlightTable.Query(query, (int)ContentMarkupTypes.Highlight, (int)ContentMarkupStatus.Active, productId, userId);
+            var result = BookReaderStore.Instance.HighlightTable.Query(query, (int)Misc.ContentMarkupType.Highlight, (int)ContentMarkupStatus.Active, productId, userId);
             // Select is deferred, so rows are mapped when enumerated; null id, type or page number
             // becomes 0 rather than failing the int cast.
             return result.Select(o => new HighlightDAOView

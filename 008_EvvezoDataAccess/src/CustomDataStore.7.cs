@@ -1,6 +1,4 @@
 using Evvezo.DataAccess.Journal;
-using Evvezo.Platform;
-using Evvezo.Utilities;
 using Evvezo.DataAccess.BookReader;
 using System;
 using System.Collections.Generic;

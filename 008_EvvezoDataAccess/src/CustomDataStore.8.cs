@@ -6,7 +6,7 @@ using Evvezo.DataAccess.BookReader;
 using Evvezo.DataAccess.ContentManager;
 using Massive.SQLite;
 using Misc;
-using Misc.Enumerations;
+using static Misc.Enumerations;
 
 namespace Evvezo.DataAccess
 {
@@ -611,11 +611,10 @@ namespace Evvezo.DataAccess
 
         public bool DeleteAppAvDAOByNowReading(int id)
         {
-            // Both conditions test attribute_name, with the content id bound to the second
-            // parameter.
+            // Matches the "NowReadingBookID" attribute whose value is this content id.
             var rowsAffected = ContentManagerStore.Instance.AppContentAvTable
                                                            .Delete(null,
-                                                               "WHERE attribute_name=@0 AND attribute_name=@1",
+                                                               "WHERE attribute_name=@0 AND attribute_value=@1",
                                                                "NowReadingBookID", id);
 
             return rowsAffected > 0;
@@ -658,11 +657,14 @@ namespace Evvezo.DataAccess
         }
 
         /// <summary>
-        /// The three tables are cleared in this order: glossary pages, then definitions, then the
-        /// glossaries themselves, with each statement taking the product id.
+        /// The four tables are cleared in this order: glossary properties, glossary pages, then
+        /// definitions, then the glossaries themselves, with each statement taking the product id.
         /// </summary>
         private void CleanUpGlossary(string productId){
             
+            BookReaderStore.Instance.GlossaryPropertyTable.Execute(
+                    string.Format(_deleteGlossaryPropertyOnBookCleanup, "@0"), productId);
+
             BookReaderStore.Instance.GlossaryPageTable.Execute(
                     string.Format(_deleteGlossaryPageOnBookCleanup, "@0"), productId);
 
@@ -691,21 +693,21 @@ namespace Evvezo.DataAccess
                         // itself, and the book's own content row is deleted last after all tables
                         // keyed by its id.
                         BookReaderStore.Instance.StickyNoteTable.Execute(
-                            string.Format(_deleteStickyOnBookCleanup, "@0"), productId);
+                            string.Format(_deleteStickyOnBookCleanup, "@0"), book.Id);
 
                         BookReaderStore.Instance.HighlightTable.Execute(
-                            string.Format(_deleteHighlightOnBookCleanup, "@0"), productId);
+                            string.Format(_deleteHighlightOnBookCleanup, "@0"), book.Id);
 
                         BookReaderStore.Instance.BookmarkTable.Execute(
-                            string.Format(_deleteBookmarksOnBookCleanup, "@0"), productId);
+                            string.Format(_deleteBookmarksOnBookCleanup, "@0"), book.Id);
 
                         BookReaderStore.Instance.ContentMarkupTable.Execute(
-                            string.Format(_deleteContentMarkupOnBookCleanup, "@0"), productId);
+                            string.Format(_deleteContentMarkupOnBookCleanup, "@0"), book.Id);
 
-                        // Some statements take the product id and others take book.Id; the two
-                        // arguments must match the placeholders in each format string.
+                        // The content-keyed statements take book.Id; the glossary and
+                        // flashcards ones below take the product id.
                         BookReaderStore.Instance.AppContentAvTable.Execute(
-                            string.Format(_deleteAppContentAvOnBookCleanup, "@0"), productId);
+                            string.Format(_deleteAppContentAvOnBookCleanup, "@0"), book.Id);
 
                         BookReaderStore.Instance.AppContentTable.Execute(
                             string.Format(_deleteAppContentOnBookCleanup, "@0"), book.Id);

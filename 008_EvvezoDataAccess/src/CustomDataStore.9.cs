@@ -11,11 +11,6 @@ namespace Evvezo.DataAccess
 {
   public partial class CustomDataStore
   {
-    /// <summary>
-    /// One shared instance. The methods read tables through BookReaderStore.Instance.
-    /// </summary>
-    public static readonly CustomDataStore  Instance = new CustomDataStore();
-
     public List<KUserDAO> GetUsersForProductId(IDataStore store, string productId)
     {
       var result = BookReaderStore.Instance.KUserTable.All("WHERE product_id=@0", "", 0, "*", productId).Select(x => new KUserDAO(x));
@@ -82,7 +77,7 @@ namespace Evvezo.DataAccess
                               WHERE term_id = @0";
 
     private static string MediaLinkPropertiesWithMediaLinkIdQuery = @"SELECT * 
-                              FROM media_link
+                              FROM media_link_properties
                               WHERE media_link_id = @0";
 
     /// <summary>
@@ -98,7 +93,7 @@ namespace Evvezo.DataAccess
     private string _deleteQuizItemOnBookCleanup = "DELETE FROM quiz_item  WHERE quiz_id IN (SELECT id FROM quiz WHERE content_id={0})";
     private string _deleteQuizScoreOnBookCleanup = "DELETE FROM quiz_score WHERE quiz_id IN (SELECT id FROM quiz WHERE content_id={0})";
     private string _deleteQuizOnBookCleanup = "DELETE FROM quiz WHERE content_id ={0}";
-    private string _deleteAppContentAvOnBookCleanup = "DELETE FROM app_content_av WHERE app_content_id IN (SELECT id FROM app_content WHERE content_id={0})";
+    private string _deleteAppContentAvOnBookCleanup = "DELETE FROM app_content_av WHERE app_content_id = {0}";
     private string _deleteAppContentOnBookCleanup = "DELETE FROM app_content WHERE content_id = {0}";
     private string _deleteContentPageOnBookCleanup = "DELETE FROM content_page WHERE content_section_id IN (SELECT id FROM content_section WHERE content_id={0})";
     private string _deleteContentSectionOnBookCleanup = "DELETE FROM content_section WHERE content_id ={0}";

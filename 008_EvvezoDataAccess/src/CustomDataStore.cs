@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using Evvezo.BrowseApp.Helpers;
 using Evvezo.DataAccess.Journal;
 using Evvezo.DataAccess.TodoClient;
 using Evvezo.Storage.DataAccess;
@@ -11,7 +10,6 @@ using System.Collections.Generic;
 using AppResources;
 using AppResources.Localized;
 using Evvezo.DataAccess.BookReader;
-using Evvezo.Storage.Helpers;
 
 namespace Evvezo.DataAccess
 {

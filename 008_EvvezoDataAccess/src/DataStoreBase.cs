@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Evvezo.DataAccess.Common.Logs;
-using Evvezo.DataAccess.Notebooks;
-using Evvezo.DataAccess.Licensing;
 using Evvezo.DataAccess.ContentManager;
 using Evvezo.Storage.DataAccess.DataStore;
-using Evvezo.DataAccess.Inking;
 using static Evvezo.DataAccess.DBException;
 using static Evvezo.DataAccess.DataStoreBase;
 

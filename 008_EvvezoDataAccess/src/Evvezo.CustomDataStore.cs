@@ -269,7 +269,7 @@ namespace Evvezo.DataAccess
             // and its new id is returned.
             if (kUserId != 0)
             {
-                BookReaderStore.Instance.UpdateKUserDAO(userId, signature, email, ownerUser, contentId, productVersion);
+                BookReaderStore.Instance.UpdateKUserDAO(kUserId, signature, email, ownerUser, contentId, productVersion);
             }
             else
             {

@@ -42,7 +42,7 @@ namespace Evvezo.DataAccess
                     AND user_id = @2";
 			
 			var records = BookReaderStore.Instance.ContentMarkupTable.Query (query, 
-			                                                               	(int)MarkupStatus.Active, productId, userId);
+			                                                               	(int)ContentMarkupStatus.Active, productId, userId);
 			// A null page number becomes page 0, so page 0 can appear in the result.
 			var pagesWithContent = records.Select (o => (int)(o.absolute_page_number??0));                                                               
 			
@@ -59,7 +59,7 @@ namespace Evvezo.DataAccess
                 FROM journal_asset_markup 
                 WHERE ugc_type=2 AND status=@0 AND product_id=@1";
 			var recordsForJournal = JournalStore.Instance.JournalAssetMarkupTable.Query(queryForJournal,
-			                                                                             (int)MarkupStatus.Active,productId);
+			                                                                             (int)ContentMarkupStatus.Active,productId);
 			var pagesWithJournalContent = recordsForJournal.Select(o=>(int)(o.absolute_page_number??0));
 			                                           
 			// Union already removes duplicates, and Distinct keeps the rule explicit. For example,
@@ -121,7 +121,7 @@ namespace Evvezo.DataAccess
 			// The page numbers go into the IN list, and @0 to @3 are bookmark type, active status,
 			// product and user, in that order.
 			var records = BookReaderStore.Instance.BookmarkTable.Query (string.Format(query,BuildINClause(page)), 
-				(int)MarkupType.Bookmark, (int)MarkupStatus.Active, productId, userId);
+				(int)Misc.ContentMarkupType.Bookmark, (int)ContentMarkupStatus.Active, productId, userId);
 
 		
 			var bookMarks = records.Select (o => new BookMarkDAOView {
@@ -153,7 +153,7 @@ namespace Evvezo.DataAccess
                              and entity_guid not in (select parent_entity_guid from content_markup_link)";
 		
 			var records = BookReaderStore.Instance.HighlightTable.Query (string.Format(query,BuildINClause(page)), 
-				(int)MarkupType.Highlight, (int)MarkupStatus.Active, productId, userId);
+				(int)Misc.ContentMarkupType.Highlight, (int)ContentMarkupStatus.Active, productId, userId);
 		
 			var highlights = records.Select (o => new HighlightDAOView {
 			                                 	HighlightId = (int)(o.id ?? 0),
@@ -240,7 +240,7 @@ namespace Evvezo.DataAccess
 			// @3 in order: highlight type and active status filter the parent markup, and @1 also
 			// filters the child sticky note's status.
 			var records = BookReaderStore.Instance.HighlightTable.Query (string.Format(query,BuildINClause(page))
-					, (int)MarkupType.Highlight, (int)MarkupStatus.Active, productId, userId);
+					, (int)Misc.ContentMarkupType.Highlight, (int)ContentMarkupStatus.Active, productId, userId);
 		
 			var highlightsWithStickNote = records.Select (o => new HighlightDAOView {
 			                                              	HighlightId = (int)(o.highlight_Id ?? 0),
@@ -278,7 +278,7 @@ namespace Evvezo.DataAccess
                  AND cm.absolute_page_number IN ({0})
                  and entity_guid not in(select child_entity_guid from content_markup_link)";
 			var records = BookReaderStore.Instance.StickyNoteTable.Query(string.Format(query,BuildINClause(page)), 
-				(int)MarkupType.StickyNote, (int)MarkupStatus.Active, productId, userId);
+				(int)Misc.ContentMarkupType.Sticky, (int)ContentMarkupStatus.Active, productId, userId);
 			
 			// Each row is mapped by the StickyNoteDAOView constructor, and the query is run when
 			// ToList is called.
@@ -306,7 +306,7 @@ namespace Evvezo.DataAccess
 			// Unlike the markup queries, this one is not filtered by user. Only the type name, the
 			// active status and the product are bound, to @0 to @2.
 			var records = JournalStore.Instance.JournalAssetMarkupTable.Query (string.Format(query,BuildINClause(page)),
-				"image",(int)MarkupStatus.Active, productId);
+				"image",(int)ContentMarkupStatus.Active, productId);
 		
 			var images = records.Select (x => new ImagesDAOView (x));
 		

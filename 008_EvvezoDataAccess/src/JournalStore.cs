@@ -152,26 +152,25 @@ namespace Evvezo.DataAccess {
         }
 
         /// <summary>
-        /// This overload also stores referenced_entity_guid. The field order of the gi arguments
-        /// must match the parameter order.
+        /// This overload also stores referenced_entity_guid. The property names of the anonymous
+        /// object are the column names.
         /// </summary>
         public int CreateJournalAssetMarkupDAO(string product_id, int product_version, int ugc_type, int status, string entity_guid,
             int device_id, int version, int absolute_page_number, string referenced_entity_guid, int content_block_order, long created_ts, long modified_ts) {
             if (_dataStore == null) throw new DBException(DBException.DBError, "dataStore is null");
-            var o = new gi<string, int, int, int, string, int, int, int, string, int, long, long>(product_id, product_version, ugc_type,
-                status, entity_guid, device_id, version, absolute_page_number, referenced_entity_guid, content_block_order, created_ts, modified_ts);
+            var o = new { product_id, product_version, ugc_type,
+                status, entity_guid, device_id, version, absolute_page_number, referenced_entity_guid, content_block_order, created_ts, modified_ts };
 
             var retVal = JournalAssetMarkupTable.Insert(o);
 
-            // Insert returns the new row id boxed as a long. It has to be unboxed to long before
-            // narrowing to int, because a direct (int) cast on the boxed value would throw.
+            // Insert returns the new row id.
             return (int)(long)retVal;
         }
         public int CreateJournalAssetMarkupDAO(string product_id, int product_version, int ugc_type, int status, string entity_guid,
             int device_id, int version, int absolute_page_number, int content_block_order, long created_ts, long modified_ts) {
             if (_dataStore == null) throw new DBException(DBException.DBError, "dataStore is null");
-            var o = new gj<string, int, int, int, string, int, int, int, int, long, long>(product_id, product_version, ugc_type,
-                status, entity_guid, device_id, version, absolute_page_number, content_block_order, created_ts, modified_ts);
+            var o = new { product_id, product_version, ugc_type,
+                status, entity_guid, device_id, version, absolute_page_number, content_block_order, created_ts, modified_ts };
 
             var retVal = JournalAssetMarkupTable.Insert(o);
 
@@ -202,9 +201,9 @@ namespace Evvezo.DataAccess {
             string assetdatatype, int bookformatenabled, long created_ts, long modified_ts) {
             if (_dataStore == null) throw new DBException(DBException.DBError, "dataStore is null");
 
-            var o = new gl<int, int, int, string, string, int, int, string, string, string, string,
-                int, long, long>(journal_asset_markup_id, hidden, standaloneentry, asset_file_path, image_file_path, width, height, text, unique_id, htmltext,
-                    assetdatatype, bookformatenabled, created_ts, modified_ts);
+            var o = new {
+                journal_asset_markup_id, hidden, standaloneentry, asset_file_path, image_file_path, width, height, text, unique_id, htmltext,
+                    assetdatatype, bookformatenabled, created_ts, modified_ts };
 
             var retVal = JournalAssetTable.Insert(o);
 
@@ -217,8 +216,8 @@ namespace Evvezo.DataAccess {
         public int UpdateJournalAssetDAO(int journal_asset_markup_id, int hidden, int standaloneentry, string asset_file_path,
             string image_file_path, int width, int height, string text, string unique_id, string htmltext,
             string assetdatatype, int bookformatenabled, double created_ts, double modified_ts, int id) {
-            var o = new gl<int, int, int, string, string, int, int, string, string, string, string, int, double, double>(journal_asset_markup_id, hidden, standaloneentry, asset_file_path,
-            image_file_path, width, height, text, unique_id, htmltext, assetdatatype, bookformatenabled, created_ts, modified_ts);
+            var o = new { journal_asset_markup_id, hidden, standaloneentry, asset_file_path,
+            image_file_path, width, height, text, unique_id, htmltext, assetdatatype, bookformatenabled, created_ts, modified_ts };
 
             var retVal = JournalAssetTable.Update(o, id);
 
@@ -244,8 +243,8 @@ namespace Evvezo.DataAccess {
             string title, string description, string url, string image_path, string created_ts, string modified_ts) {
             if (_dataStore == null) throw new DBException(DBException.DBError, "dataStore is null");
 
-            var o = new gn<int, string, int, string, string, string, string, string, string>(journal_asset_id,
-                annotation_type, closed_by_user, title, description, url, image_path, created_ts, modified_ts);
+            var o = new { journal_asset_id,
+                annotation_type, closed_by_user, title, description, url, image_path, created_ts, modified_ts };
             var retVal = JournalAssetWeblinkTable.Insert(o);
             return (int)(long)retVal;
         }
@@ -257,7 +256,7 @@ namespace Evvezo.DataAccess {
             if (fieldName == null || !Regex.IsMatch(fieldName, "^[A-Za-z_][A-Za-z0-9_]*$"))
                 throw new ArgumentException("Invalid field name", "fieldName");
 
-            var sql = "update content set " + fieldName + " = @0 where id = @1";
+            var sql = "update journal_asset_weblink set " + fieldName + " = @0 where id = @1";
             int retVal = JournalAssetWeblinkTable.Execute(sql, fieldValue, id);
             return retVal;
         }

@@ -1,5 +1,3 @@
-using Evvezo.Utils;
-
 namespace Evvezo.DataAccess.BookReader
 {
     public class AnchorTermDAO
@@ -48,7 +46,7 @@ namespace Evvezo.DataAccess.BookReader
             _page_label_range = o.page_label_range ;
             _term_region = o.term_region;
             _status = o.status ?? 0;
-            _product_version = o.product_version ?? 0;
+            _version = o.version ?? 0;
             _user_id = o.user_id ?? 0;
         }
 

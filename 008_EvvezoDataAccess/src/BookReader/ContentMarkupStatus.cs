@@ -7,7 +7,9 @@ namespace Evvezo.DataAccess.BookReader
     {
         Undefined = -1,
         Active = 1,
-        Deleted = 2
+        Deleted = 2,
+        Published = Active,
+        Removed = Deleted
     }
 
 }

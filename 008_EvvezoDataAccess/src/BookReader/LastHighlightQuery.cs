@@ -1,7 +1,6 @@
 #region Imports
 
-using Evvezo.BookReaderStore;
-using Evvezo.Misc;
+using Misc;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

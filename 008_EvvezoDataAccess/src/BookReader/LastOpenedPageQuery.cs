@@ -49,7 +49,7 @@ namespace Evvezo.DataAccess.BookReader
                             inner join content_page cp on cs.id = cp.content_section_id and av.attribute_value=cp.absolute_page_number
                              where av.attribute_name='CurrentLeftPageNo' order by av.id desc limit 1;");
 
-                var lops = lastOpenedPage as object[] ?? lastOpenedPage.ToArray();
+                var lops = lastOpenedPage as dynamic[] ?? lastOpenedPage.ToArray();
                 if (lastOpenedPage != null && lops.Any())
                 {
 

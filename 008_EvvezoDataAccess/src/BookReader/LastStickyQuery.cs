@@ -2,7 +2,7 @@ namespace Evvezo.DataAccess.BookReader
 {
     using System.Linq;
     using System.Threading.Tasks;
-    using static Evvezo.Utils.Misc;
+    using Misc;
 
     /// <summary>
     /// Last sticky note object

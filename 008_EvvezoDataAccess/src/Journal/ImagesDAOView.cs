@@ -12,7 +12,7 @@ namespace Evvezo.DataAccess.Journal
         {
             // A null numeric column becomes 0 rather than throwing.
             journalAssetMarkupId = o.markupId ?? 0;
-            journalAssetId = o.markupId ?? 0;
+            journalAssetId = o.annotationId ?? 0;
             pageIndex = o.page_index ?? 0;
             // Assigning a dynamic value to a string field requires a string or null at run time;
             // any other type throws a binder exception.

@@ -1,6 +1,3 @@
-using Evvezo.Generic;
-using Evvezo.Utils;
-
 namespace Evvezo.DataAccess.Journal
 {
     /// <summary>

@@ -35,7 +35,7 @@ namespace Evvezo.DataAccess.Journal {
 			_status = o.status ?? 0;
 			_entity_guid = o.entity_guid;
 			_device_id = o.device_id ?? 0;
-			_version = o.product_version ?? 0;
+			_version = o.version ?? 0;
 			_absolute_page_number = o.absolute_page_number ?? 0;
 			_referenced_entity_guid = o.referenced_entity_guid;
 			_content_block_order = o.content_block_order ?? 0;

@@ -2,7 +2,7 @@ namespace Evvezo.Storage.DataAccess
 {
     using System;
     using SQLite;
-    using static Evvezo.Utils.Misc;
+    using Misc;
 
     /// <summary>
     /// This class only stays in memory in demand.
