@@ -14,12 +14,10 @@ using Evvezo.ContentDelivery.Model;
 using Evvezo.ContentDelivery.Registration;
 using Evvezo.ContentDelivery.Sync;
 using Evvezo.ContentDelivery.ToDo;
-using Evvezo.ContentDelivery.Update;
 using Evvezo.DataAccess;
-using Evvezo.TextBooks.BackUpAndRestore;
+using BackUpAndRestore;
 using Evvezo.TextBooks.Helpers;
-using Evvezo.TextBooks.Logging;
-using Evvezo.TextBooks.Misc;
+using Misc;
 using Evvezo.TextBooks.Update;
 using Evvezo.Analytics;
 using Evvezo.ContentDelivery.Ootbe;
@@ -32,8 +30,7 @@ using System.Reflection;
 using System.Security.Principal;
 using System.Threading.Tasks;
 using System.Windows;
-using Evvezo.BackupAndRestore.BackupStrategies;
-using LoggerFactory = Evvezo.TextBooks.Misc.LoggerFactory;
+using LoggerFactory = Misc.LoggerFactory;
 
 namespace Evvezo.TextBooks
 {
@@ -242,33 +239,19 @@ namespace Evvezo.TextBooks
                 try
                 {
                   //Determine the app version
-                    var jObject = JsonConvert.DeserializeObject<JContainer>(appVersionJSON);
-                    var appVersionRemote = jObject["appVersion"].ToString();
-                    var upgradeURL = string.Empty;
-                    if (jObject.Last != null)
-                    {
-                        upgradeURL = jObject.Last.First.SelectToken("UpgradeURL").ToString();
-                    }
+                    var remoteAppVersion = RemoteAppVersion.Parse(appVersionJSON);
+                    var upgradeURL = remoteAppVersion.UpgradeURL;
 
                     if (string.IsNullOrEmpty(upgradeURL))
                     {
                         LoggerFactory.Logger.LogError("Could not retrieve the upgradeurl from server");
-                        return;
                     }
 
-                    int appVersionRemoteNumber = 0, appVersionLocalNumber = 0;
+                    int appVersionRemoteNumber = remoteAppVersion.AppVersionNumber, appVersionLocalNumber = 0;
 
-                    int.TryParse(appVersionRemote, out appVersionRemoteNumber);
                     int.TryParse(AppResources.AppResourceManager.Instance.AppVersionNumber, out appVersionLocalNumber);
 
-                    var jproperties = from item in jObject["features"].OfType<JProperty>()
-                        select item;
-                    var featuresDict = jproperties.ToDictionary(
-                        item => item.Name,
-                        item => item.Value.ToString());
-
-
-                    FeaturesContainer = new FeaturesContainerBuilder().Build(featuresDict);
+                    FeaturesContainer = new FeaturesContainerBuilder().Build(remoteAppVersion.Features);
                     
                     Dispatcher.InvokeAsync(async () =>
                         {
@@ -438,7 +421,7 @@ namespace Evvezo.TextBooks
                         case NotificationType.Revoked:
                             AppDataViewModel.Instance.RemoveBook(args.ProductId);
                             break;
-                        case NotificationType.NoMoreLicences:
+                        case NotificationType.NoMoreLincencesAvailable:
                             ChangeBookStatusTo(args, BookState.Ready);
                             var book =
                                 AppDataViewModel.Instance.Books.FirstOrDefault(
@@ -483,7 +466,7 @@ namespace Evvezo.TextBooks
                     DeviceUtils.SetBookExtendedState(args.ProductId, NotificationType.Revoked.ToString(), false);
                     DeviceUtils.SetBookExtendedState(args.ProductId, NotificationType.Updated.ToString(), false);
                     DeviceUtils.SetBookExtendedState(args.ProductId, NotificationType.Reassigned.ToString(), false);
-                    DeviceUtils.SetBookExtendedState(args.ProductId, NotificationType.NoMoreLicences.ToString(), false);
+                    DeviceUtils.SetBookExtendedState(args.ProductId, NotificationType.NoMoreLincencesAvailable.ToString(), false);
                 }
             }
             else

@@ -10,13 +10,11 @@ using Evvezo.ContentDelivery;
 using Evvezo.ContentDelivery.Registration;
 using Evvezo.ContentDelivery.Sync;
 using Evvezo.ContentDelivery.ToDo;
-using Evvezo.ContentDelivery.Update;
 using Evvezo.DataAccess;
 using Evvezo.Storage.DataAccess.DataStore;
-using Evvezo.TextBooks.BackUpAndRestore;
+using BackUpAndRestore;
 using Evvezo.TextBooks.Helpers;
-using Evvezo.TextBooks.Logging;
-using Evvezo.TextBooks.Misc;
+using Misc;
 using Evvezo.TextBooks.Update;
 using DataViewModel;
 using Evvezo.TextBooks.WebViewer;
@@ -35,8 +33,7 @@ using System.Security.Principal;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Dataflow;
 using System.Windows;
-using Evvezo.BackupAndRestore.BackupStrategies;
-using LoggerFactory = Evvezo.TextBooks.Misc.LoggerFactory;
+using LoggerFactory = Misc.LoggerFactory;
 
 namespace Evvezo.TextBooks
 {
@@ -131,7 +128,7 @@ namespace Evvezo.TextBooks
                 if (Environment.OSVersion.Version.Major >= 6)
                 {
                     ProcessStartInfo proc = new ProcessStartInfo();
-                    proc.FileName = Assembly.GetEntryAssembly().Location;
+                    proc.FileName = Environment.ProcessPath;
                     proc.UseShellExecute = true;
                     proc.Verb = "runas";
 

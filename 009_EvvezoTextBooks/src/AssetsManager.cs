@@ -1,14 +1,13 @@
 using System;
 using System.IO;
 using System.ComponentModel;
-using Evvezo.Utils;
 using Evvezo.DataAccess;
-using Evvezo.TextBooks.Misc;
+using Misc;
 using Evvezo.ContentDelivery;
 using Evvezo.ContentDelivery.ToDo;
 using System.Windows.Controls;
 using System.Windows;
-using Evvezo.TextBooks.DataViewModel;
+using DataViewModel;
 using Evvezo.TextBooks.Common;
 
 namespace Evvezo.TextBooks

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Misc;
 using SharpDX;
 
 namespace Evvezo.TextBooks

@@ -1,4 +1,4 @@
-using Evvezo.Misc;
+using Misc;
 using SharpDX;
 using SharpDX.Direct3D11;
 using SharpDX.WIC;

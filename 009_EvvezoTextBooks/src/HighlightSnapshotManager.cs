@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using System.Windows.Media.Imaging;
 using AppResources.Localized;
 using Evvezo.TextBooks.Common;
-using Evvezo.TextBooks.Misc;
+using Misc;
 using Evvezo.TextBooks.Reader;
 
 namespace Evvezo.TextBooks
@@ -120,7 +120,7 @@ namespace Evvezo.TextBooks
             {
                 // Cropping, deleting or saving failures are only logged; the bitmap is still
                 // returned even when nothing was written.
-                Evvezo.TextBooks.Misc.LoggerFactory.Logger.LogError("Error while saving highlight snapshot: " + e);
+                Misc.LoggerFactory.Logger.LogError("Error while saving highlight snapshot: " + e);
             }
 
             return dstImage;

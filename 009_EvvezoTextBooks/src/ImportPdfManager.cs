@@ -65,8 +65,8 @@ namespace Evvezo.TextBooks
                                           bookPath,
                                           bookData.ProductId,
                                           bookData.State,
-                                          isContentComplete: false,
-                                          isMetadataComplete: false,
+                                          canEdit: true,
+                                          canDelete: true,
                                           kind: BookKind.Pdf);
             }
             catch (Exception ex)

@@ -1,7 +1,6 @@
 using Evvezo.Analytics;
 using Evvezo.Content.ViewModel;
 using Evvezo.ContentDelivery;
-using Evvezo.Utils;
 using System;
 using System.ComponentModel;
 using System.Windows;

@@ -190,10 +190,7 @@ namespace Evvezo.TextBooks
 			Loaded += appShell_DatabaseLoaded;
 			appShell.ImportUserPdf += AppShellOnImportUserPdf;
 
-			Task.Run(async () =>
-			{
-				ConfirmationPopupRequestsConsumer();
-			});
+			Loaded += (sender, args) => ConfirmationPopupRequestsConsumer();
 
 			ToastHelper.OnBookToastPressed += ToastHelper_OnBookToastPressed;
 
@@ -210,10 +207,14 @@ namespace Evvezo.TextBooks
 
 		void appShell_FeaturesUpdated()
 		{
-			// This can only keep or hide the sign-in overlay. It never shows it.
-			SignIn.Visibility = SignIn.Visibility == Visibility.Visible && appShell.FeaturesContainer.IsSignInFeatureEnabled
-					? Visibility.Visible
-					: Visibility.Collapsed;
+			// This can only keep or hide the sign-in overlay. It never shows it. Before the
+			// window's template is applied there is no overlay yet.
+			if (SignIn != null)
+			{
+				SignIn.Visibility = SignIn.Visibility == Visibility.Visible && appShell.FeaturesContainer.IsSignInFeatureEnabled
+						? Visibility.Visible
+						: Visibility.Collapsed;
+			}
 		}
 
 		private async void ToastHelper_OnBookToastPressed(string productId)
@@ -464,7 +465,7 @@ namespace Evvezo.TextBooks
 			ClearTopBar();
 			ClearBottomBar();
 
-			if (e.Content is MainPage || e.Content is Evvezo.TextBooks.View.CoursesPage)
+			if (e.Content is HubPage || e.Content is Evvezo.TextBooks.View.CoursesPage)
 			{
 				this.SuppressTopBarVisibility();
 
@@ -677,7 +678,7 @@ namespace Evvezo.TextBooks
 						// Add book only when cover is copied to the target location
 						// This is required to ensure that the app does not crash
 						// while trying to access books.
-						dataSource.AddOOBeBook(b);
+						dataSource.AddOOBeBook(b, 0);
 					}
 					catch (Exception ex)
 					{
@@ -686,7 +687,7 @@ namespace Evvezo.TextBooks
 				}
 				else
 				{
-					dataSource.AddOOBeBook(b);
+					dataSource.AddOOBeBook(b, 0);
 				}
 			}
 			foreach (var bookModel in bookModelsToUpdate)
@@ -847,7 +848,7 @@ namespace Evvezo.TextBooks
 			if (e.Key == Key.Left || e.Key == Key.Right)
 			{
 				if (OnMainWindowKeyDown != null)
-					this.OnMainWindowKeyDown(this, e);
+					this.OnMainWindowKeyDown(e);
 			}
 		}
 

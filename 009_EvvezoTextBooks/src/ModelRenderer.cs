@@ -7,7 +7,6 @@ using System.Linq;
 using System.IO;
 using CommonDX;
 using SharpDX;
-using SharpDX.D3DCompiler;
 using SharpDX.Direct3D;
 using SharpDX.Direct3D11;
 using SharpDX.DXGI;
@@ -192,7 +191,7 @@ namespace Evvezo.TextBooks
                 AddressU = TextureAddressMode.Clamp,
                 AddressV = TextureAddressMode.Clamp,
                 AddressW = TextureAddressMode.Clamp,
-                BorderColor = Colors.Black,
+                BorderColor = Color.Black,
                 ComparisonFunction = Comparison.Never,
                 MaximumAnisotropy = 16,
                 MipLodBias = 0,
@@ -322,7 +321,7 @@ namespace Evvezo.TextBooks
             // Dimensions are refreshed every frame, so the projection, viewport and sphere mapping
             // follow resizes.
             SetDimensions(render.RenderTargetSize.Width, render.RenderTargetSize.Height);
-            context.Rasterizer.SetViewports(new Viewport(0.0f, 0.0f, _winWidth, _winHeight));
+            context.Rasterizer.SetViewport(new ViewportF(0.0f, 0.0f, _winWidth, _winHeight));
 
             // projection matrix (would need recalculation if width or height changed)
             Matrix projection = Matrix.PerspectiveFovRH((float)Math.PI / 4.0f, (float)_winWidth / (float)_winHeight, 0.01f, 100.0f);

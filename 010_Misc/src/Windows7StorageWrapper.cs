@@ -100,7 +100,7 @@ namespace Misc
         {
             // Returns the raw stored setting as an object. Callers compare it with the YES/NO
             // resource strings written by SetOOBEDownloadComplete.
-            return CommonSettings.Instance.GetAppDataSettingsValue(AppResourceManager.Instance.LocalSettings_OOBEDownloadComplete, false);
+            return CommonSettings.Instance.GetAppDataSettingsValue(AppResourceManager.Instance.LocalSettings_OOBEDownloadComplete, true);
         }
 
         public async Task AppendAllTextToFile(string logFileFullName, string textToAppend)

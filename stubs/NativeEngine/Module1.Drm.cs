@@ -95,10 +95,11 @@ namespace NativeReader
             drmAttributes.gracePeriod = limit;
             drmAttributes.licensePeriod = limit;
             drmAttributes.usableOnExpire = false;
-            drmAttributes.drmCopyPaste = limit;
+            // Without a licence the whole book may be copied: 100 percent of its characters.
+            drmAttributes.drmCopyPaste = drmFree ? 100 : 0;
             drmAttributes.drmPrint = limit;
             drmAttributes.isFreePromo = 0;
-            drmAttributes.totalCharacters = limit;
+            drmAttributes.totalCharacters = drmFree ? int.MaxValue / 100 : 0;
             drmAttributes.licenseExpirationTime = limit;
             drmAttributes.errorCode = drmFree ? 0 : 1;
             drmAttributes.errorMsg = drmFree ? "" : "no key for this licence";

@@ -6,10 +6,8 @@ using System.Collections.ObjectModel;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.ContentManager;
 using Misc;
-using Evvezo.Messaging;
 using System.Windows;
 using System.Threading;
-using Evvezo.Events;
 using Newtonsoft.Json;
 
 namespace DataViewModel
@@ -37,7 +35,7 @@ namespace DataViewModel
         private ObservableCollection<BookModel> _books = new ObservableCollection<BookModel>();
         private CourseModel _selectedCourse;
         private BookModel _selectedBook;
-        private ExtendedObservableCollection<CourseAndBook> _booksWithCourses = new ExtendedObservableCollection<CourseAndBook>();
+        private RangeObservableCollection<CourseAndBook> _booksWithCourses = new RangeObservableCollection<CourseAndBook>();
         private ObservableCollection<TermActivityDAO> _termActivity = new ObservableCollection<TermActivityDAO>();
         private ObservableCollection<ActivityContentDAO> _activityContent = new ObservableCollection<ActivityContentDAO>();
         private bool _termLoaded;
@@ -236,7 +234,7 @@ namespace DataViewModel
             }
         }
 
-        public ExtendedObservableCollection<CourseAndBook> BooksWithCourse
+        public RangeObservableCollection<CourseAndBook> BooksWithCourse
         {
             get
             {
@@ -244,7 +242,7 @@ namespace DataViewModel
             }
             set
             {
-                SetProperty<ExtendedObservableCollection<CourseAndBook>>(ref _booksWithCourses, value, "BooksWithCourse");
+                SetProperty<RangeObservableCollection<CourseAndBook>>(ref _booksWithCourses, value, "BooksWithCourse");
             }
         }
 

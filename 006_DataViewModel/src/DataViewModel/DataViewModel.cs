@@ -5,14 +5,9 @@ using System.Runtime.Serialization.Json;
 using System.Windows;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.ContentManager;
-using Evvezo.Utils;
-using Evvezo.Utils.ServiceAdapters;
-using Evvezo.Utils.MediaCacheClient;
-using Evvezo.Utils.DataAccess;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;
 using System.IO.IsolatedStorage;
-using HtmlAgilityPack;
 
 namespace DataViewModel
 {

@@ -1,4 +1,4 @@
-using Evvezo.Utils.Providers;
+using DataViewModel.Helper;
 using System;
 
 namespace DataViewModel

@@ -10,6 +10,14 @@ namespace DataViewModel
         TEST,
         STUDY,
         SELECT,
-        IMPORTANT
+        IMPORTANT,
+
+        // The colour each type is shown in; the int is what the databases store and sync.
+        Yellow = GENERAL,
+        Blue = VOCAB,
+        Green = TEST,
+        Pink = STUDY,
+        Purple = SELECT,
+        Red = IMPORTANT
     }
 }

@@ -127,8 +127,13 @@ namespace DataViewModel
             var streamToClose = new MemoryStream();
 
             // The outer await yields the inner task, the second yields the stream itself.
-            using (var stream = await (await GetStreamForThumbnail<Stream>(productId, pageNo)))
+            using (var stream = await (await GetStreamForThumbnail<Stream>(productId, pageNo, filePath)))
             {
+                // No thumbnail could be read or rendered, so there is no image.
+                if (stream == null)
+                {
+                    return null;
+                }
                 await stream.CopyToAsync(streamToClose);
             }
 

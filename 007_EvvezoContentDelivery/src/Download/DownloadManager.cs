@@ -11,8 +11,6 @@ using Misc;
 using DataViewModel;
 using Evvezo.DataAccess;
 using AppResources.Localized;
-using Evvezo.Content.ViewModel;
-using Evvezo.ContentDelivery.Extensions;
 using Evvezo.ContentDelivery.Ootbe;
 using Evvezo.ContentDelivery.Model;
 using Evvezo.ContentDelivery.ToDo.Handlers;
@@ -207,7 +205,15 @@ namespace Evvezo.ContentDelivery.Download
             {
                 downloadTask = downloader.DownloadFromURL(ticket.Url, ticket.ProdId, cancellationSource.Token);
             }
-            await downloadTask;
+            try
+            {
+                await downloadTask;
+            }
+            catch (Exception)
+            {
+                // A cancelled or failed transfer is handled below from the token and the task's
+                // state, so the waiter and the registration are always completed.
+            }
 
             // Cancellation is checked before the fault, so a paused transfer is reported as
             // Postponed and its attempt count is not raised.
@@ -306,6 +312,13 @@ namespace Evvezo.ContentDelivery.Download
             }
         }
 
+        static void ToastDownloadContentComplete(BookData data)
+        {
+            BookModel validBook = AppDataViewModel.Instance.Books.Where(item => item.ProductId == data.ProductId).FirstOrDefault();
+            string content = string.Format(Strings.Toast_BookDownloaded_TitleFormat, validBook.Title);
+            ToastHelper.DisplayBookDownloadCompleteToast(validBook.ImagePath, content, Strings.BookDownloadComplete, data.ProductId);
+        }
+
         void NotifyAddBookDataToModel(BookData data)
         {
             // The completion toast fires only for a finished download whose state is
@@ -316,9 +329,7 @@ namespace Evvezo.ContentDelivery.Download
                 && (data.State == EnumStringValue.GetStringValue(BookState.BookInstalled))
                 && (!data.ProductId.StartsWith("txt879")))
             {
-                BookModel validBook = AppDataViewModel.Instance.Books.Where(item => item.ProductId == data.ProductId).FirstOrDefault();
-                string content = string.Format(Strings.Toast_BookDownloaded_TitleFormat, validBook.Title);
-                ToastHelper.DisplayBookDownloadCompleteToast(validBook.ImagePath, content, Strings.BookDownloadComplete, data.ProductId);
+                ToastDownloadContentComplete(data);
             }
 
             // Progress updates and completions both go through this event so the library view can

@@ -1,12 +1,11 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 
 namespace Evvezo.ContentDelivery.Helpers
 {
-    public class ContentDeliveryUtils
+    public static class ContentDeliveryUtils
     {
         /// <summary>
         /// Writes letters, digits and - _ . ~ as is, a space as '+', and every other byte of the
@@ -47,7 +46,7 @@ namespace Evvezo.ContentDelivery.Helpers
         }
 
 
-        public static string UrlEncodeUpperCase(string value)
+        public static string UrlEncodeUpperCase(this string value)
         {
             value = UrlEncode(value, Encoding.UTF8);
             // Hex from the encoder is already upper case; this pass only upper-cases any

@@ -2,7 +2,6 @@ using Misc;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
-using System.Windows.Media.Imaging;
 
 namespace Evvezo.ContentDelivery.Model
 {
@@ -36,7 +35,7 @@ namespace Evvezo.ContentDelivery.Model
             set { this.SetProperty(ref _title, value); }
         }
 
-        private System.Windows.Media.ImageSource _image = null;
+        private System.Windows.Media.ImageSource _image;
         private string _imagePath = null;
         public string ImagePath
         {

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using Evvezo.ContentDelivery.Registration;
 using Misc;
 using AppResources;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace Evvezo.ContentDelivery.Oath
 {

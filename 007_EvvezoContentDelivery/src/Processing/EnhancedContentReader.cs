@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Evvezo.ContentDelivery.Misc;
+using Misc;
 
 namespace Evvezo.ContentDelivery.Processing
 {
@@ -94,42 +94,42 @@ namespace Evvezo.ContentDelivery.Processing
                         Content content = new Content();
                         Dictionary<string, object> element = (Dictionary<string, object>)j;
 
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Coordinates]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Coordinates]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Coordinates]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Coordinates]] != null)
                         {
-                            string strCoordinates = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Coordinates]];
+                            string strCoordinates = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Coordinates]];
                             if (!string.IsNullOrEmpty(strCoordinates))
                             {
                                 content.Coordinates = Coordinates.parseCoordinates(strCoordinates);
                             }
                         }
 
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Definition]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Definition]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Definition]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Definition]] != null)
                         {
-                            string strDefinition = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Definition]];
+                            string strDefinition = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Definition]];
                             if (!string.IsNullOrEmpty(strDefinition))
                             {
                                 content.Definition = strDefinition.Trim();
                             }
                         }
 
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.DisplayLocation]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.DisplayLocation]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.DisplayLocation]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.DisplayLocation]] != null)
                         {
-                            string _strDisplayLocation = Convert.ToString(element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.DisplayLocation]]);
+                            string _strDisplayLocation = Convert.ToString(element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.DisplayLocation]]);
                             content.DisplayLocation = _strDisplayLocation;                            
                         }
 
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Duration]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Duration]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Duration]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Duration]] != null)
                         {
-                            string strDuration = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Duration]];
+                            string strDuration = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Duration]];
                             if (!string.IsNullOrEmpty(strDuration))
                             {
                                 content.Duration = (string)strDuration.Trim();
                             }
                         }
 
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkType]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkType]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkType]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkType]] != null)
                         {
-                            string strLinkType = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkType]];
+                            string strLinkType = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkType]];
                             if (!string.IsNullOrEmpty(strLinkType))
                             {
                                 content.LinkType = strLinkType.Trim();
@@ -139,9 +139,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         // page no
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageNo]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageNo]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageNo]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageNo]] != null)
                         {
-                            string strPageNo = Convert.ToString(element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageNo]]);
+                            string strPageNo = Convert.ToString(element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageNo]]);
                             if(strPageNo != null){
                                 content.PageNoUnparsed = strPageNo.Trim();
                                 content.PageNo = parseIntegerList(strPageNo.Trim());
@@ -149,9 +149,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         //permission
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Permission]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Permission]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Permission]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Permission]] != null)
                         {
-                            string strPermission = Convert.ToString(element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Permission]]);
+                            string strPermission = Convert.ToString(element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Permission]]);
                             if (!string.IsNullOrEmpty(strPermission))
                             {
                                 content.Permission = Convert.ToInt32(strPermission.Trim());
@@ -159,9 +159,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         //section
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Section]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Section]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Section]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Section]] != null)
                         {
-                            string strSection = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Section]];
+                            string strSection = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Section]];
                             if (!string.IsNullOrEmpty(strSection))
                             {
                                 content.Section = strSection.Trim();
@@ -169,9 +169,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
                    
                         // term
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Term]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Term]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Term]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Term]] != null)
                         {
-                            string strTerm = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Term]];
+                            string strTerm = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Term]];
                             if (strTerm != null)
                             {
                                 content.Term = strTerm.Trim();
@@ -179,9 +179,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         // title
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Title]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Title]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Title]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Title]] != null)
                         {
-                            string strTitle = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Title]];
+                            string strTitle = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Title]];
                             if (!string.IsNullOrEmpty(strTitle))
                             {
                                 content.Title = strTitle.Trim();
@@ -189,9 +189,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         // uuid
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Uuid]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Uuid]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Uuid]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Uuid]] != null)
                         {
-                            string strUuid = Convert.ToString(element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Uuid]]);
+                            string strUuid = Convert.ToString(element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Uuid]]);
                             if (!string.IsNullOrEmpty(strUuid))
                             {
                                 content.Uuid = strUuid.Trim();
@@ -199,9 +199,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         // pageOnly
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageOnly]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageOnly]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageOnly]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageOnly]] != null)
                         {
-                            string strPageOnly = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageOnly]];
+                            string strPageOnly = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.PageOnly]];
                             if (!string.IsNullOrEmpty(strPageOnly))
                             {
                                 content.PageOnly = strPageOnly.Trim();
@@ -209,9 +209,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         // word
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Word]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Word]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Word]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Word]] != null)
                         {
-                            string strWord = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Word]];
+                            string strWord = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Word]];
                             if (!string.IsNullOrEmpty(strWord))
                             {
                                 content.Word = strWord.Trim();
@@ -219,9 +219,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
                  
                         // linksToPage
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinksToPage]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinksToPage]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinksToPage]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinksToPage]] != null)
                         {
-                            string strLinksToPage = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinksToPage]];
+                            string strLinksToPage = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinksToPage]];
                             if (!string.IsNullOrEmpty(strLinksToPage))
                             {
                                 content.LinksToPage = strLinksToPage.Trim();
@@ -229,9 +229,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         // user created
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserCreated]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserCreated]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserCreated]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserCreated]] != null)
                         {
-                            string strUserCreated = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserCreated]];
+                            string strUserCreated = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserCreated]];
                             if (!string.IsNullOrEmpty(strUserCreated))
                             {
                                 content.UserCreated = strUserCreated.Trim();
@@ -239,9 +239,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         // product version
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.ProductVersion]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.ProductVersion]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.ProductVersion]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.ProductVersion]] != null)
                         {
-                            string strProductVersion = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.ProductVersion]];
+                            string strProductVersion = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.ProductVersion]];
                             if (!string.IsNullOrEmpty(strProductVersion))
                             {
                                 content.ProductVersion = Convert.ToInt32(strProductVersion.Trim());
@@ -249,9 +249,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         // userDefined
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserDefined]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserDefined]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserDefined]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserDefined]] != null)
                         {
-                            string strUserDefined = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserDefined]];
+                            string strUserDefined = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.UserDefined]];
                             if (!string.IsNullOrEmpty(strUserDefined))
                             {
                                 content.UserDefined = strUserDefined.Trim();
@@ -262,9 +262,9 @@ namespace Evvezo.ContentDelivery.Processing
                         prepareLinkAttribute(element, content);
 
                         // asset path
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.AssetPath]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.AssetPath]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.AssetPath]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.AssetPath]] != null)
                         {
-                            string strAssetPath = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.AssetPath]];
+                            string strAssetPath = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.AssetPath]];
                             if (!string.IsNullOrEmpty(strAssetPath))
                             {
                                 content.AssetPath = strAssetPath.Trim();
@@ -272,27 +272,27 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         // width
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Width]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Width]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Width]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Width]] != null)
                         {
-                            content.Width = Convert.ToDouble(element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Width]]);
+                            content.Width = Convert.ToDouble(element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Width]]);
                         }
                         // height
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Height]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Height]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Height]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Height]] != null)
                         {
-                            content.Height = Convert.ToDouble(element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Height]]);
+                            content.Height = Convert.ToDouble(element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Height]]);
                         }
 
                         // pronunciation
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Pronunciation]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Pronunciation]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Pronunciation]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Pronunciation]] != null)
                         {
-                            string strPronunciation = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Pronunciation]];
+                            string strPronunciation = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Pronunciation]];
                             if (!string.IsNullOrEmpty(strPronunciation))
                             {
                                 content.Pronunciation = strPronunciation.Trim();
                             }
                         }
 
-                        if (Evvezo.ContentDelivery.Misc.SmartLinkType.Image.Equals(content.SmartLinkType))
+                        if (Misc.SmartLinkType.Image.Equals(content.SmartLinkType))
                         {
                             if (!String.IsNullOrEmpty(content.AssetPath))
                             {
@@ -302,9 +302,9 @@ namespace Evvezo.ContentDelivery.Processing
                         }
 
                         // link indicator
-                        if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkIndicator]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkIndicator]] != null)
+                        if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkIndicator]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkIndicator]] != null)
                         {
-                            string strLinkIndicator = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkIndicator]];
+                            string strLinkIndicator = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.LinkIndicator]];
                             if (!string.IsNullOrEmpty(strLinkIndicator))
                             {
                                 content.LinkIndicatorPath = strLinkIndicator.Trim();
@@ -419,15 +419,15 @@ namespace Evvezo.ContentDelivery.Processing
             string strURL = null;
 
             // link
-            if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Link]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Link]] != null)
+            if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Link]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Link]] != null)
             {
-                strLink = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Link]];
+                strLink = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Link]];
             }
 
             // url
-            if (element.ContainsKey(Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.URL]) && element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.URL]] != null)
+            if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.URL]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.URL]] != null)
             {
-                strURL = (string)element[Evvezo.ContentDelivery.Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.URL]];
+                strURL = (string)element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.URL]];
             }
 
             //  url is used only when no link is given

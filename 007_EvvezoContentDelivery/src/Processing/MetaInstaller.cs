@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using AppResources.Localized;
 using Evvezo.ContentDelivery.Model;
 using Evvezo.ContentDelivery.Ootbe;
-using Evvezo.ContentDelivery.Misc;
+using Misc;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.BookReader;
 using Newtonsoft.Json;
@@ -114,10 +114,10 @@ namespace Evvezo.ContentDelivery.Processing
 			var metaReader = new BookMetaDataReader(jsonString);
 
 			string thumbnailDir = Path.Combine(_destinationLocation, "thumbnails");
-			// This assumes the book folder path contains \Books\; if it does not, IndexOf returns
-			// -1 and Substring throws. Only the part from \Books\ onward is stored, which keeps
+			// This assumes the book folder path contains a Books folder; if it does not, IndexOf
+			// returns -1 and Substring throws. Only the part from it onward is stored, which keeps
 			// the path relative to the storage root.
-			int index = thumbnailDir.IndexOf(@"\Books\", StringComparison.OrdinalIgnoreCase);
+			int index = thumbnailDir.IndexOf(Path.DirectorySeparatorChar + "Books" + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
 			string thumbnailDirPart = thumbnailDir.Substring(index);
 			ContentManagerStore cms = ContentManagerStore.Instance;
 
@@ -291,9 +291,10 @@ namespace Evvezo.ContentDelivery.Processing
 			var notificationData = new
 			{
 				user_id = DeviceUtils.UserId,
-				email_id = DeviceUtils.GetValue("UserEmailKey"),
+				email = DeviceUtils.GetValue("UserEmailKey"),
 				collectionOrShelf = Strings.PDFViewerPage_LoadTopBar_My_Content,
-				prod_id = _prodId,
+				productId = _prodId,
+				productVersion = 1,
 				books_coming_from_oob = 1
 			};
 			// The anonymous object is round-tripped through JSON to give a dynamic JObject that

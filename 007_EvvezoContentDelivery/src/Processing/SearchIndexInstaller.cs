@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
-using Evvezo.ContentDelivery.Misc;
+using Misc;
 using Evvezo.ContentDelivery.Model;
 using Evvezo.ContentDelivery.Ootbe;
 

@@ -1,10 +1,8 @@
-using Evvezo.ContentDelivery.Misc;
-using Evvezo.ContentDelivery.Misc.Windows7;
-using Newtonsoft.Json;
+using Misc;
+using Misc.Windows7;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Net.NetworkInformation;
 
 namespace Evvezo.ContentDelivery.Registration
 {
@@ -95,8 +93,8 @@ namespace Evvezo.ContentDelivery.Registration
             }
             catch (Exception e)
             {
-                Evvezo.ContentDelivery.Misc.ToastHelper.DisplayTextToastWithHeaderAndBody(AppResources.Localized.Strings.ErrorTitle_Huston, AppResources.Localized.Strings.ErrorMessage_SomethingIsUp);
-                Evvezo.ContentDelivery.Misc.LoggerFactory.Logger.LogError(e.Message);
+                Misc.ToastHelper.DisplayTextToastWithHeaderAndBody(AppResources.Localized.Strings.ErrorTitle_Huston, AppResources.Localized.Strings.ErrorMessage_SomethingIsUp);
+                Misc.LoggerFactory.Logger.LogError(e.Message);
             }
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Evvezo.ContentDelivery.Misc;
+using Misc;
 using Newtonsoft.Json;
 
 namespace Evvezo.ContentDelivery.Registration

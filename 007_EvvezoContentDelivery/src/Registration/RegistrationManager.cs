@@ -1,25 +1,19 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics.Tracing;
-using System.Dynamic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Web;
 using System.Windows;
-using System.Windows.Media.Animation;
 using Evvezo.ContentDelivery.Helpers;
 using Evvezo.ContentDelivery.Oath;
 using Evvezo.DataAccess;
-using Evvezo.Misc;
-using Evvezo.Misc.Windows7;
+using Misc;
+using Misc.Windows7;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using AppResources;
 
 

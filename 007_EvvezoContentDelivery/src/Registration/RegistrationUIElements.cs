@@ -1,7 +1,4 @@
-using System.Diagnostics.CodeAnalysis;
 using System;
-using Evvezo.ContentDelivery;
-using System.Windows;
 
 namespace Evvezo.ContentDelivery.Registration
 {

@@ -1,6 +1,6 @@
 using Evvezo.ContentDelivery.Registration;
-using Evvezo.Misc;
-using Evvezo.Misc.Windows7;
+using Misc;
+using Misc.Windows7;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

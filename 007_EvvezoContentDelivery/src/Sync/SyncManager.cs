@@ -1,16 +1,15 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Dataflow;
 using System.Collections.Specialized;
 using Evvezo.ContentDelivery.Sync.Pull;
 using Evvezo.ContentDelivery.Sync.Push;
-using Evvezo.Misc;
-using Evvezo.DataViewModel;
-using Evvezo.Misc.Enumerations;
+using Misc;
+using DataViewModel;
+using static Misc.Enumerations;
 
 namespace Evvezo.ContentDelivery.Sync
 {

@@ -353,8 +353,8 @@ namespace Evvezo.ContentDelivery.Sync
         /// </summary>
         private static string GetStartAndEndPosition(dynamic startPosition)
         {
-            string left_start = startPosition.textSpanIndex;
-            string right_start = startPosition.textTokenIndex;
+            string left_start = startPosition.textTokenIndex;
+            string right_start = startPosition.textSpanIndex;
             var highlightPosition = new
             {
                 textTokenIndex = string.IsNullOrEmpty(left_start) ? 0 : Convert.ToInt32(left_start),
@@ -504,7 +504,7 @@ namespace Evvezo.ContentDelivery.Sync
                 // Links whose property lookup returns null get no dictionary entry.
                 if (mediaLinkProperties != null)
                 {
-                    mediaLinkPropertyDict.Add(mLink.Id, mediaLinkProperties as List<Evvezo.DataAccess.BookReader.MediaLinkPropertiesDAO>);
+                    mediaLinkPropertyDict.Add(mLink.Id, mediaLinkProperties.ToList());
                 }
             }
 

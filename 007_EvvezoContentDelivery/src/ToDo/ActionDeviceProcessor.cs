@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 using Evvezo.ContentDelivery.ToDo.Handlers;
 using Misc;
-using Misc.Enumerations;
+using static Misc.Enumerations;
 
 namespace Evvezo.ContentDelivery.ToDo
 {

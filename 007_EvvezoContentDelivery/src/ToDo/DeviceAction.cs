@@ -5,7 +5,7 @@ using System.Text;
 using System.Xml.Linq;
 using Newtonsoft.Json;
 using Misc;
-using Misc.Enumerations;
+using static Misc.Enumerations;
 
 namespace Evvezo.ContentDelivery.ToDo
 {
@@ -24,6 +24,18 @@ namespace Evvezo.ContentDelivery.ToDo
         private long modifiedTs;
 
         public long Id { get; set; }
+
+        /// <summary>
+        /// The local device_action row of an action read back from the database; Id may take the
+        /// server's id once the action is uploaded.
+        /// </summary>
+        public int RowId { get; set; }
+
+        public long CreatedTs
+        {
+            get { return createdTs; }
+            set { createdTs = value; }
+        }
 
         public string PayloadJson
         {

@@ -27,7 +27,9 @@ namespace Evvezo.ContentDelivery.ToDo
                                 Priority = x.Priority,
                                 ServiceType = (DeviceAction.ServiceTypeEnum) int.Parse(x.Service),
                                 PayloadJson = x.Payload,
-                                Id = x.Id
+                                Id = x.Id,
+                                RowId = x.Id,
+                                CreatedTs = x.Created_ts
                             }).ToList();
             return actions;
         }
@@ -59,10 +61,10 @@ namespace Evvezo.ContentDelivery.ToDo
             // DateTimeUtils helper in SaveAction.
             var modifiedSeconds = (long) new TimeSpan(DateTime.Now.Ticks - new DateTime(1970, 1, 1).Ticks).TotalSeconds;
             var updateStatus = TodoClientStore.Instance.GetDataStore()
-                .ExecuteStatementInTransaction(() => TodoClientStore.Instance.UpdateDeviceActionDAO(isSent,
+                .ExecuteStatementInTransaction(() => TodoClientStore.Instance.UpdateDeviceActionDAO((int)deviceAction.Id,
                     ((int) deviceAction.ServiceType).ToString(), deviceAction.PayloadJson,
-                    (int) deviceAction.Status, (int) deviceAction.ActionType, deviceAction.DeviceId, 0, 0, 0, 0,
-                    modifiedSeconds, (int)deviceAction.Id) > 0);
+                    (int) deviceAction.Status, (int) deviceAction.ActionType, deviceAction.DeviceId, isSent, 0, deviceAction.Priority, deviceAction.CreatedTs,
+                    modifiedSeconds, deviceAction.RowId) > 0);
             return updateStatus;
         }
 

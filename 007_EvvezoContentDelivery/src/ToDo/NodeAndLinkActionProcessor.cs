@@ -1,7 +1,6 @@
 using System;
-using Evvezo.ContentDelivery.Misc;
+using Misc;
 using Evvezo.DataAccess;
-using Evvezo.DataAccess.ContentManager;
 using NativeReader;
 
 namespace Evvezo.ContentDelivery.ToDo

@@ -13,6 +13,13 @@ namespace Evvezo.ContentDelivery.ToDo
         //Drm arm related
         DrmInitialization,
         DrmInitializationFailed,
-        DrmLicenseDownloadFailed
+        DrmLicenseDownloadFailed,
+
+        //Book status changes the library shows
+        Revoked,
+        ExtensionFailed,
+        Updated,
+        Reassigned,
+        DownloadBookForceUpdate
     }
 }

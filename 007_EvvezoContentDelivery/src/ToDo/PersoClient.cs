@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
-using Evvezo.ContentDelivery.Misc;
-using Evvezo.ContentDelivery.Misc.Windows7;
+using Misc;
+using Misc.Windows7;
 using Evvezo.ContentDelivery.Registration;
 
 namespace Evvezo.ContentDelivery.ToDo

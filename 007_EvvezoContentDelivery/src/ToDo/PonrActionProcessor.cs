@@ -1,6 +1,6 @@
 using System;
 using NativeReader;
-using Evvezo.ContentDelivery.Misc;
+using Misc;
 
 namespace Evvezo.ContentDelivery.ToDo
 {

@@ -1,23 +1,19 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Linq;
 using Evvezo.ContentDelivery.Registration;
-using Evvezo.Serialization;
-using Evvezo.Utils;
 using Evvezo.ContentDelivery.Download;
-using Evvezo.ContentDelivery.Misc;
+using Misc;
 using System.Text;
 using AppResources;
 using System;
 using DataViewModel;
-using Evvezo.ContentDelivery.Services;
-using Evvezo.ContentDelivery.Misc.Windows7;
+using Misc.Windows7;
 using Newtonsoft.Json;
 
 namespace Evvezo.ContentDelivery.ToDo
@@ -288,7 +284,7 @@ namespace Evvezo.ContentDelivery.ToDo
                                 // Error code "412" on a tap action means the book has no licences
                                 // left; the user is warned through BookUpdatedEvent instead of the
                                 // error being logged.
-                                if (action.Payload.action == "tap" && string.Equals("412", deviceAction.ErrorCode))
+                                if (action.Payload.operation == "tap" && string.Equals("412", deviceAction.ErrorCode))
                                 {
                                     OnBookUpdatedEvent(new BookNotificationArgs(bookName, NotificationType.NoMoreLincencesAvailable));
                                 }
@@ -297,7 +293,7 @@ namespace Evvezo.ContentDelivery.ToDo
                                     LoggerFactory.Logger.LogError("Received a FAILED response for this action: " + action.ToAckXml() + ", response=" + deviceAction.ToAckXml());
                                 }
                             }
-                            else if (action.Payload.action == "tap" &&
+                            else if (action.Payload.operation == "tap" &&
                                      string.IsNullOrEmpty(CommonSettings.Instance.GetAppDataSettingsValue("FirstTappedBook").ToString()))
                             {
                                 // Only stored while the setting is still empty, so it keeps the

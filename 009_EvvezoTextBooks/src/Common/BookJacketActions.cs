@@ -2,8 +2,8 @@ using Evvezo.Analytics;
 using Evvezo.Content.ViewModel;
 using Evvezo.ContentDelivery.ToDo;
 using Evvezo.DataAccess;
-using Evvezo.TextBooks.DataViewModel;
-using Evvezo.TextBooks.Misc;
+using DataViewModel;
+using Misc;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
@@ -84,7 +84,7 @@ namespace Evvezo.TextBooks.Common
                 ContentManagerStore.Instance.UpdateContentDAOByProductID(book.ProductId, "status", BookState.Downloading.GetStringValue());
                 BookReaderStore.Instance.UpdateContentDAOByProductID(book.ProductId, "status", BookState.Downloading.GetStringValue());
 
-                AppDataViewModel.Instance.UpdateBook(book);
+                AppDataViewModel.Instance.UpdateBook(book, 0);
             }
 
         }
@@ -99,7 +99,7 @@ namespace Evvezo.TextBooks.Common
                 ContentManagerStore.Instance.UpdateContentDAOByProductID(book.ProductId, "status", BookState.Paused.GetStringValue());
                 BookReaderStore.Instance.UpdateContentDAOByProductID(book.ProductId, "status", BookState.Paused.GetStringValue());
 
-                AppDataViewModel.Instance.UpdateBook(book);
+                AppDataViewModel.Instance.UpdateBook(book, 0);
             }
         }
 

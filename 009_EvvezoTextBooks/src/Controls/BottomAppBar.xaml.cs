@@ -1,5 +1,5 @@
-using Evvezo.TextBooks.DataViewModel;
-using Evvezo.TextBooks.DataViewModel.Model;
+using DataViewModel;
+using DataViewModel.Model;
 using Evvezo.TextBooks.Helpers;
 using System;
 using System.Collections.Generic;
@@ -13,8 +13,8 @@ using System.Windows.Controls;
 using Evvezo.TextBooks.Controls.DragAndDropManager;
 using Evvezo.TextBooks.Common;
 using Evvezo.TextBooks.Drm;
-using Evvezo.TextBooks.Misc;
-using Evvezo.TextBooks.Analytics;
+using Misc;
+using Evvezo.Analytics;
 using Evvezo.DataAccess.BookReader;
 
 namespace Evvezo.TextBooks.Controls
@@ -631,7 +631,11 @@ namespace Evvezo.TextBooks.Controls
             AppDataViewModel.Instance.UpdateLastOpenedTS(book, book.Group);
 
             var navData = new BookReaderNavigationData(book) { KeepView = true };
-            new DrmCheckAllowOpenReader(book.ProductId).HandleOpeningReader(() => NavigationController.Instance.NavigateToBookContext(PageType.BookReader, navData).Result);
+            new DrmCheckAllowOpenReader(book.ProductId).HandleOpeningReader(() =>
+            {
+                NavigationController.Instance.NavigateToBookContext(PageType.BookReader, navData);
+                return true;
+            });
         }
 
         private void SettingsClicked(object sender, RoutedEventArgs e)

@@ -6,7 +6,6 @@ using Evvezo.TextBooks.Controls;
 using Evvezo.TextBooks.Reader.SmartLinks;
 using Evvezo.TextBooks.WebViewer;
 using Misc;
-using NativeReader;
 using Newtonsoft.Json;
 using System;
 using System.Collections.ObjectModel;
@@ -16,6 +15,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
+using Highlight = NativeReader.Highlight;
 
 namespace Evvezo.TextBooks.Controls
 {
@@ -124,7 +124,7 @@ namespace Evvezo.TextBooks.Controls
 
                 // Assumes a non-null value because its highlightType is read at once. The define
                 // button stays disabled until GetTerm has loaded at least one definition.
-                this.SelectedColor = HighlightColorModel.GetColorForType(_highlight.highlightType);
+                this.SelectedColor = HighlightColorModel.GetColorForType((DataViewModel.HighlightType)_highlight.highlightType);
 
                 btnDefineTerm.IsEnabled = false;
                 GetTerm();

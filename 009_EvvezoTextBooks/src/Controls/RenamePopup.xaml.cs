@@ -1,4 +1,4 @@
-using Evvezo.TextBooks.DataViewModel;
+using DataViewModel;
 using System;
 using System.ComponentModel;
 using System.Windows;

@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
-using AppResources;
+using Localized = AppResources.Localized;
 
 namespace Evvezo.TextBooks.Controls
 {

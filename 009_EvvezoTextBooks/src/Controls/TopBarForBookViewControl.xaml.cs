@@ -3,11 +3,11 @@ using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using Common.Model;
+using Evvezo.TextBooks.Common.Model;
 using Evvezo.TextBooks.Common;
 using Evvezo.TextBooks.Helpers;
 using Evvezo.TextBooks.Reader;
-using AppResources;
+using Localized = AppResources.Localized;
 
 namespace Evvezo.TextBooks.Controls
 {

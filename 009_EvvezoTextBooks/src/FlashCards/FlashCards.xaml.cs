@@ -20,6 +20,7 @@ using DataViewModel;
 using DataViewModel.Model;
 using Evvezo.Analytics;
 using Evvezo.DataAccess.BookReader;
+using Evvezo.TextBooks.Common.Model;
 using Evvezo.TextBooks.Controls;
 using Evvezo.TextBooks.Drm;
 using Evvezo.TextBooks.FlashCards;
@@ -359,7 +360,7 @@ namespace Evvezo.TextBooks.FlashCards
                 string script = response.Response;
                 script = script.Replace("\r", "");
                 script = script.Replace("\n", "");
-                var javascript = response.Callback + "('" + EscapeJsString(script) + "');";
+                var javascript = response.Callback + "('" + JavacriptBridge.EscapeJsString(script) + "');";
                 web_view.ExecuteScript(javascript);
             } catch (Exception ex) {
                 LoggerFactory.Logger.LogError(ex.Message);
@@ -367,26 +368,6 @@ namespace Evvezo.TextBooks.FlashCards
         } };
         static readonly JavacriptBridge Bridge = new JavacriptBridge();
 
-        private static string EscapeJsString(string value)
-        {
-            var sb = new StringBuilder(value.Length);
-            foreach (var c in value)
-            {
-                switch (c)
-                {
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\'': sb.Append("\\'"); break;
-                    case '"': sb.Append("\\\""); break;
-                    case '\u2028': sb.Append("\\u2028"); break;
-                    case '\u2029': sb.Append("\\u2029"); break;
-                    default:
-                        if (c < 0x20) sb.AppendFormat("\\u{0:x4}", (int)c);
-                        else sb.Append(c);
-                        break;
-                }
-            }
-            return sb.ToString();
-        }
         /// <summary>
         /// This is static so the flag lasts as long as the static bridge object and the
         /// process-wide CEF registration, not a single page instance.

@@ -1,10 +1,11 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Text;
 using Evvezo.Analytics;
 using Evvezo.Content.ViewModel;
 using Evvezo.DataAccess.BookReader;
-using Evvezo.TextBooks.FlashCards.DataViewModel;
+using DataViewModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -118,6 +119,27 @@ namespace Evvezo.TextBooks.FlashCards
             // The same chapterId is parsed with Convert.ToInt32, so non-numeric text throws here
             // even after the lookup above.
             return DataSource.GetGlossaryTermsForChapter(Convert.ToInt32(chapterId));
+        }
+
+        internal static string EscapeJsString(string value)
+        {
+            var sb = new StringBuilder(value.Length);
+            foreach (var c in value)
+            {
+                switch (c)
+                {
+                    case '\\': sb.Append("\\\\"); break;
+                    case '\'': sb.Append("\\'"); break;
+                    case '"': sb.Append("\\\""); break;
+                    case '\u2028': sb.Append("\\u2028"); break;
+                    case '\u2029': sb.Append("\\u2029"); break;
+                    default:
+                        if (c < 0x20) sb.AppendFormat("\\u{0:x4}", (int)c);
+                        else sb.Append(c);
+                        break;
+                }
+            }
+            return sb.ToString();
         }
 
         private string DoGetChapters()

@@ -5,8 +5,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Navigation;
 using Evvezo.DataAccess.BookReader;
-using Evvezo.TextBooks.DataViewModel;
-using Evvezo.TextBooks.DataViewModel.Model;
+using DataViewModel;
+using DataViewModel.Model;
 
 namespace Evvezo.TextBooks.Helpers
 {
@@ -113,7 +113,7 @@ namespace Evvezo.TextBooks.Helpers
                                                                             {
                                                                                 {PageType.BookReader, "/Reader/PDFViewerPage.xaml"},
                                                                                 {PageType.WebViewer, "/WebViewer/WebViewerPage.xaml"},
-                                                                                {PageType.MainPage, "MainPage.xaml"},
+                                                                                {PageType.MainPage, "/View/HubPage.xaml"},
                                                                                 {PageType.Flashcards, "/FlashCards/FlashCards.xaml"},
                                                                                 {PageType.Journal, "/Journal/JournalViewer.xaml"},
                                                                                 {PageType.SearchResults, "/View/SearchResultsPage.xaml"},

@@ -8,14 +8,9 @@ using System.Threading.Tasks;
 using Evvezo.ContentDelivery.Sync;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.BookReader;
-using Evvezo.TextBooks.DataViewModel.Model;
-using Evvezo.TextBooks.Misc;
-using Evvezo.TextBooks.Misc.Navigation;
-using Evvezo.TextBooks.MupUI.Controls;
+using DataViewModel.Model;
 using AppResources.Localized;
 using Misc;
-using Evvezo.Storage.DataAccess;
-using Misc.Interactions;
 
 namespace Evvezo.TextBooks.Reader
 {
@@ -130,7 +125,7 @@ namespace Evvezo.TextBooks.Reader
 
         public void SetCurrentPageBookmark()
         {
-            var content_markup_id = BookReaderStore.Instance.SelectContentMarkupIdWithStatusAndUserId(ContentMarkupType.Bookmark, m_store.ProductId, m_currentPageNumber, ContentMarkupStatus.Published, CurrentUserId);
+            var content_markup_id = BookReaderStore.Instance.SelectContentMarkupIdWithStatusAndUserId((int)ContentMarkupType.Bookmark, m_store.ProductId, m_currentPageNumber, (int)ContentMarkupStatus.Published, CurrentUserId);
             // Matches on content markup id, so only a published bookmark of the viewing user
             // counts as the current page's bookmark.
             CurrentPageBookmark = Bookmarks.FirstOrDefault(p => p.Content_markup_id == content_markup_id);
@@ -176,7 +171,7 @@ namespace Evvezo.TextBooks.Reader
 
         public async void AddBookmarkToDB()
         {
-            var bookmarkId = BookReaderStore.Instance.SelectContentMarkupId(ContentMarkupType.Bookmark, m_store.ProductId, m_currentPageNumber, CurrentUserId);
+            var bookmarkId = BookReaderStore.Instance.SelectContentMarkupId((int)ContentMarkupType.Bookmark, m_store.ProductId, m_currentPageNumber, CurrentUserId);
             // An id of zero or less means the page has no markup of any status. Otherwise an
             // earlier removed markup is revived instead of inserting a duplicate.
             if (bookmarkId <= 0)
@@ -191,12 +186,12 @@ namespace Evvezo.TextBooks.Reader
                     m_store.GetPageLabelForAbsPage(m_currentPageNumber));
                 var newMarkup = new ContentMarkupDAO();
                 newMarkup.Content_id = m_store.ContentId;
-                newMarkup.Content_markup_type_id = ContentMarkupType.Bookmark;
+                newMarkup.Content_markup_type_id = (int)ContentMarkupType.Bookmark;
                 newMarkup.Absolute_page_number = m_currentPageNumber;
                 newMarkup.Product_id = m_store.ProductId;
                 newMarkup.Product_version = 1;
                 newMarkup.Version = 0;
-                newMarkup.Status = ContentMarkupStatus.Published;
+                newMarkup.Status = (int)ContentMarkupStatus.Published;
                 newMarkup.UserId = DeviceUtils.UserId;
                 int insertedBookmarkId = CustomDataStore.Instance.InsertBookmarkIntoDataBase(newBookmark, newMarkup);
                 if (insertedBookmarkId > 0)
@@ -205,7 +200,7 @@ namespace Evvezo.TextBooks.Reader
             else
             {
                 //update bookmark
-                BookReaderStore.Instance.UpdateContentMarkupDAO(bookmarkId, "status", ContentMarkupStatus.Published);
+                BookReaderStore.Instance.UpdateContentMarkupDAO(bookmarkId, "status", (int)ContentMarkupStatus.Published);
                 var existingMarkup = CustomDataStore.Instance.LoadContentMarkupDAOByID(bookmarkId);
                 // Drops the queued sync entry for this entity first, so only one pending entry per
                 // bookmark reaches the cloud.
@@ -257,13 +252,13 @@ namespace Evvezo.TextBooks.Reader
 
         private bool DeleteBookmark(BookmarkDAO bookmark)
         {
-            var contentMarkupId = BookReaderStore.Instance.SelectContentMarkupIdWithStatus(ContentMarkupType.Bookmark, m_store.ProductId, m_currentPageNumber, ContentMarkupStatus.Published);
+            var contentMarkupId = BookReaderStore.Instance.SelectContentMarkupIdWithStatus((int)ContentMarkupType.Bookmark, m_store.ProductId, m_currentPageNumber, (int)ContentMarkupStatus.Published);
 
             if (contentMarkupId > 0)
             {
                 // This is a soft delete. The row stays with status Removed so that AddBookmarkToDB
                 // can republish it.
-                BookReaderStore.Instance.UpdateContentMarkupDAO(contentMarkupId, "status", ContentMarkupStatus.Removed);
+                BookReaderStore.Instance.UpdateContentMarkupDAO(contentMarkupId, "status", (int)ContentMarkupStatus.Removed);
                 var contentMarkup = CustomDataStore.Instance.LoadContentMarkupDAOByID(contentMarkupId);
                 CustomDataStore.Instance.DeleteInitiatedSyncUgcToCloud(TodoClientStore.Instance.GetDataStore(), contentMarkup.Entity_guid);
                 StoreInUgcToCloud(contentMarkupId);
@@ -275,7 +270,7 @@ namespace Evvezo.TextBooks.Reader
 
         public void RefreshBookmarks()
         {
-            var content_markup_ids = BookReaderStore.Instance.SelectContentMarkupIdsByProductId(ContentMarkupType.Bookmark, m_store.ProductId, CurrentUserId);
+            var content_markup_ids = BookReaderStore.Instance.SelectContentMarkupIdsByProductId((int)ContentMarkupType.Bookmark, m_store.ProductId, CurrentUserId);
 
             if (content_markup_ids.Count > 0)
                 Bookmarks = CustomDataStore.Instance.LoadBookmarkDAOsByContentMarkupIds(BookReaderStore.Instance.GetDataStore(), content_markup_ids);

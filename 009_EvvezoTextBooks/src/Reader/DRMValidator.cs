@@ -1,13 +1,8 @@
 using AppResources.Localized;
 using DataViewModel.Model;
-using Evvezo.ContentDelivery.Entitlement;
-using Evvezo.Loggers.ViewModel.Entities;
-using Evvezo.TextBooks.Business;
 using Evvezo.TextBooks.Helpers;
-using Evvezo.TextBooks.ViewModel;
 using Misc;
 using NativeReader;
-using PdfDocumentReader.Book;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
@@ -18,7 +13,12 @@ using Point = System.Windows.Point;
 
 namespace Evvezo.TextBooks.Reader
 {
-    internal class DRMValidator
+    /// <summary>
+    /// The licence check before a page is shown. Pages given to and returned by it count from 1,
+    /// as the book's page labels and the engine's first page of no return do; the current-page
+    /// function gives the reader's zero-based page.
+    /// </summary>
+    public class DRMValidator
     {
         private readonly Func<BookInstance> _bookInstance;
         private readonly Func<int> _currentPageExtractor;
@@ -27,6 +27,14 @@ namespace Evvezo.TextBooks.Reader
         {
             _bookInstance = bookInstance;
             _currentPageExtractor = currentPageExtractor;
+        }
+
+        /// <summary>
+        /// The page the reader is on, one-based like the requested page.
+        /// </summary>
+        private int CurrentPageNo()
+        {
+            return _currentPageExtractor() + 1;
         }
 
         public class DrmCheckExit
@@ -56,7 +64,7 @@ namespace Evvezo.TextBooks.Reader
             var message = isTimeReset ? Strings.Evsanor_Message_Internet_Time : Strings.Evsanor_Message_Internet;
             await ((MainWindow)Application.Current.As<ApplicationShell>().MainWindow).DisplayConfirmation(Strings.Evsanor_Title, String.Format(message, days), Strings.ConfirmationPopup_OK, () => { });
             NavigationController.Instance.GoBack();
-            return new DrmCheckExit(_currentPageExtractor(),  true);
+            return new DrmCheckExit(CurrentPageNo(),  true);
         }
 
         public async Task<DrmCheckExit> CheckLicenseNextPage(int requestedPageNo)
@@ -110,7 +118,7 @@ namespace Evvezo.TextBooks.Reader
             {
                 LoggerFactory.Logger.LogError(e);
             }
-            return new DrmCheckExit(_currentPageExtractor(), false);
+            return new DrmCheckExit(CurrentPageNo(), false);
         }
 
         private static double GetDaysSinceTransactionOccured(DrmAttributes drmAttr)
@@ -150,7 +158,7 @@ namespace Evvezo.TextBooks.Reader
             {
                 LoggerFactory.Logger.LogError(e);
             }
-            return new DrmCheckExit(_currentPageExtractor(), false);
+            return new DrmCheckExit(CurrentPageNo(), false);
         }
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification="has cohesion. refractoring not necessary atm")]
         private async Task<DrmCheckExit> PonrOnBoughtBook(int requestedPageNo, int beforePONR)
@@ -176,7 +184,7 @@ namespace Evvezo.TextBooks.Reader
                                 else
                                 {
                                     LoggerFactory.Logger.LogError("Failed to send invalidate return to the cloud");
-                                    returnPage = _currentPageExtractor();
+                                    returnPage = CurrentPageNo();
                                     returnShouldExit = false;
                                 }
                             },
@@ -184,14 +192,14 @@ namespace Evvezo.TextBooks.Reader
                             () =>
                             {
                                 LoggerFactory.Logger.LogInfo($"The user chosed not to pass PONR for book {_bookInstance().ProductId}");
-                                if (_currentPageExtractor() > beforePONR)
+                                if (CurrentPageNo() > beforePONR)
                                 {
                                     returnPage = beforePONR;
                                     returnShouldExit = false;
                                 }
                                 else
                                 {
-                                    returnPage = _currentPageExtractor();
+                                    returnPage = CurrentPageNo();
                                     returnShouldExit = false;
                                 }
                             }
@@ -202,7 +210,7 @@ namespace Evvezo.TextBooks.Reader
             {
                 LoggerFactory.Logger.LogError(e);
             }
-            return new DrmCheckExit(_currentPageExtractor(), false);
+            return new DrmCheckExit(CurrentPageNo(), false);
         }
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "has cohesion. refractoring not necessary atm")]
         private async Task<DrmCheckExit> PonrOnRentedBook(int requestedPageNo, int beforePONR, bool isExpired, bool isInPreviewMode, bool isReturnable)
@@ -217,7 +225,7 @@ namespace Evvezo.TextBooks.Reader
                     {
                         LoggerFactory.Logger.LogDebug("PDFViewerPage.PonrOnRentedBook isE_LogDebut to CM" + _bookInstance().ProductId);
                         NavigationController.Instance.GoBack();
-                        return new DrmCheckExit(_currentPageExtractor(), true);
+                        return new DrmCheckExit(CurrentPageNo(), true);
                     }
                         
                     LoggerFactory.Logger.LogDebug("PDFViewerPage.PonrOnRentedBook isE_LogDebualog");

@@ -6,7 +6,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using Evvezo.TextBooks.Common;
-using Evvezo.TextBooks.ViewModel;
 using Misc;
 
 namespace Evvezo.TextBooks.Reader
@@ -26,6 +25,11 @@ namespace Evvezo.TextBooks.Reader
         private bool _rendered;
 
         public int PageNumber { get; set; }
+
+        /// <summary>
+        /// Height over width of the page.
+        /// </summary>
+        public double Ratio { get; set; }
 
         public WriteableBitmap PageBrush
         {

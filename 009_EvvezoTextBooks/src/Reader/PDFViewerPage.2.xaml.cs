@@ -13,53 +13,17 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Evvezo.Content.ViewModel;
-using Evvezo.Content.ViewModel.Database;
 using Misc;
-using Misc.Interfaces;
-using Mvvm;
 using NativeReader;
-using Evvezo.TextBooks.Workflows;
+using Evvezo.TextBooks.Common.Model;
 using Evvezo.TextBooks.Controls;
-using Evvezo.TextBooks.CustomPushPins;
 using Evvezo.TextBooks.Helpers;
-using Evvezo.TextBooks.UI;
-using Evvezo.TextBooks.UserDataObjects;
 using DataViewModel;
-using Processes.ClientData;
-using Processes.ClientData.Maps;
-using Processes.DataServices;
-using UserDataService;
-using Processes.UsageDataService;
-using ModelDataStore;
-using ModelDataStore.Stores;
-using ContentDelivery.ContentDataExport.DataModel;
-using Evvezo.TextBooks.Data;
-using ModelDataStore.DataActions;
 using DataViewModel.Model;
-using DataAccess.BookReader;
-using ContentDelivery.BookContentDataImport;
-using ImageProvider;
+using Evvezo.DataAccess.BookReader;
 using Evvezo.Analytics;
-using Evvezo.AnnotationsDataService;
-using Evvezo.AnnotationsDataModel;
-using Evvezo.ContentDelivery;
-using Evvezo.ContentDelivery.Shared.Extensions.UserData;
 using Evvezo.ContentDelivery.Sync;
-using Evvezo.ContentDelivery.Workflows.SharedWorkflows;
-using Evvezo.TextBooks.Annotations;
-using Evvezo.TextBooks.BarPanels;
-using Evvezo.TextBooks.Thumbnails;
 using Evvezo.TextBooks.Reader.VideoPlayer;
-using Evvezo.Analytics.EventArgs;
-using Evvezo.Analytics.Model;
-using ContentDelivery.CourseTransferable;
-using DataViewModel.Search;
-using Evvezo.Licensing.Drm;
-using Evvezo.TextBooks.Reader.IntelligenceMap;
-using ModelDataStore.Models;
-using Evvezo.TextBooks.Annotations.Immutable;
-using Evvezo.ClientAppModel.DataModel;
-using DataServices.Logic.Sync.Push;
 using System.Windows.Automation;
 
 
@@ -70,7 +34,7 @@ namespace Evvezo.TextBooks.Reader
 	/// <summary>
 	/// Interaction logic for PDFViewerPage.xaml
 	/// </summary>
-	public partial class PDFViewerPage : Page, INotifyPropertyChanged
+	public partial class PDFViewerPage : System.Windows.Controls.Page, INotifyPropertyChanged
 	{
 		private BookPageBottomBarControl _bottomBar;
 
@@ -161,70 +125,30 @@ namespace Evvezo.TextBooks.Reader
 
 		private void MainWindow_OnMainWindowKeyDown(KeyEventArgs e)
 		{
-		    var event_ = new Event
+		    // MainWindow passes Left and Right on to the page, which turn the page.
+		    if (e.Key == Key.Left)
 		    {
-		        Type = "shortcut_key_used"
-		    };
+		        PageLeft(this);
+		    }
+		    else if (e.Key == Key.Right)
+		    {
+		        PageRight(this);
+		    }
 		    // Modifiers must match exactly. Ctrl+Alt+Shift+F12 runs this branch, but adding or
 		    // dropping a modifier does not.
-		    if (e.Key == Key.F12 && ModifierKeys == (ModifierKeys.Alt | ModifierKeys.Control | ModifierKeys.Shift))
+		    else if (e.Key == Key.F12 && Keyboard.Modifiers == (ModifierKeys.Alt | ModifierKeys.Control | ModifierKeys.Shift))
 		    {
-                // bookAccess is disposed by the using block. The page map connection is closed
-                // separately after the sync job is queued.
-                using (var bookAccess = new BookRendererDataAccess(BookModel.ProductId))
-                {
-                    var encSectionDao = bookAccess.GetEnhancedSection("Main Body");
-                    var pageMapDao = new PageMapDAO(BookModel.ProductId);
-                    pageMapDao.OpenDbConnection();
-
-                    var pageMapRow = pageMapDao.GetPageByPageNumber(_currentPage + 1);
-                    OpStatus = "Syncing..";
-                    StartIndeterminateProgress();
-                    var jar = new PushSyncJob
-                    {
-                        BID = BookModel.ProductId.ToString(),
-                        SectionId = encSectionDao.SectionId.ToString(),
-                        PageGuId = pageMapRow.PageId,
-                        SyncAnyway = true
-                    };
-                    // The sync runs in the background. The progress indicator started above is not
-                    // stopped in this method.
-                    SyncManager.Instance.RunBackgroundReaderSync(jar);
-                    pageMapDao.Close();
-                }
+                // The sync runs in the background and pushes this book's notes, highlights and
+                // bookmarks.
+                SyncManager.Instance.SyncBook(BookModel.ProductId);
             }
-            else if (e.Key == Key.F11 && ModifierKeys == (ModifierKeys.Alt | ModifierKeys.Control))
-		    {
-		        event_.Name = "force_upgrade_alt_f11";
-                OpStatus = "Upgrading...";
-                StartIndeterminateProgress();
-                AppUpgradeManager.CheckForUpgrades(true);
-            }
-            else if (e.Key == Key.F8 && ModifierKeys == (ModifierKeys.Alt | ModifierKeys.Control))
-            {
-                event_.Name = "reset_highligts_levels_alt_f8";
-                var highlights = new Highlights(BookModel.ProductId);
-                highlights.ResetHighlightsLevels(CurrentUser.Id);
-                ReloadPage();
-                ShowGuiMessage(LocalizationServices.Instance.GetLocalizationServicesString("ResetHighlightsLevelsMessage"));
-            }
-            else if (e.Key == Key.F9 && ModifierKeys == (ModifierKeys.Alt | ModifierKeys.Control))
-            {
-                event_.Name = "reset_highligts_levels_for_class_alt_f9";
-                var highlights = new Highlights(BookModel.ProductId);
-                highlights.ResetHighlightsLevelsForClass();
-                ReloadPage();
-                ShowGuiMessage(LocalizationServices.Instance.GetLocalizationServicesString("ResetHighlightsLevelsMessage"));
-            }
-            // Logged for every key press that reaches here, including ones matching no shortcut.
-            EventLogger.LogEvent(event_);
 		}
 
-        private async void Instance_SyncPullEventCompleted(object sender, Evvezo.ContentDelivery.Sync.Pull.SyncPullService.SyncPullEventEventArgs e)
+        private async void Instance_SyncPullEventCompleted(object sender, Tuple<string, HashSet<Misc.Enumerations.UgcType>> e)
 		{
-            Logger.LogDebug("PDFViewerPage got a Pull from background sync, type: {0}, valid: {1}", e.Type, e.IsValid);
-	    	// Pull results for other books, or marked invalid, are ignored.
-	    	if (e.ProductBid == BookModel.ProductId && e.IsValid)
+            Misc.LoggerFactory.Logger.LogDebug(string.Format("PDFViewerPage got a Pull from background sync, product: {0}, types: {1}", e.Item1, string.Join(",", e.Item2)));
+	    	// Pull results for other books, or that changed nothing, are ignored.
+	    	if (e.Item1 == BookModel.ProductId && e.Item2.Any())
 			{
 			    await Dispatch(RefreshUIData);
 			}
@@ -484,7 +408,7 @@ namespace Evvezo.TextBooks.Reader
                 });
                 _currentChapter = _bookInstance.GetCurrentChapter(aPageNr + 1);
                 Maybe.Do(_topBarForBookViewControl,
-                    viewControl => viewControl.UpdateChapterPageLabels());
+                    viewControl => UpdateTopBarChapterTitle(viewControl));
             }
         }
 
@@ -522,34 +446,11 @@ namespace Evvezo.TextBooks.Reader
                 {
                     _mPageProvider.CreateHighlightFromEditor();
                     _frameworkElement = null;
-
-                    // The first-time info is shown only once. Its first display stores a date in
-                    // the setting, and any non-blank value there suppresses it afterwards.
-                    var age = CommonSettings.Instance.GetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO) as string;
-                    if (_mPageProvider.IsLastHighlightInactive && _features.IsActive(Features.Highlights) &&
-                        (!_zoomedImage.IsOpen && (string.IsNullOrWhiteSpace(age))))
-                    {
-                        CommonSettings.Instance.SetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO, DateTime.UtcNow.ToLongDateString());
-                        MainWindow.Instance.SetModalBehind();
-                        _firstTimeHighlightInfo = new FirstTimeHighlightInfo();
-                        _firstTimeHighlightInfo.OnFirstTimeHighlightInfoClosed += FirstTimeHighlightInfo_OnFirstTimeHighlightInfoClosed;
-                        MainWindow.Instance.ShowModal(_firstTimeHighlightInfo);
-                    }
                 }
                 else if (_mPageProvider.AddNewHighlight(_pressPosition, e.GetPosition(this), CurrentMode))
                 {
                     _frameworkElement = null;
 
-                    var age = CommonSettings.Instance.GetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO) as string;
-                    if (_mPageProvider.IsLastHighlightInactive && _features.IsActive(Features.Highlights) &&
-                        (!_zoomedImage.IsOpen && (string.IsNullOrWhiteSpace(age))))
-                    {
-                        CommonSettings.Instance.SetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO, DateTime.UtcNow.ToLongDateString());
-                        MainWindow.Instance.SetModalBehind();
-                        _firstTimeHighlightInfo = new FirstTimeHighlightInfo();
-                        _firstTimeHighlightInfo.OnFirstTimeHighlightInfoClosed += FirstTimeHighlightInfo_OnFirstTimeHighlightInfoClosed;
-                        MainWindow.Instance.ShowModal(_firstTimeHighlightInfo);
-                    }
                 }
                 else
                 {
@@ -579,16 +480,6 @@ namespace Evvezo.TextBooks.Reader
                         && _features.IsActive(Features.Highlights))
                     {
                         leftRight = true;
-                        var age = CommonSettings.Instance.GetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO) as string;
-                        if (_mPageProvider.IsLastHighlightInactive && _features.IsActive(Features.Highlights) &&
-                            (!_zoomedImage.IsOpen && (string.IsNullOrWhiteSpace(age))))
-                        {
-                            CommonSettings.Instance.SetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO, DateTime.UtcNow.ToLongDateString());
-                            MainWindow.Instance.SetModalBehind();
-                            _firstTimeHighlightInfo = new FirstTimeHighlightInfo();
-                            _firstTimeHighlightInfo.OnFirstTimeHighlightInfoClosed += FirstTimeHighlightInfo_OnFirstTimeHighlightInfoClosed;
-                            MainWindow.Instance.ShowModal(_firstTimeHighlightInfo);
-                        }
                     }
                     else if ((swipe.FirstOrDefault(p => p.Direction == SwipeDirect.Left) != null || swipe.FirstOrDefault(p => p.Direction == SwipeDirect.Right) != null) && _swipeInfo.SwipeDirection == SwipeDirect.None)
                     {
@@ -630,21 +521,11 @@ namespace Evvezo.TextBooks.Reader
                             swipePointFrom.Y = heightImage + page.PageHeight / 3;
                             swipePointTo.X = widthImage + page.PageWidth;
                             swipePointTo.Y = heightImage + page.PageHeight / 3 * 2;
-                            Misc.LoggerFactory.Logger.LogDebug("mEBLBHelper.StartSwipeFlip {0}, {1}, {2}", swipe[0].Direction, swipePointFrom, swipePointTo);
+                            Misc.LoggerFactory.Logger.LogDebug(string.Format("mEBLBHelper.StartSwipeFlip {0}, {1}, {2}", swipe[0].Direction, swipePointFrom, swipePointTo));
                         }
                     }
                     else if (_mPageProvider.AddNewHighlight(_pressPosition, e.GetPosition(this), CurrentMode))
                     {
-                        var age = CommonSettings.Instance.GetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO) as string;
-                        if (_mPageProvider.IsLastHighlightInactive && _features.IsActive(Features.Highlights) &&
-                            (!_zoomedImage.IsOpen && (string.IsNullOrWhiteSpace(age))))
-                        {
-                            CommonSettings.Instance.SetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO, DateTime.UtcNow.ToLongDateString());
-                            MainWindow.Instance.SetModalBehind();
-                            _firstTimeHighlightInfo = new FirstTimeHighlightInfo();
-                            _firstTimeHighlightInfo.OnFirstTimeHighlightInfoClosed += FirstTimeHighlightInfo_OnFirstTimeHighlightInfoClosed;
-                            MainWindow.Instance.ShowModal(_firstTimeHighlightInfo);
-                        }
                     }
                     if (leftRight)
                     {
@@ -667,6 +548,10 @@ namespace Evvezo.TextBooks.Reader
                 }
                 else if (_frameworkElement == _rightSidebarData)
                 {
+                }
+                else if (_frameworkElement == PageSurface)
+                {
+                    ShowSmartLinksAt(e.GetPosition(PageSurface));
                 }
                 // Both references are cleared after every release, so a later release without a
                 // press takes the early return above.
@@ -700,48 +585,20 @@ namespace Evvezo.TextBooks.Reader
 			}
 		}
 
-		private async Task RenderPageRange(int range_start, int range_end)
-		{
-			// Invoke runs the block on the UI thread, whichever thread the continuation resumes
-			// on.
-			if (await _mPageProvider.RequestImageForPageRange(range_start, range_end, CancellationToken.None))
-				Dispatcher.Invoke(() =>
-				{
-					progressWaiting.Visibility = Visibility.Collapsed;
-					PageHeight = _mPageProvider.PagesImageData[_currentPage].PageHeight;
-					PageWidth = _mPageProvider.PagesImageData[_currentPage].PageWidth;
-					PageSurface.Source = _mPageProvider.PagesImageData[_currentPage].PageBrush;
-					_mPageProvider.StartRenderingLoop();
-
-					highlightMagnifier.ImageData = _mPageProvider.PagesImageData[_currentPage];
-
-					// The range is inclusive at both ends. Thumbnails are cached per product in
-					// ThumbProvider and built only when missing.
-					for (int index = range_start; index <= range_end; ++index)
-					{
-						if (ThumbProvider.GetInstance(BookModel.ProductId)._images[index] == null)
-							ThumbProvider.GetInstance(BookModel.ProductId)._images[index] = ShowPageThumbnailForIndex(index);
-						_mPageProvider.PagesImageData[index].PageThumbImage =
-							ThumbProvider.GetInstance(BookModel.ProductId)._images[index];
-					}
-				});
-		}
-
 		private void LoadTopBar()
 		{
-			// We use the root container for global chapter/pg number navigation
+			// The bar goes into the main window's top bar, as the journal's does.
 
 			if (_topBarForBookViewControl != null)
-				_topBarForBookViewControl.UnloadBookPage();
-			_topBarForBookViewControl = new TopBarForBookViewControl(this, BookPageTopBarScrubber, _features);
-			BookPageTopBarScrubber.Children.Clear();
-			BookPageTopBarScrubber.Children.Add(_topBarForBookViewControl);
+				UnloadTopAppBarHandlers();
+			_topBarForBookViewControl = new TopBarForBookViewControl(BookModel.Title, Misc.Maybe.With(_currentChapter, x => x.LongLabel));
+			_topBarForBookViewControl.Initialize(PageType.BookReader, _features);
+			LoadTopAppBarHandlers();
+			ApplicationShell.Instance.MainWindow.ShowInTopBar(_topBarForBookViewControl);
 		}
 
 		private void LoadBottomBar()
 		{
-			BookPageBottomBarScrubber.Children.Clear();
-
 			// Handlers are detached from the old bar before it is replaced, so it stops raising
 			// events into this page.
 			if (_bottomBar != null)
@@ -751,15 +608,18 @@ namespace Evvezo.TextBooks.Reader
 				_bottomBar.ClearHighlights -= _bottomBar_ClearHighlights;
 			}
 
-			_bottomBar = new BookPageBottomBarControl(this);
+			_bottomBar = new BookPageBottomBarControl(_bookInstance, _currentPage + 1);
 			_bottomBar.ClearHighlights -= _bottomBar_ClearHighlights;
 			_bottomBar.ClearHighlights += _bottomBar_ClearHighlights;
-			BookPageBottomBarScrubber.Children.Add(_bottomBar);
+			_bottomBar.Searchs += _bottomBar_Searchs;
+			_bottomBar.HighlightFilterChanged += _bottomBar_HighlightFilterChanged;
+			LoadBottomBarHandlers();
+			ApplicationShell.Instance.MainWindow.ShowInBottomBar(_bottomBar);
 		}
 
 		private void _bottomBar_HighlightFilterChanged(HighlightFilterChangedEventArgs args)
 		{
-			List<Highlight> highlights = new List<Highlight>();
+			List<NativeReader.Highlight> highlights = new List<NativeReader.Highlight>();
 			switch (args._filterType)
 			{
 				// None leaves the list empty, which clears the bar's annotations. ColorFilter sets
@@ -767,7 +627,7 @@ namespace Evvezo.TextBooks.Reader
 				case HighlightFilterType.None:
 					break;
 				case HighlightFilterType.ChapterFilter:
-					highlights = _bookInstance.GetHighlightsFromChapter(args.ChapterSection.SectionId);
+					highlights = _bookInstance.GetHighlightsFromChapter(args.ChapterSection.Id);
 					break;
 				case HighlightFilterType.ColorFilter:
 					var filteredPages = _bookInstance.GetHighlightPageNumbersForColor(args.Color);
@@ -797,7 +657,6 @@ namespace Evvezo.TextBooks.Reader
 		{
 			await Dispatch(RefreshUIData);
 			await Dispatch(() => _bottomBar?.RebuildMarkers());
-			SoundPlayer.PlayRemoveHighlightSound();
 		}
 
 		private void _bottomBar_Searchs(object sender, SearchEventArgs e)
@@ -815,29 +674,6 @@ namespace Evvezo.TextBooks.Reader
 			{
 				_mPageProvider.RemovePageSearchTermHiglights(_currentPage);
 			}
-		}
-
-		private void buttonHighlights_MouseDown(object sender, MouseButtonEventArgs e)
-		{
-			ButtonState = "Highlight";
-		}
-
-		public void SwapButtonNoteState()
-		{
-			ButtonState = "Note";
-			TobAction("Note");
-		}
-
-		public void SwapButtonPrivateNoteState()
-		{
-			ButtonState = "PrivateNote";
-			TobAction("PrivateNote");
-		}
-
-		public void SwapHighlightButtonState()
-		{
-			ButtonState = "Highlight";
-			TobAction("Highlight");
 		}
 
 		private void CleanPageArtifacts()
@@ -903,47 +739,18 @@ namespace Evvezo.TextBooks.Reader
 		{
 			CleanPageArtifacts();
 
-            if (HeadingPopup != null)
-            {
-                // Popups are sized from the main window's height less fixed margins. NaN lets the
-                // panel size itself.
-                RelatedSectionData_Popup_PopUp.Height = MainWindow.Instance.ActualHeight - 120;
-                HeadingPopup._panel.Height = double.NaN;
-			}
-			if (ShareContext != null)
-			{
-				this.ShareContext.Height = MainWindow.Instance.ActualHeight - 20;
-			}
-			if (RelatedSectionData_Popup != null)
-			{
-				this.RelatedSectionData_Popup.Height = MainWindow.Instance.ActualHeight - 20;
-			}
-			if (_chapterPopup != null)
-			{
-				this._chapterPopup._listData.Height = MainWindow.Instance.ActualHeight - 120;
-			}
-			if (ZoomedPopup != null)
-			{
-				this.ZoomedPopup.MaxHeight = MainWindow.Instance.ActualHeight - 20;
-			}
-
-			if (contentScrubberListContainer != null)
-			{
-				contentScrubberListContainer.Margin = new Thickness(0, 0, 0, 10);
-				this.contentScrubberListContainer.MaxHeight = MainWindow.Instance.ActualHeight - 60;
-			}
-			SetupTopNavigator();
-			SetupSideBar();
+			// The page is rendered again once no resize has come for a while (ResizeTimerTick).
+			_resizing = true;
+			_resizeTmr.Stop();
+			_resizeTmr.Start();
 			if (_topBarForBookViewControl != null)
-				_topBarForBookViewControl.UpdateChapterPageLabels();
+				UpdateTopBarChapterTitle(_topBarForBookViewControl);
 		}
 		
         private Task _currentRenderTask = null;
 		private int _desiredPage = -1;
 
 		#region Property Changed Stuff
-
-		public event PropertyChangedEventHandler PropertyChanged;
 
 		protected virtual void RaisePropertyChanged(string propertyName)
 		{

@@ -20,7 +20,7 @@ namespace Evvezo.TextBooks.Reader
 
     public partial class PDFViewerPage : Page, INotifyPropertyChanged, IComponentConnector
     {
-        private async void _topBarForBookViewControl_JournalButtonClicked(object sender, EventArgs e)
+        private async void _topBarForBookViewControl_JournalButtonClicked()
         {
             List<EnhancedContentSectionDAOView> chapters = _bookInstance.Chapters.ToList<EnhancedContentSectionDAOView>();
             // _currentPage is zero-based and the label lookup is given _currentPage + 1, so index
@@ -43,7 +43,7 @@ namespace Evvezo.TextBooks.Reader
             await NavigationController.Instance.NavigateToBookContext(PageType.Journal, navigationData);
         }
 
-        private async void _topBarForBookViewControl_SearchButtonClicked(object sender, EventArgs e)
+        private async void _topBarForBookViewControl_SearchButtonClicked()
         {
             // The popup may not exist yet.
             if (_searchPopupControl != null)
@@ -89,13 +89,13 @@ namespace Evvezo.TextBooks.Reader
                 await bookInstance.Initialize();
             }
             DRMValidator validator = new DRMValidator(() => bookInstance, () => -1);
-            // result.PageNumber is one-based, while the check and the reader take a zero-based
-            // index. A hit on page 5 is checked and opened as index 4.
-            DRMValidator.DrmCheckExit drmCheckExit = await validator.CheckLicenseNextPage(result.PageNumber - 1);
+            // result.PageNumber is one-based, as the check takes it, while the reader takes a
+            // zero-based index. A hit on page 5 is checked as page 5 and opened as index 4.
+            DRMValidator.DrmCheckExit drmCheckExit = await validator.CheckLicenseNextPage(result.PageNumber);
             // Jump only if the licence check lets the reader stay on exactly the hit's page. If it
             // asks to exit or moves to another page, nothing happens and the hit stays where it
             // is.
-            if (drmCheckExit.ExitRequested || drmCheckExit.PageNo != result.PageNumber - 1)
+            if (drmCheckExit.ExitRequested || drmCheckExit.PageNo != result.PageNumber)
             {
                 return;
             }
@@ -168,7 +168,7 @@ namespace Evvezo.TextBooks.Reader
             await NavigationController.Instance.NavigateToBookContext(PageType.BookReader, NavigationData.Originator);
         }
 
-        private async void _topBarForBookViewControl_SyncButtonClicked(object sender, EventArgs e)
+        private async void _topBarForBookViewControl_SyncButtonClicked()
         {
             LoggerFactory.Logger.LogDebug("PDFViewerPage._topBarForBookViewControl_SyncButtonClicked");
             // Only one sync runs at a time, and clicks while _isSyncing is set are ignored.
@@ -190,7 +190,7 @@ namespace Evvezo.TextBooks.Reader
             await SyncManager.Instance.SyncBook(BookModel.ProductId);
         }
 
-        private async void _topBarForBookViewControl_FlashCardsButtonClicked(object sender, EventArgs e)
+        private async void _topBarForBookViewControl_FlashCardsButtonClicked()
         {
             string pageLabel = string.Format(AppResources.Localized.Strings.ScrubberPageLabel, _bookInstance.GetPageLabelForAbsPage(_currentPage + 1));
             List<EnhancedContentSectionDAOView> chapters = _bookInstance.Chapters.ToList<EnhancedContentSectionDAOView>();

@@ -1,24 +1,16 @@
 namespace Evvezo.TextBooks.Reader
 {
-    using Content.ContentDelivery.Renderer;
     using DataAccess.BookReader;
     using DataViewModel;
     using DataViewModel.Enum;
     using DataViewModel.Model;
     using Drm;
+    using Evvezo.TextBooks.Common.Model;
     using Helpers;
-    using EvvezoNativeReader;
-    using Evvezo.DataViewModel.Right;
     using Evvezo.Storage.DataAccess;
-    using Evvezo.Storage.DataAccess.SyncedStickyNoteClasses;
-    using LicenseManager;
-    using Microsoft.Expression.Encoder.Devices;
     using Misc;
-    using Misc.Enumerations;
-    using Rating;
+    using static Misc.Enumerations;
     using Reader.SmartLinks;
-    using Reader.Thumbnails;
-    using Reader.Toolbars;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -29,10 +21,7 @@ namespace Evvezo.TextBooks.Reader
     using System.Windows.Interop;
     using System.Windows.Media.Animation;
     using System.Windows.Media.Imaging;
-    using Analytics;
     using Evvezo.Analytics;
-    using Sharing;
-    using Tablet;
     public partial class PDFViewerPage : System.Windows.Controls.Page, INotifyPropertyChanged
     {
         async Task SwitchUgcContext(Tuple<string, HashSet<UgcType>> args)
@@ -118,20 +107,21 @@ namespace Evvezo.TextBooks.Reader
         }
         async Task GoToSelectedPage(PageChangedEventArgs e)
         {
-            // A page outside 0..NumberOfPages is ignored, and so is its search term.
-            if (e.CurrentPageNr >= 0 && e.CurrentPageNr <= _bookInstance.NumberOfPages)
+            // A page outside 0..NumberOfPages - 1 is ignored, and so is its search term.
+            if (e.CurrentPageNr >= 0 && e.CurrentPageNr < _bookInstance.NumberOfPages)
             {
                 // Choosing the page already shown skips the licence check and the render, but
                 // still highlights the search term.
                 if (e.CurrentPageNr != _currentPage)
                 {
-                    DRMValidator drmValidator = new DRMValidator(() => { return BookModel; }, () => { return _currentPage; });
-                    DRMValidator.DrmCheckExit drmResult = await drmValidator.CheckLicenseNextPage(e.CurrentPageNr);
+                    DRMValidator drmValidator = new DRMValidator(() => { return _bookInstance; }, () => { return _currentPage; });
+                    // The check takes and gives one-based pages.
+                    DRMValidator.DrmCheckExit drmResult = await drmValidator.CheckLicenseNextPage(e.CurrentPageNr + 1);
                     if (!drmResult.ExitRequested)
                     {
                         // The validator may allow a different page from the one asked for, so its
                         // PageNo is used instead of e.CurrentPageNr.
-                        _currentPage = drmResult.PageNo;
+                        _currentPage = drmResult.PageNo - 1;
                         // The slider stays disabled while the page renders, so a second jump
                         // cannot start partway through.
                         _bottomBar.EnableSlider(false);
@@ -242,7 +232,9 @@ namespace Evvezo.TextBooks.Reader
                 {
                     BookViewModel.Instance.Book = book;
                     AppDataViewModel.Instance.UpdateLastOpenedTS(book, book.Group);
-                    return NavigationController.Instance.NavigateToBookContext(PageType.BookReader, bookReaderNavigationData).Result;
+                    // Not waited for: waiting on the UI thread would block the navigation it awaits.
+                    NavigationController.Instance.NavigateToBookContext(PageType.BookReader, bookReaderNavigationData);
+                    return true;
                 });
             }
             else if (smartLinkBaseObject is ExternalLinkSmartlink)
@@ -258,7 +250,7 @@ namespace Evvezo.TextBooks.Reader
                     {
                         // The browser cache for this URL is cleared before the web viewer opens
                         // it.
-                        Common.Utils.RemoveBrowserCache(dao.Url);
+                        Evvezo.TextBooks.Common.Utils.RemoveBrowserCache(dao.Url);
                         WebViewerViewModel wv = new WebViewerViewModel(WebViewerFeature.BookReader, dao.Url);
                         WebViewer.WebViewerPage.NavigateTo(wv);
                     }), System.Windows.Threading.DispatcherPriority.Normal);

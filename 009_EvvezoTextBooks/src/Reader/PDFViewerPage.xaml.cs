@@ -10,43 +10,19 @@ namespace Evvezo.TextBooks.Reader
 	using System.ComponentModel;
 	using System.Windows.Threading;
 	using Evvezo.Analytics;
-	using Evvezo.Common.ExtensionMethods;
 	using Evvezo.ContentDelivery.Sync;
 	using Evvezo.ContentDelivery.Sync.Pull;
-	using Evvezo.ContentDelivery.Sync.PushService.Item;
 	using Evvezo.Content.ViewModel;
 	using Evvezo.DataAccess.BookReader;
-	using Evvezo.DataAccess.Properties;
-	using Evvezo.ImageSupport.Providers;
-	using Evvezo.ImageSupport.Settings;
-	using Evvezo.Reader;
-	using Evvezo.SDKLogWrapper;
-	using Evvezo.Storage.DataAccess;
 	using Evvezo.TextBooks.Controls;
-	using Evvezo.TextBooks.Controls.InterLinks;
-	using Evvezo.TextBooks.ErrorReport;
-	using Evvezo.TextBooks.ExtractHighlight;
 	using Evvezo.TextBooks.Helpers;
-	using Evvezo.TextBooks.Reader.AnnotationFramework;
 	using Evvezo.TextBooks.Reader.HtmlLinks;
-	using Evvezo.TextBooks.Reader.Interaction;
-	using Evvezo.TextBooks.Reader.MediaProvider;
-	using Evvezo.TextBooks.Reader.Notes;
-	using Evvezo.TextBooks.Reader.SearchOnPage;
-	using Evvezo.TextBooks.Reader.Sticky_Notes;
-	using Evvezo.TextBooks.Reader.Support;
 	using Evvezo.TextBooks.Reader.SmartLinks;
-	using Evvezo.TextBooks.Reader.Video;
 	using Evvezo.TextBooks.Reader.VideoPlayer;
 	using Evvezo.TextBooks.UIDelegates;
-	using Evvezo.TextBooks.UserSettings;
 	using DataViewModel;
 	using DataViewModel.Model;
 	using Evvezo.TextBooks.View;
-	using Evvezo.TextBooks.Popups;
-	using Evvezo.TextBooks.Reader.Highlights;
-	using IPagedResource = Evvezo.DataAccess.BookReader.IPagedResource;
-	using Evvezo.ApplicationContext;
 
 	public partial class PDFViewerPage : Page, INotifyPropertyChanged
 	{
@@ -119,88 +95,6 @@ namespace Evvezo.TextBooks.Reader
 			return course.Books.Any(book => book.ProductId == _bookInstance.ProductId);
 		}
 
-		public void InitializeComponent()
-		{
-			if (_contentLoaded)
-			{
-				return;
-			}
-			_contentLoaded = true;
-
-			RootContainer = new Grid();
-			RootContainer.MouseUp += RootContainer_OnMouseLeftButtonUp;
-
-			BgContainer = new Grid();
-			_pageScroll = new ScrollViewer();
-
-			var pageGrid = new Grid();
-			PageSurface = new Image();
-			dockedStickiesCanvas = new Canvas();
-			leftGrabber = new HighlightGrabber();
-			rightGrabber = new HighlightGrabber();
-			highlightMagnifier = new HighlightMagnifier();
-			pageGrid.Children.Add(PageSurface);
-			pageGrid.Children.Add(dockedStickiesCanvas);
-			pageGrid.Children.Add(leftGrabber);
-			pageGrid.Children.Add(rightGrabber);
-			pageGrid.Children.Add(highlightMagnifier);
-			_pageScroll.Content = pageGrid;
-			BgContainer.Children.Add(_pageScroll);
-
-			bntBookmark = new ToggleButton();
-			bntBookmark.Click += bntBookmark_Click_1;
-			LeftBtn = new Button();
-			LeftBtn.Click += LeftBtn_Click_1;
-			RightBtn = new Button();
-			RightBtn.Click += RightBtn_Click_1;
-			BgContainer.Children.Add(bntBookmark);
-			BgContainer.Children.Add(LeftBtn);
-			BgContainer.Children.Add(RightBtn);
-
-			_leftBar = new Grid();
-			_leftBar.MouseDown += _leftBar_MouseDown_1;
-			_leftBarContent = new ContentControl();
-			_leftBar.Children.Add(_leftBarContent);
-
-			HightlightContextMenu = new HighlightContextMenu();
-
-			GlossaryPopup = new Popup();
-			var glossaryPanel = new StackPanel();
-			txtGlossaryTitle = new TextBlock();
-			Pronunciation = new Canvas();
-			txtGlossaryBody = new TextBlock();
-			glossaryMedia = new MediaElement();
-			glossaryPanel.Children.Add(txtGlossaryTitle);
-			glossaryPanel.Children.Add(Pronunciation);
-			glossaryPanel.Children.Add(txtGlossaryBody);
-			glossaryPanel.Children.Add(glossaryMedia);
-			GlossaryPopup.Child = glossaryPanel;
-
-			progressWaiting = new ProgressBar();
-
-			SearchResultsContainer = new Grid();
-			var btnGoToOriginalSearchTerm = new Button();
-			btnGoToOriginalSearchTerm.Click += BtnGoToOriginalSearchTermOnClick;
-			var btnEditSearchPanel = new Button();
-			btnEditSearchPanel.Click += BtnEditSearchPanelOnClick;
-			var btnCloseSearchPanel = new Button();
-			btnCloseSearchPanel.Click += CloseSearchPanelButton_OnClick;
-			SearchResults = new SearchResultsViewControl();
-			SearchResultsContainer.Children.Add(btnGoToOriginalSearchTerm);
-			SearchResultsContainer.Children.Add(btnEditSearchPanel);
-			SearchResultsContainer.Children.Add(btnCloseSearchPanel);
-			SearchResultsContainer.Children.Add(SearchResults);
-
-			RootContainer.Children.Add(BgContainer);
-			RootContainer.Children.Add(_leftBar);
-			RootContainer.Children.Add(HightlightContextMenu);
-			RootContainer.Children.Add(GlossaryPopup);
-			RootContainer.Children.Add(progressWaiting);
-			RootContainer.Children.Add(SearchResultsContainer);
-
-			Content = RootContainer;
-		}
-		
 		private void RootContainer_OnMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
 		{
 			// A mouse-up anywhere in the page hides the video and link windows.
@@ -211,7 +105,7 @@ namespace Evvezo.TextBooks.Reader
 				htmlLinkWindow.HideIt();
 		}
 
-		private async void MainWindowSizeChanged(object sender, SizeChangedEventArgs e)
+		private async void ResizeTimerTick(object sender, EventArgs e)
 		{
 			// _resizing is cleared only after the render finishes.
 			_resizeTmr.Stop();
@@ -252,9 +146,9 @@ namespace Evvezo.TextBooks.Reader
 			Application.Current.MainWindow.LocationChanged -= MainWindowOnLocationChanged;
 			Application.Current.MainWindow.StateChanged -= MainWindowOnStateChanged;
 
-			PageSurface.MouseDown -= PageSurfaceMouseDown;
+			PageSurface.PreviewMouseDown -= PageSurfaceOnPreviewMouseDown;
 			PageSurface.MouseMove -= PageSurfaceMouseMove;
-			RootContainer.MouseUp -= PageSurfaceMouseUp;
+			RootContainer.MouseUp -= MouseUpOnImagePageHandler;
 
 			RootContainer.MouseLeave -= RootContainerOnMouseLeave;
 			RootContainer.MouseDown -= RootContainerOnMouseDown;

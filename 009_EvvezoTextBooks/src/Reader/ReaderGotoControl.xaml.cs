@@ -1,17 +1,11 @@
 using Evvezo.Analytics;
-using Evvezo.Content.ViewModel;
 using Evvezo.DataAccess.BookReader;
-using Evvezo.Reader.Formats;
-using Evvezo.TextBooks.View.Controls.Base;
-using Evvezo.TextBooks.View.Helpers;
 using Evvezo.TextBooks.View.Registration;
-using Evvezo.Utils.Runtime;
 using System.Collections.Generic;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Evvezo.Text;
 using System.ComponentModel;
 using System.Windows.Input;
 using TextBookReader = Evvezo.DataAccess.BookReader;

@@ -7,6 +7,7 @@ using System.Windows.Navigation;
 using DataViewModel;
 using Evvezo.DataAccess.BookReader;
 using Evvezo.Analytics;
+using Evvezo.TextBooks.Common.Model;
 using Evvezo.TextBooks.Controls;
 using Evvezo.TextBooks.Reader.StickyNotes;
 using DataViewModel.Model;

@@ -16,6 +16,7 @@ using DataViewModel.Model;
 using Evvezo.Analytics;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.Journal;
+using Evvezo.TextBooks.Common;
 
 namespace Evvezo.TextBooks.Reader
 {
@@ -66,7 +67,7 @@ namespace Evvezo.TextBooks.Reader
 
         public BookInstance BInstance { get { return m_bookInstance; } }
 
-        private void Reposition()
+        public void PositionPopup()
         {
             // ZImage is only set by ShowImage, which sets it before calling this.
             if (ZImage == null) return;
@@ -172,6 +173,11 @@ namespace Evvezo.TextBooks.Reader
             return f.FullName;
         }
 
+        public bool IsOpen
+        {
+            get { return DT2ZoomPopup.IsOpen; }
+        }
+
         public void Hide()
         {
             if (DT2ZoomPopup.IsOpen) DT2ZoomPopup.IsOpen = false;
@@ -205,7 +211,7 @@ namespace Evvezo.TextBooks.Reader
             // The setter raises IsImportant, so bindings refresh whenever a saved match is found
             // or cleared.
             ExistingImage = BInstance.IsImageImportant(ImageData);
-            Reposition();
+            PositionPopup();
             BGImage.Source = BitmapImageForPixelData(zmdImg);
             DT2ZoomPopup.IsOpen = true;
 
@@ -276,7 +282,7 @@ namespace Evvezo.TextBooks.Reader
                 {
                     // ExistingImage changes only when MarkImageAsImportant reports success.
                     ExistingImage = ImageData;
-                    await AnalyticsLogger.LogZoomedImage(isImportant: true);
+                    await AnalyticsLogger.LogZoomedImage(important: true);
                 }
             }
             else
@@ -285,7 +291,7 @@ namespace Evvezo.TextBooks.Reader
                 BInstance.RemoveImage(ExistingImage);
                 DeleteImageDataFromFolder(sf);
                 ExistingImage = null;
-                await AnalyticsLogger.LogZoomedImage(isImportant: false);
+                await AnalyticsLogger.LogZoomedImage(important: false);
             }
         }
 

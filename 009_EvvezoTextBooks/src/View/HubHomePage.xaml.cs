@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Globalization;
 using AppResources;
+using Localized = AppResources.Localized;
 using DataViewModel;
 using DataViewModel.Enum;
 using Evvezo.Analytics;
@@ -32,6 +33,7 @@ namespace Evvezo.TextBooks.View
 
             viewmodel.OnTermChanged += viewmodel_OnTermChanged;
             viewmodel.OnTermLoaded += viewmodel_OnTermLoaded;
+            viewmodel.LoadTerms();
 
             // see if evvezo.me feature can be toggled
             (Application.Current.As<ApplicationShell>()).FeaturesUpdated += Application_FeaturesUpdated;
@@ -107,7 +109,7 @@ namespace Evvezo.TextBooks.View
                 Utils.RemoveBrowserCache(strBookStoreUrl);
 
                 // The URL is opened through the shell in the default browser, not inside the app.
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(strBookStoreUrl));
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(strBookStoreUrl) { UseShellExecute = true });
             }
         }
 
@@ -176,7 +178,7 @@ namespace Evvezo.TextBooks.View
 
             var strBookStoreUrl = AppResourceManager.Instance.EvvezoURL;
             Utils.RemoveBrowserCache(strBookStoreUrl);
-            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(strBookStoreUrl));
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(strBookStoreUrl) { UseShellExecute = true });
         }
     }
 }

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Navigation;
 using AppResources;
 using Evvezo.TextBooks.Helpers;
-using Evvezo.TextBooks.Misc;
+using Misc;
 
 namespace Evvezo.TextBooks.View
 {

@@ -19,6 +19,7 @@ using Evvezo.TextBooks.Helpers;
 using Evvezo.TextBooks.Reader;
 using Misc;
 using NativeReader;
+using SearchResult = DataViewModel.Model.SearchResult;
 
 namespace Evvezo.TextBooks.View
 {
@@ -137,9 +138,9 @@ namespace Evvezo.TextBooks.View
 
                 // Check with drm to see if we can go to the page. If the license expired the check will handle the navigation so we just exit.
                 Evvezo.TextBooks.Reader.DRMValidator validator = new DRMValidator(getBookInstance, getBookPageNumber);
-                // Result page numbers are one-based and reader pages are zero-based, so result
-                // page 12 opens reader page 11.
-                var result2 = await validator.CheckLicenseNextPage(result.PageNumber - 1);
+                // Result page numbers and the check's pages are one-based and reader pages are
+                // zero-based, so result page 12 opens reader page 11.
+                var result2 = await validator.CheckLicenseNextPage(result.PageNumber);
 
                 // Navigation goes ahead only when the check neither exits nor moves to another
                 // page. An expired licence is handled inside the check, so this just returns.
@@ -147,7 +148,7 @@ namespace Evvezo.TextBooks.View
                 {
                     return;
                 }
-                else if (result2.PageNo != (result.PageNumber - 1))
+                else if (result2.PageNo != result.PageNumber)
                 {
                     return;
                 }

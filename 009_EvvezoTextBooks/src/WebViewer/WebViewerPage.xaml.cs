@@ -13,7 +13,7 @@ using CefSharp;
 using DataViewModel;
 using Evvezo.Analytics;
 using Evvezo.ContentDelivery.Registration;
-using Evvezo.Misc;
+using Misc;
 using Evvezo.TextBooks.Helpers;
 
 namespace Evvezo.TextBooks.WebViewer

@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using Evvezo.TextBooks.DataViewModel;
+using DataViewModel;
 
 namespace Evvezo.TextBooks.WebViewer
 {

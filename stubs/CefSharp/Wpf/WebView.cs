@@ -1,6 +1,7 @@
 // Stand-in for CefSharp's WPF WebView control (CefSharp is not served): it renders nothing. It keeps the
 // address, title and history of what it is told to load, asks the request handler before each navigation,
-// and raises PropertyChanged and LoadCompleted the way the program's pages wait for them.
+// and raises PropertyChanged and LoadCompleted the way the program's pages wait for them. Like the engine, the
+// browser counts as initialized once the control is first loaded (PropertyChanged "IsBrowserInitialized").
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -15,6 +16,7 @@ namespace CefSharp.Wpf
         private int _position = -1;
         private string _address;
         private string _title;
+        private bool _initialized;
 
         public event PropertyChangedEventHandler PropertyChanged;
         public event LoadCompletedEventHandler LoadCompleted;
@@ -22,11 +24,21 @@ namespace CefSharp.Wpf
 
         public IRequestHandler RequestHandler { get; set; }
         public ILoadHandler LoadHandler { get; set; }
-        public bool IsBrowserInitialized { get { return true; } }
+        public bool IsBrowserInitialized { get { return _initialized; } }
         public bool IsLoading { get; private set; }
         public string Title { get { return _title; } }
         public bool CanGoBack { get { return _position > 0; } }
         public bool CanGoForward { get { return _position < _history.Count - 1; } }
+
+        public WebView()
+        {
+            Loaded += (sender, e) =>
+            {
+                if (_initialized) return;
+                _initialized = true;
+                OnPropertyChanged("IsBrowserInitialized");
+            };
+        }
 
         public string Address
         {

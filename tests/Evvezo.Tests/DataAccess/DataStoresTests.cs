@@ -160,6 +160,8 @@ namespace Evvezo.Tests.DataAccess
             var productId = NewProductId();
             var (_, brId, _) = InstallBook(productId);
             var markup = Markup(productId, brId, 3);
+            // Generated guids hold the second they were made in; this one must not meet another test's.
+            markup.Entity_guid = Guid.NewGuid().ToString();
             Cds.InsertBookmarkIntoDataBase(new BookmarkDAO { Name = "p3" }, markup);
             var todo = TodoClientStore.Instance;
             todo.CreateSyncUgcToCloudDAO(markup.Entity_guid, "{}", "bookmark", productId, (int)Enumerations.UGCToCloudSyncStatus.READY);

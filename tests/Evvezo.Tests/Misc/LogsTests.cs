@@ -41,18 +41,22 @@ namespace Evvezo.Tests.Misc
         public async Task AnalyticsSessionsPushAndPopAsJsonLines()
         {
             await AnalyticsLoggerFactory.StartConsumer();
+            // Sessions other tests left open stay below the ones this test opens.
+            var openBefore = AnalyticsLoggerFactory.Logger.GiveMeEveryThingOnStackWithOutPop();
             await AnalyticsLogger.PushBookReaderAppSession("p1", "library");
             await AnalyticsLogger.Push2Tap2ZoomSession("p1", 3);
             await AnalyticsLogger.LogFlashcardsPressResetAction();
             // Closing the book closes the zoom session opened inside it first.
             await AnalyticsLogger.PopBookReaderAppSession();
             await AnalyticsLogger.PopIdleSession();
-            Assert.Equal("", AnalyticsLoggerFactory.Logger.GiveMeEveryThingOnStackWithOutPop());
+            Assert.Equal(openBefore, AnalyticsLoggerFactory.Logger.GiveMeEveryThingOnStackWithOutPop());
             await AnalyticsLoggerFactory.StopConsumer();
 
             var folder = await WorkingFolders.Instance.AnalyticsLogsFolder();
             var lines = File.ReadAllLines(Path.Combine(folder.FullName, "Analytics.log"))
                             .Where(l => l.Length > 0).Select(JObject.Parse).ToList();
+            // Lines that other tests queued before the consumer started come first.
+            lines = lines.Skip(lines.Count - 5).ToList();
             Assert.Equal(new[] { "bookSession/Open", "tap2zoomSession/Open", "/Reset", "tap2zoomSession/Close", "bookSession/Close" },
                          lines.Select(l => (string)l["sessionType"] + "/" + (string)l["action"]));
             Assert.Equal((string)lines[0]["sessionId"], (string)lines[2]["bookSession"]);

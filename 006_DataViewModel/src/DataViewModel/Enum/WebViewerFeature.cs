@@ -45,5 +45,17 @@ namespace DataViewModel.Enum
 		/// This flag is in none of the composite sets, so callers must add it explicitly.
 		/// </summary>
 		BottomAppBarAlwaysHidden = 1 << 13,
+
+		/// <summary>
+		/// The sets the screens open the viewer with, named after what is shown.
+		/// </summary>
+		BookReader = SmartLinkFeaturesList,
+		Assessment = AssessmentLinkFeaturesList,
+		GenericUrl = NavigationFeatures,
+		externalLinks = NavigationFeatures,
+		KNOME = NavigationInSiteFeatures,
+		TermsOfUse = NavigationInSiteFeatures,
+		RedeemAccessCodeFeature = NavigationInSiteFeatures,
+		BookStore = NavigationInSiteFeatures,
 	}
 }

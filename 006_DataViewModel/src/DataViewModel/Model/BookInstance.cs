@@ -11,7 +11,6 @@ using Point = System.Windows.Point;
 using Misc;
 using Size = System.Windows.Size;
 using NativeReader;
-using Evvezo.DataAccess.Asset;
 using System.Diagnostics;
 
 namespace DataViewModel.Model
@@ -368,6 +367,47 @@ namespace DataViewModel.Model
         public int GetPageAbsPageForPageLabel(string pageLabel)
         {
             return ContentPages.Where(x => x.Page_label.ToUpper().Equals(pageLabel.ToUpper())).Select(x => x.Absolute_page_number).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The local user's highlights on the pages of one chapter, each with its absolute page
+        /// number. An unknown section id gives none.
+        /// </summary>
+        public List<NativeReader.Highlight> GetHighlightsFromChapter(int sectionId)
+        {
+            var chapter = Chapters.FirstOrDefault(c => c.Id == sectionId);
+            if (chapter == null)
+            {
+                return new List<NativeReader.Highlight>();
+            }
+            return GetHighlightsOnPages(chapter.FirstAbsPageForSection, chapter.LastAbsPageForSection)
+                .Select(h => new NativeReader.Highlight { highlightId = h.HighlightId, highlightType = h.HighlightType, text = h.HighlightText, PageNumber = h.PageIndex })
+                .ToList();
+        }
+
+        /// <summary>
+        /// Absolute numbers of the pages that hold a highlight of the given colour, in page order.
+        /// </summary>
+        public List<int> GetHighlightPageNumbersForColor(HighlightType color)
+        {
+            return GetHighlightsOnPages(1, _numberOfPages)
+                .Where(h => h.HighlightType == (int)color)
+                .Select(h => h.PageIndex)
+                .Distinct()
+                .OrderBy(p => p)
+                .ToList();
+        }
+
+        private IEnumerable<HighlightDAOView> GetHighlightsOnPages(int firstPage, int lastPage)
+        {
+            if (lastPage < firstPage)
+            {
+                return Enumerable.Empty<HighlightDAOView>();
+            }
+            var pages = Enumerable.Range(firstPage, lastPage - firstPage + 1).ToArray();
+            var journalDataStore = new JournalDataStore();
+            return journalDataStore.GetHighlights(ProductId, DeviceUtils.UserId, pages)
+                .Concat(journalDataStore.GetHighlightsWithStickyNotes(ProductId, DeviceUtils.UserId, pages));
         }
 
         public void Dispose()

@@ -1,16 +1,9 @@
 using System;
-using EvvezoCommon.ContentModel.Enums;
-using EvvezoCommon.ContentModel.Events;
 using System.Windows.Controls;
-using Evvezo.Import;
-using Evvezo.Transform;
 using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows;
-using Evvezo.Constants;
-using EvvezoCommon.ContentModel;
-using EvvezoCommon.ContentModel.Interfaces;
-using Evvezo.Utils;
+using Weblink = Evvezo.DataAccess.Journal.JournalAssetWeblinkDAO;
 
 namespace DataViewModel.Model
 {

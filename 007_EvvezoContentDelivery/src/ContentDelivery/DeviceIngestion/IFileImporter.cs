@@ -1,4 +1,3 @@
-using System.Threading.Tasks;
 using Evvezo.ContentDelivery.Model;
 
 namespace ContentDelivery.DeviceIngestion

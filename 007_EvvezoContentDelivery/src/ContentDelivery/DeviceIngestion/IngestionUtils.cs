@@ -1,7 +1,4 @@
 using Misc;
-using System;
-using System.Diagnostics.CodeAnalysis;
-using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 

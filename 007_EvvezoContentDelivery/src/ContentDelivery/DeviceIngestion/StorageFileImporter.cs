@@ -1,15 +1,9 @@
 using System;
-using System.IO;
 using System.Text;
 using System.Threading.Tasks;
-using Evvezo.Content.ViewModel;
 using Evvezo.ContentDelivery.Model;
 using Evvezo.ContentDelivery.Processing;
-using Evvezo.Utils;
 using Misc;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Serialization;
 
 namespace ContentDelivery.DeviceIngestion
 {
@@ -44,7 +38,7 @@ namespace ContentDelivery.DeviceIngestion
                 NativeReader.Book pdf = new NativeReader.Book(path);
                 var pdfPageCount = pdf.getPageCount();
 
-                var templatepath = "Assets\\json\\book_install_template.json";
+                var templatepath = System.IO.Path.Combine("Assets", "json", "book_install_template.json");
                 IWindowsStorageWrapper wrapper = WindowsStorageWrapperFactory.GetWrapper();
                 string appFolderPath = await WindowsStorageWrapperFactory.GetWrapper().GetApplicationPath();
 
@@ -127,7 +121,7 @@ namespace ContentDelivery.DeviceIngestion
                 var newPath = new StringBuilder(tempFolderPath);
                 // Builds "<tempFolder>\<productId>_thumbnail_100.jpg" from the bookImages temp
                 // folder.
-                newPath.AppendFormat("\\{0}_thumbnail_100" + ".jpg", this._productId);
+                newPath.AppendFormat(System.IO.Path.DirectorySeparatorChar + "{0}_thumbnail_100" + ".jpg", this._productId);
                 string temporaryThumbnailFilePath = newPath.ToString();
                 // Renders page 1 at 249 by 300 pixels. Returns false rather than throwing when
                 // rendering fails.

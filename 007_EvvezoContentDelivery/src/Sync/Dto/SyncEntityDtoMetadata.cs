@@ -31,7 +31,7 @@ namespace Evvezo.ContentDelivery.Sync.Dto
         /// </summary>
         public SyncEntityDtoMetadata(dynamic payload)
         {
-            _entityType = Misc.Enumerations.GetUgcTypeEnum(payload.entityType.ToString());
+            _entityType = SyncUtils.GetUgcTypeEnum(payload.entityType.ToString());
             // This assignment replaces the string.Empty default, so a payload carrying null leaves
             // EntityGuid null.
             _entityGuid = payload.entityGuid;

@@ -1,14 +1,10 @@
 using Evvezo.ContentDelivery.Sync.Push.Dto;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.TodoClient;
-using Evvezo.Misc;
-using Evvezo.Misc.Enumerations;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
+using Misc;
+using static Misc.Enumerations;
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 

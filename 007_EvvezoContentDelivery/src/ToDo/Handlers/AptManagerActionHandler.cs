@@ -1,4 +1,3 @@
-using Evvezo.Content.ViewModel.Classes;
 using Evvezo.ContentDelivery.Registration;
 using System;
 using System.Threading.Tasks;

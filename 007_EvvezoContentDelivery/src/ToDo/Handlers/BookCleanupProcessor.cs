@@ -2,9 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Evvezo.DataAccess;
-using Evvezo.DataAccess.BookReader;
-using Evvezo.DataAccess.ContentManager;
-using Evvezo.Storage.DataAccess;
 using Misc;
 
 namespace Evvezo.ContentDelivery.ToDo.Handlers

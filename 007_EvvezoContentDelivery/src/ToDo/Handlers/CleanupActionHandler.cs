@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using Misc;
 
@@ -26,7 +25,7 @@ namespace Evvezo.ContentDelivery.ToDo.Handlers
 
 			// A deleteCache that is missing or cannot be parsed leaves deleteCache false, so
 			// cached packages are kept.
-			bool.TryParse(payload.deleteCache ?? bool.FalseString, out deleteCache);
+			bool.TryParse((string)payload.deleteCache ?? bool.FalseString, out deleteCache);
 
 			if(!string.IsNullOrEmpty(productId) && !string.IsNullOrEmpty(bookType))
 				success = await _cleanupProcessor.CleanupBook(productId, deleteCache);
@@ -37,7 +36,7 @@ namespace Evvezo.ContentDelivery.ToDo.Handlers
 				LoggerFactory.Logger.LogDebug("Payload has blank productId or wrong type! Skipping action: " + action);
 			else
 				ToDoManager.OnBookUpdatedEvent(new BookNotificationArgs(productId, NotificationType.BookDeleted));
-			return success ? DeviceActionHandlingResult.Finished : DeviceActionHandlingResult.Failed;
+			return success ? DeviceActionHandlingResult.Succeeded : DeviceActionHandlingResult.Failed;
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Misc;
 
 namespace Evvezo.ContentDelivery.ToDo.Handlers
 {

@@ -1,7 +1,3 @@
-using System.Windows;
-using Misc;
-using Newtonsoft.Json;
-
 namespace Evvezo.ContentDelivery.ToDo.Handlers
 {
     internal class ForceUpgradeActionProcessor

@@ -1,10 +1,3 @@
-using Evvezo.Content.ViewModel.ECM;
-using Misc;
-using Newtonsoft.Json;
-using System.Windows;
-using Evvezo.Storage.DataAccess.Ootbe;
-using CacheManager = Evvezo.ContentDelivery.Cache.CacheManager;
-
 namespace Evvezo.ContentDelivery.ToDo.Handlers
 {
     internal class LicenseExpiryActionProcessor

@@ -1,9 +1,7 @@
 using System;
 using System.Threading.Tasks;
-using Evvezo.Content.ViewModel.Common;
 using Evvezo.Content.ViewModel.CopyPaste;
 using Misc;
-using Newtonsoft.Json;
 
 namespace Evvezo.ContentDelivery.ToDo.Handlers
 {

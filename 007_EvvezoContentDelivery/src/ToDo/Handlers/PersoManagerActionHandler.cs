@@ -1,10 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
 using Evvezo.ContentDelivery.Registration;
-using Evvezo.ContentDelivery.Registration.Tizen;
-using Evvezo.Utils;
+using Misc;
 using Newtonsoft.Json;
 
 namespace Evvezo.ContentDelivery.ToDo.Handlers
@@ -50,7 +48,7 @@ namespace Evvezo.ContentDelivery.ToDo.Handlers
                 result = nodeAndLinkProcessor.Process(action);
             }
 
-            return result ? DeviceActionHandlingResult.Success : DeviceActionHandlingResult.Failed;
+            return result ? DeviceActionHandlingResult.Succeeded : DeviceActionHandlingResult.Failed;
         }
 
         private async Task<bool> HandleDRM(DeviceAction action)

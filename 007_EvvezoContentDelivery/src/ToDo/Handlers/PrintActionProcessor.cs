@@ -1,6 +1,3 @@
-using Evvezo.Content.ViewModel.ECM;
-using Misc;
-
 namespace Evvezo.ContentDelivery.ToDo.Handlers
 {
     /// <summary>

@@ -1,5 +1,4 @@
-using Evvezo.ContentDelivery.ToDo.Actions;
-using Evvezo.ContentDelivery.Misc;
+using Misc;
 using System;
 using System.Threading.Tasks;
 

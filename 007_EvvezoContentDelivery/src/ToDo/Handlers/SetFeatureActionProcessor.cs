@@ -1,6 +1,3 @@
-using Misc;
-using Newtonsoft.Json;
-
 namespace Evvezo.ContentDelivery.ToDo.Handlers
 {
     internal class SetFeatureActionProcessor

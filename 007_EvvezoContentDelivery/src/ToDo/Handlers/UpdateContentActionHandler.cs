@@ -1,11 +1,8 @@
 using Evvezo.ContentDelivery.Download;
 using Evvezo.ContentDelivery.Ootbe;
 using Evvezo.ContentDelivery.Registration;
-using Evvezo.Content.ViewModel;
 using Evvezo.DataAccess;
-using Evvezo.Utils;
 using Misc;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,7 +44,7 @@ namespace Evvezo.ContentDelivery.ToDo.Handlers
                 string section = payload.section;
                 string token = payload.token;
                 string publisherName = payload.packageInfo;
-                long entitlementId = payload.entitlementId;
+                long entitlementId = payload.entitlementId ?? 0;
 
                 // Runs before validation, so the entitlement id is stored even when the action is
                 // later rejected.

@@ -13,9 +13,9 @@ namespace Evvezo.TextBooks.Journal.Helper
             object IValueConverter.Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
             {
                 var key = value as string;
-                if (!string.IsNullOrEmpty(key) && Common.weblinkImageFactory != null && Common.weblinkImageFactory.ContainsKey(key))
+                if (!string.IsNullOrEmpty(key) && DataViewModel.Common.weblinkImageFactory != null && DataViewModel.Common.weblinkImageFactory.ContainsKey(key))
                 {
-                    return Common.weblinkImageFactory[key];
+                    return DataViewModel.Common.weblinkImageFactory[key];
                 }
 
                 // A missing, empty or uncached key comes back unchanged, so the binding shows the

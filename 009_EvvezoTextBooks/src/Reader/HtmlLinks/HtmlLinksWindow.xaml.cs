@@ -363,7 +363,7 @@ namespace Evvezo.TextBooks.Reader.HtmlLinks
             }
             else
             {
-                htmlStr = WebUtility.HtmlEncode(uri.AbsoluteUri);
+                htmlStr = "<html><style type=\"text/css\">body { margin: 0; padding: 0;}</style><body scroll=no><iframe src=\"" + WebUtility.HtmlEncode(uri.AbsoluteUri) + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" webkitAllowFullScreen mozallowfullscreen allowFullScreen></iframe></body></html>";
             }
 
             AddButtonVisble = Visibility.Collapsed;

@@ -7,9 +7,8 @@ using System.Windows;
 using Evvezo.ContentDelivery.Sync;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.BookReader;
-using Evvezo.DataViewModel.Model;
-using Evvezo.TextBooks.Misc;
-using Evvezo.ReaderObjectModel;
+using DataViewModel.Model;
+using Misc;
 using System.Threading.Tasks;
 
 namespace Evvezo.TextBooks.Reader.SmartLinks

@@ -4,13 +4,9 @@ using System.Linq;
 using System.Windows;
 using Evvezo.Analytics;
 using Evvezo.DataAccess.BookReader;
-using Evvezo.Content.ViewModel.Model;
 using System.Collections.ObjectModel;
 using DataViewModel;
 using DataViewModel.Model;
-using Evvezo.TextBooks.ViewModel.Stores;
-using Evvezo.TextBooks.ViewModel.BookReader;
-using Evvezo.TextBooks.ViewModel.BookReader.DP;
 
 namespace Evvezo.TextBooks.Reader.SmartLinks
 {

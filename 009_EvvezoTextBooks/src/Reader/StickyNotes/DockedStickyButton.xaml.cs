@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
 using DataViewModel;
-using Evvezo.TextBooks.Properties;
+using JetBrains.Annotations;
 using Evvezo.TextBooks.Reader.SmartLinks;
 using System.Windows.Controls;
 

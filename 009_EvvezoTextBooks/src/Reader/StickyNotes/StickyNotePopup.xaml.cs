@@ -9,10 +9,6 @@ using DataViewModel;
 using Evvezo.TextBooks.Controls;
 using Evvezo.Analytics;
 using Evvezo.DataAccess.BookReader;
-using Evvezo.TextBooks.ViewModel.Stores;
-using Evvezo.TextBooks.ViewModel.Stickies;
-using Evvezo.TextBooks.ViewModel.BookReader;
-using Evvezo.TextBooks.ViewModel.BookReader.DP;
 
 namespace Evvezo.TextBooks.Reader.StickyNotes
 {
@@ -191,7 +187,7 @@ namespace Evvezo.TextBooks.Reader.StickyNotes
             // Delete runs DeleteSticky.
             IsOpen = false;
 
-            await ApplicationShell.Current.MainWindow.DisplayConfirmation(title, content,
+            await ApplicationShell.Instance.MainWindow.DisplayConfirmation(title, content,
                                                                           AppResources.Localized.Strings.DeleteButtonLabel, DeleteSticky,
                                                                           AppResources.Localized.Strings.CancelButtonLabel, () => IsOpen = true);
         }

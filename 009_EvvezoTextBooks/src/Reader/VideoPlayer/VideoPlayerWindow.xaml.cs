@@ -6,9 +6,10 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using AppResources;
-using Evvezo.TextBooks.Misc;
+using Misc;
 using Evvezo.TextBooks.UIDelegates;
-using LoggerFactory = Evvezo.TextBooks.Misc.LoggerFactory;
+using LoggerFactory = Misc.LoggerFactory;
+using Localized = AppResources.Localized;
 
 namespace Evvezo.TextBooks.Reader.VideoPlayer
 {

@@ -11,37 +11,20 @@ using System.Web;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using Evvezo.ContentDelivery.Model.Common.Readers;
-using Evvezo.ContentDelivery.Model.Common.Readers.Consumables;
-using Evvezo.Dto;
-using Evvezo.Dto.Registration.Services.Responses;
-using Evvezo.Misc;
-using Evvezo.TextBooks.Misc;
-using Evvezo.TextBooks.Model.Config;
 using Evvezo.TextBooks.Controls;
 
 namespace Evvezo.TextBooks.View.Registration
 {
     using System.Windows.Input;
-    using AnalyticsEvents;
     using AppResources;
     using AppResources.Localized;
+    using Localized = AppResources.Localized;
     using Common;
-    using ContentDelivery.Model.Common.Features;
     using DataViewModel;
     using DataViewModel.Enum;
-    using DataViewModel.Session;
-    using Dto.Registration;
-    using Dto.Registration.Services.Responses;
-    using Evvezo.ContentDelivery.Operations;
     using Evvezo.ContentDelivery.Registration;
-    using Evvezo.ContentDelivery.Service;
-    using Evvezo.ContentDelivery.Service.Clients;
-    using Evvezo.ContentDelivery.Service.Features;
     using Misc;
-    using ServiceClient;
     using TextBooks.WebViewer;
-    using Util;
     using Evvezo.TextBooks.View.Registration.ForPage;
     using System.Windows.Threading;
     using CefSharp;
@@ -411,7 +394,7 @@ namespace Evvezo.TextBooks.View.Registration
             var url = "http://chat.example/app/chat/chat_launch";
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
-                Common.Utils.RemoveBrowserCache(url);
+                Evvezo.TextBooks.Common.Utils.RemoveBrowserCache(url);
                 Process.Start(url);
             }), System.Windows.Threading.DispatcherPriority.Normal);
         }

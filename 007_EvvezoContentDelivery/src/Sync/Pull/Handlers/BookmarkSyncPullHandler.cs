@@ -42,8 +42,8 @@ namespace Evvezo.ContentDelivery.Sync.Pull.Handlers
 
             // Both copies deleted: nothing to write, but this counts as handled so it returns
             // true.
-            if (contentMarkup.Status == (int) eUgcStatus.ePersonalMarkupStatus_Deleted &&
-                bookmark.ContentMarkup.Status == (int) eUgcStatus.ePersonalMarkupStatus_Deleted)
+            if (contentMarkup.Status == (int) ContentMarkupStatus.Deleted &&
+                bookmark.ContentMarkup.Status == (int) ContentMarkupStatus.Deleted)
             {
                 LoggerFactory.Logger.LogInfo("SYNC pull: bookmark was already deleted; nothing to do with it ...");
                 retVal = true;

@@ -1,6 +1,3 @@
-using Evvezo.DataAccess;
-using Evvezo.DataAccess.BookReader;
-using Misc;
 using Evvezo.ContentDelivery.Sync.Dto;
 
 namespace Evvezo.ContentDelivery.Sync.Pull.Handlers

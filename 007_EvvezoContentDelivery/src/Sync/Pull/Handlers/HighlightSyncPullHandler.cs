@@ -2,7 +2,6 @@ using System;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.BookReader;
 using Misc;
-using Newtonsoft.Json;
 using Evvezo.ContentDelivery.Sync.Dto;
 
 namespace Evvezo.ContentDelivery.Sync.Pull.Handlers
@@ -40,8 +39,8 @@ namespace Evvezo.ContentDelivery.Sync.Pull.Handlers
 
             // Same rule as bookmarks: when both local and incoming are deleted, the pull is
             // treated as done without touching the database.
-            if (contentMarkup.Status == (int)eUgcStatus.ePersonalMarkupStatus_Deleted
-                && highlightForSync.ContentMarkup.Status == (int)eUgcStatus.ePersonalMarkupStatus_Deleted)
+            if (contentMarkup.Status == (int)ContentMarkupStatus.Deleted
+                && highlightForSync.ContentMarkup.Status == (int)ContentMarkupStatus.Deleted)
             {
                 LoggerFactory.Logger.LogInfo("SYNC pull: highlight was already deleted; nothing to do with it ...");
                 retVal = true;

@@ -58,8 +58,19 @@ namespace Evvezo.ContentDelivery.Sync.Pull.Handlers
                     Title = entity.Title.ReplaceQuote()
                 };
                 List<MediaLinkPropertiesDAO> properties = new List<MediaLinkPropertiesDAO>();
-                foreach (char c in entity.Properties)
+                // Properties arrive as a JSON object of name and value pairs.
+                if (!string.IsNullOrEmpty(entity.Properties))
                 {
+                    foreach (KeyValuePair<string, object> property in JsonUtils.deserializeToDictionary(entity.Properties))
+                    {
+                        properties.Add(new MediaLinkPropertiesDAO
+                        {
+                            Name = property.Key,
+                            Value = Convert.ToString(property.Value),
+                            CreatedTs = now,
+                            ModifiedTs = now
+                        });
+                    }
                 }
                 
                 List<AnchorPosPageDAO> pages = new List<AnchorPosPageDAO>();

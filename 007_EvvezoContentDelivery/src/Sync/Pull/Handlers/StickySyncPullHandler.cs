@@ -1,12 +1,8 @@
 using System;
 using Evvezo.ContentDelivery.Sync.Dto;
-using Evvezo.ContentDelivery.Sync.Dto.GenericEntitys;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.BookReader;
-using Evvezo.DataAccess.Dto.Marketplace;
-using Evvezo.Misc;
-using Evvezo.Misc.Enumerations;
-using Newtonsoft.Json.Linq;
+using Misc;
 
 namespace Evvezo.ContentDelivery.Sync.Pull.Handlers
 {
@@ -42,7 +38,7 @@ namespace Evvezo.ContentDelivery.Sync.Pull.Handlers
 			StickyUgcEntity stickyDtoMetadata = (StickyUgcEntity)SyncUtils.CreateUgcEntity(syncEntityDtoMetadata);
 			// When the note is deleted both locally and on the server, nothing is written and the
 			// pull counts as successful.
-			if (contentMarkup.Status == (int)MarkupStatus.DELETED && stickyDtoMetadata.ContentMarkup.Status == (int)MarkupStatus.DELETED)
+			if (contentMarkup.Status == (int)ContentMarkupStatus.Deleted && stickyDtoMetadata.ContentMarkup.Status == (int)ContentMarkupStatus.Deleted)
 			{
 				LoggerFactory.Logger.LogInfo("SYNC pull: bookmark was already deleted; nothing to do with it ...");
 				return true;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Evvezo.Misc.Enumerations;
+using static Misc.Enumerations;
 
 namespace Evvezo.ContentDelivery.Sync.Pull.Handlers
 {

@@ -1,5 +1,3 @@
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using System;
 
 namespace Evvezo.ContentDelivery.Sync.Push.Dto

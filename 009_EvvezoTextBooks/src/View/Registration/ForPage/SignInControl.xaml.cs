@@ -100,7 +100,7 @@ namespace Evvezo.TextBooks.View.Registration.ForPage
             Dispatcher.BeginInvoke(new Action(() =>
                                               {
                                                   Common.Utils.RemoveBrowserCache(forgotPasswordUrl);
-                                                  Process.Start(forgotPasswordUrl);
+                                                  Process.Start(new ProcessStartInfo(forgotPasswordUrl) { UseShellExecute = true });
                                               })
                                    , System.Windows.Threading.DispatcherPriority.Normal, null);
         }
@@ -236,7 +236,7 @@ namespace Evvezo.TextBooks.View.Registration.ForPage
             // untouched.
             if (!_app.InternetConnectionAvailable)
             {
-                Evvezo.TextBooks.Misc.ToastHelper.DisplayTextToastWithHeaderAndBody(AppResources.AppResourceManager.Instance.ErrorTitle_InternetRequired, AppResources.AppResourceManager.Instance.ErrorMessage_InternetRequired);
+                Misc.ToastHelper.DisplayTextToastWithHeaderAndBody(AppResources.AppResourceManager.Instance.ErrorTitle_InternetRequired, AppResources.AppResourceManager.Instance.ErrorMessage_InternetRequired);
             }
             else
             {

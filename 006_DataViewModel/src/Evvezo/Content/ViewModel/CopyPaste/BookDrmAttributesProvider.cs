@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using Evvezo.Misc;
+using Misc;
 using NativeReader;
 
 namespace Evvezo.Content.ViewModel.CopyPaste
@@ -14,7 +14,7 @@ namespace Evvezo.Content.ViewModel.CopyPaste
             var attributes = Task.Run(() => ProductLicenseManager.Instance()
                 .playByProductId(
                     DeviceUtils.SushiDbLocation, 
-                    DeviceUtils.DeviceId.ToString(), 
+                    DeviceUtils.DeviceName, 
                     productId));
 
             return attributes;

@@ -1,8 +1,7 @@
 namespace Evvezo.Content.ViewModel.CopyPaste
 {
     /// <summary>
-    /// DrmAttributes is not set by the constructor; the controller fills it in during validation,
-    /// and it is never set for books marked IsOobe.
+    /// DrmAttributes is not set by the constructor; the controller fills it in during validation.
     /// </summary>
     public class CopyContent<T> : ICopyContent<T>
     {

@@ -62,17 +62,18 @@ namespace Evvezo.Content.ViewModel.CopyPaste
 
         private async Task<CopyResult> Validate<T>(ICopyContent<T> content)
         {
-            // Books marked IsOobe skip every validator and the DRM lookup.
+            // Fetched before any validator runs, because the validators and the after-copy
+            // interceptors read content.DrmAttributes.
+            var drmAttributes = await m_bookDrmAttributesProvider.GetDrmAttributes(content.BookDetails.ProductId);
+            content.DrmAttributes = drmAttributes;
+
+            // Books marked IsOobe skip every validator.
             if (content.BookDetails.IsOobe)
             {
                 return CopyResult.Successful;
             }
 
             var validators = m_copyHandlersProvider.GetValidators<T>().ToList();
-            // Fetched before any validator runs, because the validators read
-            // content.DrmAttributes.
-            var drmAttributes = await m_bookDrmAttributesProvider.GetDrmAttributes(content.BookDetails.ProductId);
-            content.DrmAttributes = drmAttributes;
 
             // Stops at the first result that is not Successful and returns it, so later validators
             // are never run.

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using Evvezo.Content.ViewModel.Misc;
-using EvvezoNativeReader;
+using Misc;
 
 namespace Evvezo.Content.ViewModel.CopyPaste
 {
@@ -81,16 +80,15 @@ namespace Evvezo.Content.ViewModel.CopyPaste
         {
             var charsCopyPaste = await m_copyOperationsRepository.GetPendingOperationsValue(productId);
 
-            // Characters allowed by the publisher: totalCharacters divided by drmCopyPaste, e.g.
-            // 100000 / 20 = 5000.
-            double bookCharsCount = drmAttributes.totalCharacters * 1.0/ drmAttributes.drmCopyPaste;
-            // Ratio of pending copied characters to the allowance, e.g. 300 / 5000 = 0.06; it is a
-            // fraction, not a percentage.
-            double quota = charsCopyPaste/bookCharsCount;
+            // Characters allowed by the publisher: drmCopyPaste percent of totalCharacters, as in
+            // the other checks, e.g. 100000 * 20 / 100 = 20000.
+            double bookCharsCount = drmAttributes.totalCharacters * drmAttributes.drmCopyPaste / 100.0;
+            // Pending copied characters as a percentage of the allowance, e.g. 300 / 20000 * 100 =
+            // 1.5.
+            double quota = charsCopyPaste * 100.0 / bookCharsCount;
 
-            // The ratio is compared with 5 directly, so with the example above the quota is
-            // reached only at 25000 pending characters, five times the allowance. A drmCopyPaste
-            // of 0 makes the allowance infinite and the ratio 0.
+            // With the example above the quota is reached at 1000 pending characters, 5 percent
+            // of the allowance.
             return quota >= OfflineUsageQuotaInPercents;
         }
     }

@@ -1,5 +1,5 @@
 using AppResources;
-using Evvezo.Misc;
+using Misc;
 
 namespace Evvezo.Content.ViewModel.CopyPaste.CopyInterceptors
 {

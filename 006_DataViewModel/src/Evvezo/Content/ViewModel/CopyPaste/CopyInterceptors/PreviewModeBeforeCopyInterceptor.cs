@@ -1,8 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using AppResources;
-using Evvezo.Content.ViewModel.Misc;
-using EvvezoNativeReader;
+using Misc;
 
 namespace Evvezo.Content.ViewModel.CopyPaste.CopyInterceptors
 {

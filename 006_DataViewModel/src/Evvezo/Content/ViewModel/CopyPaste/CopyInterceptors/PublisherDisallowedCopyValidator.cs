@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using AppResources;
-using Evvezo.Misc;
+using Misc;
 
 namespace Evvezo.Content.ViewModel.CopyPaste.CopyInterceptors
 {

@@ -1,0 +1,9 @@
+namespace Evvezo.ContentDelivery.Ootbe
+{
+    /// <summary>
+    /// Enhanced content package of a book.
+    /// </summary>
+    public class ECDownloadTicket : BaseDownloadTicket
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Evvezo.ContentDelivery.Ootbe
+{
+    /// <summary>
+    /// Search index package of a book.
+    /// </summary>
+    public class IndexDownloadTicket : BaseDownloadTicket
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace Evvezo.TextBooks.Controls
+{
+    public enum DeletePopupType
+    {
+        Term,
+        Course
+    }
+
+    public enum RenamePopupType
+    {
+        Term,
+        Course
+    }
+}

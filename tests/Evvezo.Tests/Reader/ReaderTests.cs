@@ -1,0 +1,163 @@
+using System.Text;
+using DataViewModel.Model;
+using Evvezo.DataAccess;
+using Evvezo.DataAccess.BookReader;
+using Evvezo.DataAccess.TodoClient;
+using Evvezo.TextBooks.Reader;
+using Evvezo.TextBooks.Reader.SmartLinks;
+using Evvezo.TextBooks.Reader.StickyNotes;
+using Evvezo.Tests.DataAccess;
+using Misc;
+using NativeReader;
+using Xunit;
+
+namespace Evvezo.Tests.Reader
+{
+    /// <summary>
+    /// The reader's notes are stored in the book database and each change leaves exactly one entry
+    /// per note in the queue the cloud sync pushes (sync_ugc_to_cloud, READY); the licence check
+    /// keeps the reader off pages a licence refuses.
+    /// </summary>
+    [Collection("Databases")]
+    public class ReaderTests
+    {
+        private static string NewProductId() => "978" + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        /// <summary>A book of three pages ("i", "1", "2") in one chapter, as MetaInstaller writes it.</summary>
+        private static BookInstance InstallBook(string productId)
+        {
+            var store = BookReaderStore.Instance;
+            int contentId = store.CreateContentDAO("Biology", 1, "PDF", "downloaded", "thumbs", productId, 100, 100, "book", productId);
+            int chapter = store.CreateContentSectionDAO("Cells", "ch", "1", contentId, 1);
+            store.CreateContentPageDAO(1, "i", chapter, 0, 0, 200, 300, 0.5);
+            store.CreateContentPageDAO(2, "1", chapter, 0, 0, 200, 300, 0.5);
+            store.CreateContentPageDAO(3, "2", chapter, 0, 0, 200, 300, 0.5);
+            return new BookInstance(productId);
+        }
+
+        private static List<SyncUgcToCloudDAO> Queued(string productId, string entityType) =>
+            CustomDataStore.Instance.GetSyncableObjectForBook(TodoClientStore.Instance.GetDataStore(), productId, entityType);
+
+        [Fact]
+        public void ABookmarkIsStoredRemovedAndRevivedWithOneQueuedEntry()
+        {
+            var productId = NewProductId();
+            var bookmarks = new BookmarksManager(InstallBook(productId), 2, DeviceUtils.UserId);
+            bookmarks.RefreshBookmarks();
+
+            bookmarks.AddBookmarkToDB();
+            Assert.True(bookmarks.IsPagedBookmarked);
+            var markup = CustomDataStore.Instance.LoadContentMarkupDAOByID(bookmarks.CurrentPageBookmark.Content_markup_id);
+            Assert.Equal(2, markup.Absolute_page_number);
+            Assert.Equal(markup.Entity_guid, Assert.Single(Queued(productId, "bookmark")).Entity_guid);
+
+            // A removal is a soft delete: the row stays, marked removed, and replaces the queued entry.
+            bookmarks.RemoveBookmarkFromDB();
+            Assert.False(bookmarks.IsPagedBookmarked);
+            Assert.Equal((int)ContentMarkupStatus.Removed, CustomDataStore.Instance.LoadContentMarkupDAOByID(markup.Id).Status);
+            Assert.Equal(markup.Entity_guid, Assert.Single(Queued(productId, "bookmark")).Entity_guid);
+
+            // Bookmarking the page again revives the same markup rather than adding another.
+            bookmarks.AddBookmarkToDB();
+            Assert.Equal(markup.Id, bookmarks.CurrentPageBookmark.Content_markup_id);
+            Assert.Single(bookmarks.Bookmarks);
+            Assert.Single(Queued(productId, "bookmark"));
+        }
+
+        [Fact]
+        public void AStickyNoteIsSavedUpdatedAndDeletedWithOneQueuedEntry()
+        {
+            var productId = NewProductId();
+            var stickies = new StickyNoteManager(InstallBook(productId), 3) { CurrentUser = DeviceUtils.UserId };
+            var note = new EnhancedStickyNoteDAO { Left_position = "10", Top_position = "20", TextBoxText = "first", Highlight_id = -1 };
+
+            Assert.True(stickies.SaveOrUpdateStickyNote(note));
+            Assert.True(note.Id > 0);
+            Assert.Contains("first", Assert.Single(Queued(productId, "sticky")).Entity);
+
+            note.TextBoxText = "second";
+            Assert.True(stickies.SaveOrUpdateStickyNote(note));
+            Assert.Contains("second", Assert.Single(Queued(productId, "sticky")).Entity);
+            stickies.ReloadStickies(3);
+            Assert.Equal("second", Assert.Single(stickies.Stickies).TextBoxText);
+
+            Assert.True(stickies.DeleteStickyNote(stickies.Stickies[0]));
+            Assert.Empty(stickies.Stickies);
+            stickies.ReloadStickies(3);
+            Assert.Empty(stickies.Stickies);
+            Assert.Single(Queued(productId, "sticky"));
+            // A note that was never stored is refused.
+            Assert.False(stickies.DeleteStickyNote(new EnhancedStickyNoteDAO()));
+        }
+
+        [Fact]
+        public void AnotherUsersSmartLinkIsNotDeletedAndAStoredLinkIsQueued()
+        {
+            var productId = NewProductId();
+            var book = InstallBook(productId);
+            var anchorTerm = new AnchorTermDAO
+            {
+                ProductId = productId, TermName = "cell", ProductVersion = 1, Status = (int)Enumerations.AnchorTermStatus.Visible,
+                SourceType = (int)Enumerations.SmartLinkSourceType.Ugc, TermType = (int)Enumerations.AnchorTermType.Link,
+                EntityGuid = CustomDataStore.ConstructEntityGuid(Enumerations.UgcType.Smartlink), TermRegion = string.Empty, UserId = 7
+            };
+            Assert.True(CustomDataStore.Instance.InsertSmartlinkIntoDB(anchorTerm,
+                new MediaLinkDAO { AssetType = "web", Title = "Cells", Target = "http://127.0.0.1:18080/web/cells" },
+                new List<MediaLinkPropertiesDAO>(), new List<AnchorPosPageDAO> { new AnchorPosPageDAO { PageNumber = 2 } }));
+
+            // Only user-made links of the user whose links are shown can be deleted.
+            var links = new SmartLinksDataProvider(book) { CurrentUser = 8 };
+            Assert.False(links.DeleteUserGeneratedSmartLink(productId, 2, "cell", "http://127.0.0.1:18080/web/cells"));
+            Assert.Empty(Queued(productId, "smartlink"));
+
+            // (The owner's deletion needs the page's links loaded, whose frames are WPF types.)
+            var stored = CustomDataStore.Instance.GetAnchorTerm(productId, 2, "cell", "http://127.0.0.1:18080/web/cells");
+            SmartLinksDataProvider.StoreInUgcToCloud(productId, 2, stored.Id);
+            Assert.Equal(anchorTerm.EntityGuid, Assert.Single(Queued(productId, "smartlink")).Entity_guid);
+        }
+
+        [Fact]
+        public async Task TheLicenceCheckCountsPagesFromOneAndARefusedLicenceKeepsTheReaderWhereItIs()
+        {
+            var productId = NewProductId();
+            var book = InstallBook(productId);
+            var folder = await WindowsStorageWrapperFactory.GetWrapper().GetBookFolderNameAsync(productId);
+            File.WriteAllBytes(Path.Combine(folder, productId + ".pdf"), OnePagePdf());
+            await book.Initialize();
+
+            // Without a licence the book is DRM-free: the page asked for is the page given.
+            var validator = new DRMValidator(() => book, () => 0);
+            var free = await validator.CheckLicenseNextPage(3);
+            Assert.False(free.ExitRequested);
+            Assert.Equal(3, free.PageNo);
+
+            // The stand-in's licence refuses: the reader, on its second page (index 1), stays there.
+            ProductLicenseManager.Instance().addLicense(new ProductLicense { productId = productId, licenseInfo = "licence" });
+            validator = new DRMValidator(() => book, () => 1);
+            var refused = await validator.CheckLicenseNextPage(3);
+            Assert.Equal(2, refused.PageNo);
+        }
+
+        private static byte[] OnePagePdf()
+        {
+            var objects = new[]
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 200 300] >>"
+            };
+            var pdf = new StringBuilder("%PDF-1.4\n");
+            var offsets = new List<int>();
+            for (int i = 0; i < objects.Length; i++)
+            {
+                offsets.Add(pdf.Length);
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+            }
+            var xref = pdf.Length;
+            pdf.Append("xref\n0 4\n0000000000 65535 f \n");
+            offsets.ForEach(o => pdf.Append(o.ToString("D10")).Append(" 00000 n \n"));
+            pdf.Append("trailer\n<< /Size 4 /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            return Encoding.ASCII.GetBytes(pdf.ToString());
+        }
+    }
+}
