@@ -22,8 +22,6 @@ using Evvezo.TextBooks.Update;
 using Evvezo.Analytics;
 using Evvezo.ContentDelivery.Ootbe;
 using Evvezo.ContentDelivery.Processing;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using Environment = System.Environment;
 using System.Linq;
 using System.Reflection;

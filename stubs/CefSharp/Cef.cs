@@ -13,17 +13,13 @@ namespace CefSharp
     {
         internal static readonly Dictionary<string, object> JsObjects = new Dictionary<string, object>();
 
-        public static bool IsInitialized { get; private set; }
-
         public static bool Initialize(Settings settings)
         {
-            IsInitialized = settings != null;
-            return IsInitialized;
+            return settings != null;
         }
 
         public static void Shutdown()
         {
-            IsInitialized = false;
             JsObjects.Clear();
         }
 

@@ -641,8 +641,7 @@ namespace EvvezoServer
             }
             if (Is(path, 2, "local") && context.Request.HttpMethod == "POST")
             {
-                var body = ReadBody(context);
-                lock (_lock) _reportedAppVersions.Add(body);
+                ReadBody(context);
                 ReplyJson(context, 200, new JObject { ["response"] = "OK" });
                 return;
             }

@@ -34,7 +34,6 @@ namespace EvvezoServer
         private readonly List<ServerAction> _actions = new List<ServerAction>();
         private readonly Dictionary<string, List<UgcRecord>> _ugc = new Dictionary<string, List<UgcRecord>>();
         private readonly List<string> _ugcAcks = new List<string>();
-        private readonly List<string> _reportedAppVersions = new List<string>();
         private int _nextDeviceId = 1001;
         private long _nextActionId = 1;
         private int _nextUserId = 1;
@@ -151,11 +150,6 @@ namespace EvvezoServer
             }
         }
 
-        public bool HasUser(string email)
-        {
-            lock (_lock) return _users.ContainsKey(email);
-        }
-
         /// <summary>Basic-auth user name and password the log/backup upload and the app-version service accept
         /// (pre-registration issues such pairs itself).</summary>
         public void AddCredentials(string username, string password)
@@ -208,18 +202,13 @@ namespace EvvezoServer
             }
         }
 
-        public ServerAction GetAction(long actionId)
-        {
-            lock (_lock) return _actions.FirstOrDefault(a => a.Id == actionId)?.Copy();
-        }
-
         /// <summary>Every action of the device, queued by the server or uploaded by the device, oldest first.</summary>
         public IReadOnlyList<ServerAction> GetActions(int deviceId)
         {
             lock (_lock) return _actions.Where(a => a.DeviceId == deviceId).Select(a => a.Copy()).ToList();
         }
 
-        // ---- Uploads, UGC, app version ----
+        // ---- Uploads, UGC ----
 
         /// <summary>Full path of the file uploaded as ?device=..&amp;file=..., or null when there is none.</summary>
         public string GetUploadedFilePath(string device, string file)
@@ -244,12 +233,6 @@ namespace EvvezoServer
         public IReadOnlyList<string> UgcAcknowledgements
         {
             get { lock (_lock) return _ugcAcks.ToList(); }
-        }
-
-        /// <summary>Bodies of the local app versions the devices reported.</summary>
-        public IReadOnlyList<string> ReportedAppVersions
-        {
-            get { lock (_lock) return _reportedAppVersions.ToList(); }
         }
 
         private class User

@@ -1,7 +1,7 @@
 // Stand-in for the native C++ PDF/DRM engine behind NativeReader: its books and pages (opening,
 // page count and size, rendering into the caller's buffer and to PNG files), which are not in the tree
 // and can't be had. It opens only PDFs that need no key, through PDFium (the Docnet.Core package); the
-// stand-in holds no key, so an encrypted book does not open.
+// stand-in holds no key, so an encrypted book, or one with a licence, does not open.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -37,6 +37,9 @@ namespace NativeReader
         /// </summary>
         internal static Kakai.MuBook* OpenMuBook(NativeEngine.BookMetadata* metadata, std.NativeString* deviceId, std.NativeString* sushiStoragePath)
         {
+            // A book with a licence needs that licence's key to open; the stand-in has none.
+            if (HasLicense(ReadNativeString(metadata->productId)))
+                return null;
             PdfDocument document = PdfDocument.Open(ReadNativeString(metadata->pdfFileName));
             if (document == null)
                 return null;

@@ -28,14 +28,6 @@ namespace DataViewModel
             return HighlightColors.FirstOrDefault(c => c.HighlightType == highlightType) ?? HighlightColors[0];
         }
 
-        /// <summary>
-        /// Takes the type as the int the databases and the native highlights keep.
-        /// </summary>
-        public static HighlightColor GetColorForType(int highlightType)
-        {
-            return GetColorForType((HighlightType)highlightType);
-        }
-
         public static string GetColorNameForType(HighlightType highlightType)
         {
             return GetColorForType(highlightType).Name;

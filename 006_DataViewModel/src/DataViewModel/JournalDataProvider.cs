@@ -35,11 +35,6 @@ namespace DataViewModel
         public List<JournalPageContentViewModel> GetContentForPages(string productId, int userId, bool isLocalUser, HashSet<int> pageIndexes)
         {
             var pages = pageIndexes.OrderBy(p => p).ToArray();
-            if (pages.Length == 0)
-            {
-                return new List<JournalPageContentViewModel>();
-            }
-
             var labels = _journalDataStore.GetPageLabel(productId, pages);
             var bookmarks = _journalDataStore.GetBookmark(productId, userId, pages);
             var highlights = _journalDataStore.GetHighlights(productId, userId, pages)

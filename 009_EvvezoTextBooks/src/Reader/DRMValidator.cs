@@ -18,7 +18,7 @@ namespace Evvezo.TextBooks.Reader
     /// as the book's page labels and the engine's first page of no return do; the current-page
     /// function gives the reader's zero-based page.
     /// </summary>
-    public class DRMValidator
+    internal class DRMValidator
     {
         private readonly Func<BookInstance> _bookInstance;
         private readonly Func<int> _currentPageExtractor;

@@ -396,7 +396,7 @@ namespace Evvezo.TextBooks.Reader
                 {
                     RightBtn.Visibility = Visibility.Collapsed;
                 }
-                var encChapter = _bookInstance.GetCurrentChapter(aPageNr);
+                var encChapter = _bookInstance.GetCurrentChapter(aPageNr + 1);
                 AnalyticsLogger.PushPageSession(BookModel.ProductId, aPageNr + 1, (encChapter.ShortLabel + " " + encChapter.SectionTypeNumber).Trim());
                 NavigationController.Instance.UpdateNavigationDataPageNo(aPageNr);
                 // Saving the last page and syncing run on the thread pool and are not awaited, so

@@ -35,7 +35,6 @@ namespace Evvezo.TextBooks.Reader
 
         private readonly HashSet<int> _visiblePages = new HashSet<int>();
         private bool _renderingLoopStarted;
-        private string[] _searchTerms;
 
         protected PageImageProvider(BookInstance bookInstance)
         {
@@ -64,8 +63,6 @@ namespace Evvezo.TextBooks.Reader
         protected NativeReader.Page CurrentPage { get; private set; }
 
         public HightlightGrabberControl CurrentGrabber { get; set; }
-
-        public bool IsLastHighlightInactive { get; private set; }
 
         protected void InitBrushSrc(int numberOfPages)
         {
@@ -196,12 +193,10 @@ namespace Evvezo.TextBooks.Reader
 
         public void HighlightSearchTerm(string[] searchTerms)
         {
-            _searchTerms = searchTerms;
         }
 
         public void RemovePageSearchTermHiglights(int pageIndex)
         {
-            _searchTerms = null;
         }
 
         /// <summary>
@@ -222,7 +217,6 @@ namespace Evvezo.TextBooks.Reader
         /// </summary>
         public bool AddNewHighlight(Point from, Point to, int mode)
         {
-            IsLastHighlightInactive = false;
             return false;
         }
 

@@ -82,7 +82,6 @@ namespace Evvezo.TextBooks.Reader
     public class Swipe
     {
         public SwipeDirect Direction { get; set; }
-        public double Distance { get; set; }
     }
 
     public static class GestureExtrapolator
@@ -109,7 +108,7 @@ namespace Evvezo.TextBooks.Reader
             var dy = points.Last().Position.Y - points.First().Position.Y;
             if (Math.Abs(dx) > MinSwipeDistance && Math.Abs(dx) > Math.Abs(dy))
             {
-                swipes.Add(new Swipe { Direction = dx > 0 ? SwipeDirect.Right : SwipeDirect.Left, Distance = Math.Abs(dx) });
+                swipes.Add(new Swipe { Direction = dx > 0 ? SwipeDirect.Right : SwipeDirect.Left });
             }
             return swipes;
         }

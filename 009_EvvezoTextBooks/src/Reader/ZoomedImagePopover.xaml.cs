@@ -173,11 +173,6 @@ namespace Evvezo.TextBooks.Reader
             return f.FullName;
         }
 
-        public bool IsOpen
-        {
-            get { return DT2ZoomPopup.IsOpen; }
-        }
-
         public void Hide()
         {
             if (DT2ZoomPopup.IsOpen) DT2ZoomPopup.IsOpen = false;

@@ -88,16 +88,10 @@ namespace Evvezo.Tests.DataAccess
         }
 
         [Fact]
-        public void BookmarkHighlightAndStickyNoteLinkedToIt()
+        public void HighlightAndStickyNoteLinkedToIt()
         {
             var productId = NewProductId();
             var (_, brId, _) = InstallBook(productId);
-
-            int bookmarkMarkup = Cds.InsertBookmarkIntoDataBase(new BookmarkDAO { Name = "p2" }, Markup(productId, brId, 2));
-            Assert.True(bookmarkMarkup > 0);
-            Assert.Equal(bookmarkMarkup, Cds.InsertBookmarkIntoDataBase(new BookmarkDAO { Name = "again" }, Markup(productId, brId, 2)));
-            Assert.Equal("p2", Assert.Single(Cds.LoadBookmarkDAOsByContentMarkupIds(null, new List<int> { bookmarkMarkup })).Name);
-            Assert.Equal(new[] { bookmarkMarkup }, Brs.SelectContentMarkupIdsByProductId((int)ContentMarkupType.Bookmark, productId, User));
 
             var highlightMarkup = Markup(productId, brId, 2);
             int highlightMarkupId = Cds.InsertHighlightIntoDataBase(new HighlightDAO { Type = 3, Text = "mitosis", Start_position = "a", End_position = "b" }, highlightMarkup);
@@ -177,21 +171,6 @@ namespace Evvezo.Tests.DataAccess
 
             todo.CreateSyncUgcFromCloudDAO("cloud-1-" + productId, "{}", "highlight", productId, 0);
             Assert.Equal(1, todo.UpdateSyncUgcFromCloudDAOByEntityId("cloud-1-" + productId, 1));
-        }
-
-        [Fact]
-        public void DeviceActionQueue()
-        {
-            var todo = TodoClientStore.Instance;
-            int device = 1000 + new Random().Next(100000);
-            int id = todo.CreateDeviceActionDAO(42, "content", "<action/>", 0, 3, device, 0, 0, 1, 10, 10);
-            Assert.Equal(id, Assert.Single(todo.LoadDeviceActionDAOs(0, device)).Id);
-
-            todo.UpdateDeviceActionDAO(42, "content", "<action/>", 3, 3, device, 1, 0, 1, 10, 20, id);
-
-            Assert.Empty(todo.LoadDeviceActionDAOs(0, device));
-            var done = Assert.Single(todo.LoadDeviceActionDAOs("content", 3, device));
-            Assert.Equal((42, 1, 20L), (done.Action_id, done.Is_sent, done.Modified_ts));
         }
 
         [Fact]

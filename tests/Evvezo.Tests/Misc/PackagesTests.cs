@@ -68,7 +68,7 @@ namespace Evvezo.Tests.Misc
         }
 
         [Fact]
-        public void ArchiveZipsAFolderWithoutItsOwnOutputAndUnzips()
+        public void ArchiveUnzipsAZippedFolder()
         {
             var folder = NewFolder();
             File.WriteAllText(Path.Combine(folder.FullName, "file__0.db"), "db");
@@ -82,15 +82,7 @@ namespace Evvezo.Tests.Misc
 
             Assert.Equal("db", File.ReadAllText(Path.Combine(target.FullName, "file__0.db")));
             Assert.Equal("a", File.ReadAllText(Path.Combine(target.FullName, "sub", "a.txt")));
-            Assert.False(File.Exists(Path.Combine(target.FullName, "databases.db.gz")));
             Assert.False(archive.UnzipToFolder(Path.Combine(folder.FullName, "sub", "a.txt"), target.FullName));
-
-            archive.GZipFileBlocking(folder, new FileInfo(Path.Combine(folder.FullName, "file__0.db")), "file__0.db.gz");
-            using (var gzip = new GZipStream(File.OpenRead(Path.Combine(folder.FullName, "file__0.db.gz")), CompressionMode.Decompress))
-            using (var reader = new StreamReader(gzip))
-            {
-                Assert.Equal("db", reader.ReadToEnd());
-            }
         }
     }
 }

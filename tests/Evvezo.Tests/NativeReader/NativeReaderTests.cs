@@ -69,6 +69,9 @@ namespace Evvezo.Tests.NativeReader
         {
             var pdf = WritePdf(true, "Chapter 1");
             Assert.ThrowsAny<Exception>(() => new Book("device", "sushi.db", new BookMetadata { m_pdfFileName = pdf, m_productId = "protected-book", m_pageCount = -1 }));
+            // A licensed book needs its licence's key, even when its PDF has no password.
+            ProductLicenseManager.Instance().addLicense(new ProductLicense { productId = "licensed-open", licenseInfo = "licence" });
+            Assert.ThrowsAny<Exception>(() => new Book("device", "sushi.db", new BookMetadata { m_pdfFileName = WritePdf(false, "Chapter 1"), m_productId = "licensed-open", m_pageCount = -1 }));
         }
 
         [Fact]

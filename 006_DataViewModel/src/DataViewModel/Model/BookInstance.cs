@@ -400,10 +400,6 @@ namespace DataViewModel.Model
 
         private IEnumerable<HighlightDAOView> GetHighlightsOnPages(int firstPage, int lastPage)
         {
-            if (lastPage < firstPage)
-            {
-                return Enumerable.Empty<HighlightDAOView>();
-            }
             var pages = Enumerable.Range(firstPage, lastPage - firstPage + 1).ToArray();
             var journalDataStore = new JournalDataStore();
             return journalDataStore.GetHighlights(ProductId, DeviceUtils.UserId, pages)
