@@ -8,10 +8,11 @@ using WebcamControl;
 using System.Collections.ObjectModel;
 using System.Drawing.Imaging;
 using Microsoft.Expression.Encoder.Devices;
-using Evvezo.TextBooks.DataViewModel;
 
 namespace Evvezo.TextBooks.Journal
 {
+    using Common = DataViewModel.Common;
+
     /// <summary>
     /// Interaction logic for CameraCapture.xaml
     /// </summary>
