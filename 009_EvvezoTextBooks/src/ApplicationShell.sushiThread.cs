@@ -22,6 +22,8 @@ using Evvezo.TextBooks.Update;
 using Evvezo.Analytics;
 using Evvezo.ContentDelivery.Ootbe;
 using Evvezo.ContentDelivery.Processing;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Environment = System.Environment;
 using System.Linq;
 using System.Reflection;
@@ -237,19 +239,33 @@ namespace Evvezo.TextBooks
                 try
                 {
                   //Determine the app version
-                    var remoteAppVersion = RemoteAppVersion.Parse(appVersionJSON);
-                    var upgradeURL = remoteAppVersion.UpgradeURL;
+                    var jObject = JsonConvert.DeserializeObject<JContainer>(appVersionJSON);
+                    var appVersionRemote = jObject["appVersion"].ToString();
+                    var upgradeURL = string.Empty;
+                    if (jObject.Last != null)
+                    {
+                        upgradeURL = jObject.Last.First.SelectToken("UpgradeURL").ToString();
+                    }
 
                     if (string.IsNullOrEmpty(upgradeURL))
                     {
                         LoggerFactory.Logger.LogError("Could not retrieve the upgradeurl from server");
+                        return;
                     }
 
-                    int appVersionRemoteNumber = remoteAppVersion.AppVersionNumber, appVersionLocalNumber = 0;
+                    int appVersionRemoteNumber = 0, appVersionLocalNumber = 0;
 
+                    int.TryParse(appVersionRemote, out appVersionRemoteNumber);
                     int.TryParse(AppResources.AppResourceManager.Instance.AppVersionNumber, out appVersionLocalNumber);
 
-                    FeaturesContainer = new FeaturesContainerBuilder().Build(remoteAppVersion.Features);
+                    var jproperties = from item in jObject["features"].OfType<JProperty>()
+                        select item;
+                    var featuresDict = jproperties.ToDictionary(
+                        item => item.Name,
+                        item => item.Value.ToString());
+
+
+                    FeaturesContainer = new FeaturesContainerBuilder().Build(featuresDict);
                     
                     Dispatcher.InvokeAsync(async () =>
                         {
