@@ -162,6 +162,7 @@ namespace Evvezo.TextBooks.Reader
 
 			if (htmlLinkWindow != null)
 			{
+				htmlLinkWindow.HideOnClose = false;
 				htmlLinkWindow.Close();
 				htmlLinkWindow.RefreshSmartLinks -= HtmlLinksPopupRefreshSmartLinks;
 				htmlLinkWindow.Dispose();

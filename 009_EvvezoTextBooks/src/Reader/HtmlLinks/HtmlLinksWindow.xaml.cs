@@ -280,6 +280,16 @@ namespace Evvezo.TextBooks.Reader.HtmlLinks
             PreferredHeight = null;PreferredWidth = null;
         }
 
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            if (HideOnClose)
+            {
+                e.Cancel = true;
+                HideIt();
+            }
+            base.OnClosing(e);
+        }
+
         private void BtnSaveAction(object sender, RoutedEventArgs e)
         {
             (sender as Button).IsEnabled = false;
