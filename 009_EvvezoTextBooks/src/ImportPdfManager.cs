@@ -48,7 +48,7 @@ namespace Evvezo.TextBooks
                 BookData bookData = await Task.Run(() => importer.IngestUserPdfMetaData());
 
                 // Ingest (store) the user content (pdf pages).
-                await Task.Run(() => importer.IngestUserPdfContentData());
+                BookData contentData = await Task.Run(() => importer.IngestUserPdfContentData());
 
                 // Perform the name mapping to find the resource's directory.
                 string appDataPath = await WindowsStorageWrapperFactory.GetWrapper().GetAppDataPath();
@@ -64,7 +64,7 @@ namespace Evvezo.TextBooks
                                           imagePath,
                                           bookPath,
                                           bookData.ProductId,
-                                          bookData.State,
+                                          contentData.State,
                                           canEdit: true,
                                           canDelete: true,
                                           kind: BookKind.Pdf);
