@@ -22,6 +22,8 @@ namespace AppResources.Localized
         public static global::System.Globalization.CultureInfo Culture { get; set; }
 
         public static string About { get { return ResourceManager.GetString("About", Culture); } }
+        public static string AddNoteAppBarButtonLabel { get { return ResourceManager.GetString("AddNoteAppBarButtonLabel", Culture); } }
+        public static string AddTermAppBarButtonLabel { get { return ResourceManager.GetString("AddTermAppBarButtonLabel", Culture); } }
         public static string App_HandleNoMoreLincences_Customer_Support { get { return ResourceManager.GetString("App_HandleNoMoreLincences_Customer_Support", Culture); } }
         public static string App_HandleNoMoreLincences_No_licences_available_for_this_book { get { return ResourceManager.GetString("App_HandleNoMoreLincences_No_licences_available_for_this_book", Culture); } }
         public static string App_HandleNoMoreLincences_No_more_licences_available_for_this_book__Please_contact_customer_support_ { get { return ResourceManager.GetString("App_HandleNoMoreLincences_No_more_licences_available_for_this_book__Please_contact_customer_support_", Culture); } }
@@ -29,11 +31,13 @@ namespace AppResources.Localized
         public static string BookCoverDownloadComplete { get { return ResourceManager.GetString("BookCoverDownloadComplete", Culture); } }
         public static string BookDownloadComplete { get { return ResourceManager.GetString("BookDownloadComplete", Culture); } }
         public static string Book_OobeBook_TitleFormat { get { return ResourceManager.GetString("Book_OobeBook_TitleFormat", Culture); } }
+        public static string BookmarksAppBarButtonLabel { get { return ResourceManager.GetString("BookmarksAppBarButtonLabel", Culture); } }
         public static string BookmarksText { get { return ResourceManager.GetString("BookmarksText", Culture); } }
         public static string Cancel { get { return ResourceManager.GetString("Cancel", Culture); } }
         public static string CancelButtonLabel { get { return ResourceManager.GetString("CancelButtonLabel", Culture); } }
         public static string CantValidateAgainstServer { get { return ResourceManager.GetString("CantValidateAgainstServer", Culture); } }
         public static string Chapter { get { return ResourceManager.GetString("Chapter", Culture); } }
+        public static string ClearAppBarButtonLabel { get { return ResourceManager.GetString("ClearAppBarButtonLabel", Culture); } }
         public static string ConfirmationPopup_Cancel { get { return ResourceManager.GetString("ConfirmationPopup_Cancel", Culture); } }
         public static string ConfirmationPopup_OK { get { return ResourceManager.GetString("ConfirmationPopup_OK", Culture); } }
         public static string Contents { get { return ResourceManager.GetString("Contents", Culture); } }
@@ -43,6 +47,7 @@ namespace AppResources.Localized
         public static string DT2ZDisabledMessage_Text { get { return ResourceManager.GetString("DT2ZDisabledMessage_Text", Culture); } }
         public static string DT2ZDisabledMessage_Title { get { return ResourceManager.GetString("DT2ZDisabledMessage_Title", Culture); } }
         public static string DeleteButtonLabel { get { return ResourceManager.GetString("DeleteButtonLabel", Culture); } }
+        public static string DeleteCourseAppBarButtonLabel { get { return ResourceManager.GetString("DeleteCourseAppBarButtonLabel", Culture); } }
         public static string DeleteHighlightConfirmationBody { get { return ResourceManager.GetString("DeleteHighlightConfirmationBody", Culture); } }
         public static string DeleteHighlightConfirmationTitle { get { return ResourceManager.GetString("DeleteHighlightConfirmationTitle", Culture); } }
         public static string DownloadBlocked { get { return ResourceManager.GetString("DownloadBlocked", Culture); } }
@@ -69,6 +74,7 @@ namespace AppResources.Localized
         public static string Force_Upgrade_More { get { return ResourceManager.GetString("Force_Upgrade_More", Culture); } }
         public static string Glss { get { return ResourceManager.GetString("Glss", Culture); } }
         public static string ImportPdfAlreadyImportedMessageBody { get { return ResourceManager.GetString("ImportPdfAlreadyImportedMessageBody", Culture); } }
+        public static string ImportPdfAppBarButtonLabel { get { return ResourceManager.GetString("ImportPdfAppBarButtonLabel", Culture); } }
         public static string ImportPdfBookTitelCannotBeEmptyMessageBody { get { return ResourceManager.GetString("ImportPdfBookTitelCannotBeEmptyMessageBody", Culture); } }
         public static string ImportPdfImportCompletedMessageBody { get { return ResourceManager.GetString("ImportPdfImportCompletedMessageBody", Culture); } }
         public static string ImportPdfImportFailedMessageBody { get { return ResourceManager.GetString("ImportPdfImportFailedMessageBody", Culture); } }
@@ -82,6 +88,7 @@ namespace AppResources.Localized
         public static string MissingDeviceNameContent { get { return ResourceManager.GetString("MissingDeviceNameContent", Culture); } }
         public static string MissingDeviceNameTitle { get { return ResourceManager.GetString("MissingDeviceNameTitle", Culture); } }
         public static string Module { get { return ResourceManager.GetString("Module", Culture); } }
+        public static string MyStuffAppBarButtonLabel { get { return ResourceManager.GetString("MyStuffAppBarButtonLabel", Culture); } }
         public static string MyStuffPage_NavigateToCustHelp_NoConnectivityContent { get { return ResourceManager.GetString("MyStuffPage_NavigateToCustHelp_NoConnectivityContent", Culture); } }
         public static string MyStuffPage_NavigateToCustHelp_NoConnectivityTitle { get { return ResourceManager.GetString("MyStuffPage_NavigateToCustHelp_NoConnectivityTitle", Culture); } }
         public static string NoConnectivityContent { get { return ResourceManager.GetString("NoConnectivityContent", Culture); } }
@@ -118,8 +125,11 @@ namespace AppResources.Localized
         public static string Registration_Ocupation_NotInSchoolSampleText { get { return ResourceManager.GetString("Registration_Ocupation_NotInSchoolSampleText", Culture); } }
         public static string Registration_Ocupation_UniversitySampleText { get { return ResourceManager.GetString("Registration_Ocupation_UniversitySampleText", Culture); } }
         public static string Registration_Ocupation_UniversityText { get { return ResourceManager.GetString("Registration_Ocupation_UniversityText", Culture); } }
+        public static string RemoveTermAppBarButtonLabel { get { return ResourceManager.GetString("RemoveTermAppBarButtonLabel", Culture); } }
         public static string RenameBookPopupTitle { get { return ResourceManager.GetString("RenameBookPopupTitle", Culture); } }
+        public static string RenameCourseAppBarButtonLabel { get { return ResourceManager.GetString("RenameCourseAppBarButtonLabel", Culture); } }
         public static string RenameCoursePopupTitle { get { return ResourceManager.GetString("RenameCoursePopupTitle", Culture); } }
+        public static string RenameTermAppBarButtonLabel { get { return ResourceManager.GetString("RenameTermAppBarButtonLabel", Culture); } }
         public static string RenameTermPopupTitle { get { return ResourceManager.GetString("RenameTermPopupTitle", Culture); } }
         public static string Rental_book_expiring_dialog_content { get { return ResourceManager.GetString("Rental_book_expiring_dialog_content", Culture); } }
         public static string Rental_book_expiring_dialog_ok { get { return ResourceManager.GetString("Rental_book_expiring_dialog_ok", Culture); } }
@@ -147,6 +157,7 @@ namespace AppResources.Localized
         public static string ScrubberPageLabel { get { return ResourceManager.GetString("ScrubberPageLabel", Culture); } }
         public static string SearchResults_TitleFormat { get { return ResourceManager.GetString("SearchResults_TitleFormat", Culture); } }
         public static string Search_term { get { return ResourceManager.GetString("Search_term", Culture); } }
+        public static string SettingsAppBarButtonLabel { get { return ResourceManager.GetString("SettingsAppBarButtonLabel", Culture); } }
         public static string SettingsPanel_Title { get { return ResourceManager.GetString("SettingsPanel_Title", Culture); } }
         public static string SettingsPanel_UserNameFormat { get { return ResourceManager.GetString("SettingsPanel_UserNameFormat", Culture); } }
         public static string ShareLoginText { get { return ResourceManager.GetString("ShareLoginText", Culture); } }
