@@ -2,8 +2,9 @@
 // ReadiumSDK and Readium, the reader view and its highlights plugin) that the ReadiumBridge
 // scripts drive. It reads an unpacked ePub over a synchronous XMLHttpRequest and lays nothing
 // out: every <p> of a content document is one page, whose content CFI is /4/{2n+2}/1:0, and
-// nothing can be selected, clicked or played, so no point, image, link, selection or media
-// overlay query finds anything.
+// nothing can be selected, clicked or played, so no point, image, selection or media overlay
+// query finds anything. An element is the <p> that holds it (or, outside every <p>, the next
+// one), and the links in a range are the <a href> in its paragraphs.
 (function (global) {
     var Events = {
         PAGINATION_CHANGED: "PaginationChanged",
@@ -172,10 +173,11 @@
                 : doc.item.index > 0 && show(pkg.spine.items[doc.item.index - 1], -1);
         }
 
-        this.paragraphs = function (idref) {
-            var html = load(pkg.rootUrl + item(idref).href);
-            return (html.match(/<p\b[^>]*>[\s\S]*?<\/p>/g) || [""]).map(function (p) { return p.replace(/<[^>]+>/g, ""); });
-        };
+        function html(idref) { return load(pkg.rootUrl + item(idref).href); }
+        function paragraphHtml(idref) { return html(idref).match(/<p\b[^>]*>[\s\S]*?<\/p>/g) || [""]; }
+        function text(markup) { return markup.replace(/<[^>]+>/g, ""); }
+
+        this.paragraphs = function (idref) { return paragraphHtml(idref).map(text); };
 
         this.openBook = function (packageData, openPageRequest) {
             pkg = packageData;
@@ -188,6 +190,13 @@
         this.reset = function () { pkg = null; doc = null; restriction = null; };
 
         function pageOf(cfi) { var m = /^\/4\/(\d+)/.exec(cfi || ""); return m ? m[1] / 2 - 1 : 0; }
+
+        // The first and last [paragraph, offset] of a point (/4/N/1:a) or range (/4/N,/1:a,/1:b) CFI.
+        function bounds(cfi) {
+            var m = /^\/4\/(\d+)(?:\/1:(\d+)|,\/1:(\d+),\/1:(\d+))/.exec(cfi), n = m[1] / 2 - 1;
+            return m[2] !== undefined ? [[n, +m[2]], [n, +m[2]]] : [[n, +m[3]], [n, +m[4]]];
+        }
+        function before(a, b) { return a[0] < b[0] || a[0] === b[0] && a[1] <= b[1]; }
 
         this.openPageNext = function () { return next(); };
         this.openPagePrev = function () { return previous(); };
@@ -213,7 +222,26 @@
         this.getVisibleCfiFromPoint = function (x, y, precisePoint, spineIdRef) { return undefined; };
         this.getRangeCfiFromPoints = function (startX, startY, endX, endY, spineIdRef) { return undefined; };
         this.getImageDataFromPoint = function (x, y, spineIdRef) { return undefined; };
-        this.getLinksFromRangeCfi = function (startCfi, endCfi) { return []; };
+        // Without endCfi, startCfi is a range. A link is in the range when the two overlap or touch.
+        this.getLinksFromRangeCfi = function (startCfi, endCfi) {
+            var from = bounds(startCfi.contentCFI)[0], to = bounds((endCfi || startCfi).contentCFI)[1], links = [];
+            paragraphHtml(startCfi.idref).forEach(function (p, n) {
+                p.replace(/<a\b[^>]*\shref="([^"]*)"[^>]*>([\s\S]*?)<\/a>/g, function (m, href, inner, at) {
+                    var start = text(p.substring(0, at)).length, end = start + text(inner).length;
+                    if (before(from, [n, end]) && before([n, start], to))
+                        links.push({
+                            location: { idref: startCfi.idref, contentCFI: cfiOf(n, start) },
+                            type: /^[a-z][\w+.-]*:/i.test(href) ? "external" : "internal", target: href, text: text(inner)
+                        });
+                });
+            });
+            return links;
+        };
+        this.getElementById = function (idref, id) {
+            var markup = html(idref), at = markup.search(new RegExp("\\sid=\"" + id + "\""));
+            return at === -1 ? undefined : { idref: idref, paragraph: (markup.substring(0, at).match(/<\/p>/g) || []).length };
+        };
+        this.getCfiForElement = function (element) { return { idref: element.idref, contentCFI: cfiOf(element.paragraph) }; };
         this.playMediaOverlay = this.toggleMediaOverlay = this.nextMediaOverlay = this.previousMediaOverlay = this.pauseMediaOverlay = function () { };
         this.isPlayingMediaOverlay = function () { return false; };
         this.isMediaOverlayAvailable = function () { return false; };

@@ -52,7 +52,12 @@
     highlights.on("annotationEdited", function (highlightInfo, x, y) {
         callback("annotationEdited", JSON.stringify(highlightInfo), x | 0, y | 0);
     });
-    rdr.on(ReadiumSDK.Events.INTERNAL_LINK_CLICKED, function (idref, elementId) { callback("internalLinkClicked", idref, elementId); });
+    // The engine names a link's target by spine item and element id; InternalLinkEventArgs takes
+    // the element's CFI (none for a link to the whole item, which opens at its start).
+    rdr.on(ReadiumSDK.Events.INTERNAL_LINK_CLICKED, function (idref, elementId) {
+        var element = rdr.getElementById(idref, elementId);
+        callback("internalLinkClicked", idref, element && rdr.getCfiForElement(element).contentCFI);
+    });
     rdr.on(ReadiumSDK.Events.EXTERNAL_LINK_CLICKED, function (href) { callback("externalLinkClicked", href); });
     // media is {type: "audio"|"video", rect: {top, left, width, height}, sources: [...]}.
     rdr.on(ReadiumSDK.Events.EMBEDDED_MEDIA_EVENT, function (idref, cfi, media, eventType) {

@@ -9,13 +9,14 @@ namespace Evvezo.Tests
 {
     /// <summary>
     /// Readium, ReaderApi and AnnotationsApi with their embedded scripts, in the example's
-    /// JintBrowser over the stand-in engine, on the example's TinyBook (ch1 with two pages, ch2).
+    /// JintBrowser over the stand-in engine, on the example's TinyBook (ch1 with two pages, ch2) or
+    /// on TidesBook (tides, whose third page has the id "spring").
     /// </summary>
     public class ReadiumTests
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
-        private static async Task<Readium> Open(JintBrowser browser, InitialOpenPageRequest request, Action<bool> opened = null)
+        private static async Task<Readium> Open(JintBrowser browser, InitialOpenPageRequest request, Action<bool> opened = null, string book = "TinyBook")
         {
             await browser.Load(Path.Combine(AppContext.BaseDirectory, "Readium", "readium.js"));
             var readium = new Readium(browser, null, CallbackObjects.CreateFactory());
@@ -23,7 +24,7 @@ namespace Evvezo.Tests
             readium.OnBookLoadStart += opened ?? (rtl => { });
             readium.OnBookLoadEnd += (s, e) => loaded.TrySetResult(true);
             readium.Initialize();
-            readium.OpenPackageDocument(new Uri(Path.Combine(AppContext.BaseDirectory, "TinyBook")).AbsoluteUri, request);
+            readium.OpenPackageDocument(new Uri(Path.Combine(AppContext.BaseDirectory, book)).AbsoluteUri, request);
             await loaded.Task.WaitAsync(Wait);
             return readium;
         }
@@ -65,6 +66,24 @@ namespace Evvezo.Tests
                 Assert.True(await readium.Reader.OpenPageLeftWithSuccess());
                 var location = await readium.Reader.BookmarkCurrentPage();
                 Assert.Equal(("ch1", "/4/4/1:0"), (location.idref, location.contentCFI));
+            }
+        }
+
+        [Fact]
+        public async Task AClickedInternalLinkOpensAtItsTarget()
+        {
+            using (var browser = new JintBrowser())
+            {
+                var readium = await Open(browser, null, book: Path.Combine("ReadiumBridge", "TidesBook"));
+                InternalLinkEventArgs clicked = null;
+                readium.Annotations.OnInternalLinkClickEvent += (s, e) => clicked = e;
+
+                // The engine's side of a click on the link to tides.xhtml#spring.
+                await browser.EvaluateScriptAsync("ReadiumSDK.reader.emit(ReadiumSDK.Events.INTERNAL_LINK_CLICKED, 'tides', 'spring')");
+                readium.Reader.OpenLocation(clicked.JumpToLocation);
+
+                var location = await readium.Reader.BookmarkCurrentPage();
+                Assert.Equal(("tides", "/4/6/1:0"), (location.idref, location.contentCFI));
             }
         }
 
