@@ -70,6 +70,42 @@ namespace Evvezo.TextBooks
 			get { return _mainGrid; }
 		}
 
+		/// <summary>
+		/// The program's main window.
+		/// </summary>
+		public static MainWindow Instance
+		{
+			get { return (MainWindow)Application.Current.MainWindow; }
+		}
+
+		private readonly Border _modalBehind = new Border
+		{
+			Background = new SolidColorBrush(Color.FromArgb(0x99, 0, 0, 0))
+		};
+
+		/// <summary>
+		/// Dims the window behind the modal that ShowModal shows next.
+		/// </summary>
+		public void SetModalBehind()
+		{
+			if (_modalBehind.Parent == null)
+				_mainGrid.Children.Add(_modalBehind);
+		}
+
+		/// <summary>
+		/// Shows a control over the whole window until HideModal takes it away with the dimming.
+		/// </summary>
+		public void ShowModal(UIElement modal)
+		{
+			_mainGrid.Children.Add(modal);
+		}
+
+		public void HideModal(UIElement modal)
+		{
+			_mainGrid.Children.Remove(modal);
+			_mainGrid.Children.Remove(_modalBehind);
+		}
+
 		public Controls.DeletePopup DeletePopup
 		{
 			get { return _deletePopup; }

@@ -45,6 +45,8 @@ namespace NativeReader
                 return null;
             Kakai.MuBook* muBook = (Kakai.MuBook*)NativeMemory.AllocZeroed((nuint)sizeof(Kakai.MuBook));
             muBook->book.document = Keep(document);
+            // New highlights are yellow (the general type) until the reader picks another default.
+            muBook->book.defaultHighlightType = 1;
             metadata->pageCount = document.PageCount;
             return muBook;
         }
@@ -93,6 +95,8 @@ namespace NativeReader
             muPage->document = Keep(document);
             muPage->pageNumber = pageNumber;
             muPage->images = Keep(new List<PdfDocument.PageImage>());
+            muPage->book = &muBook->book;
+            muPage->marks = Keep(new PageMarks(document.GetCharacters(pageNumber)));
             return muPage;
         }
 
@@ -100,6 +104,7 @@ namespace NativeReader
         {
             Release(muPage->document);
             Release(muPage->images);
+            Release(muPage->marks);
             NativeMemory.Free(muPage);
         }
 
@@ -132,6 +137,7 @@ namespace NativeReader
         {
             Held<PdfDocument>(muPage->document).Render(muPage->pageNumber, surface->width, surface->height,
                 Held<byte[]>(surface->pixels), Held<List<PdfDocument.PageImage>>(muPage->images));
+            DrawMarks(muPage, surface);
         }
 
         /// <summary>Copies the caller's Bgra32 image; it is drawn over the page on every render.</summary>
@@ -140,15 +146,6 @@ namespace NativeReader
             byte[] copy = new byte[width * height * 4];
             Marshal.Copy((IntPtr)pixels, copy, 0, copy.Length);
             Held<List<PdfDocument.PageImage>>(muPage->images).Add(new PdfDocument.PageImage(x, y, width, height, copy));
-        }
-
-        /// <summary>The stand-in draws no highlights of its own, so every highlight's bounds are empty.</summary>
-        internal static void GetHighlightSnapshotCoords(Kakai.MuPage* muPage, int highlightId, int* coordinates)
-        {
-            for (int i = 0; i < 4; i++)
-            {
-                coordinates[i] = 0;
-            }
         }
     }
 }

@@ -20,12 +20,17 @@ namespace Kakai
         public Book book;
     }
 
-    /// <summary>One loaded page: the document it belongs to and the images drawn onto it.</summary>
-    internal struct MuPage
+    /// <summary>
+    /// One loaded page: the book and document it belongs to, the images drawn onto it, and its
+    /// highlights and search-term marks.
+    /// </summary>
+    internal unsafe struct MuPage
     {
         public IntPtr document;
         public int pageNumber;
         public IntPtr images;
+        public Book* book;
+        public IntPtr marks;
     }
 }
 

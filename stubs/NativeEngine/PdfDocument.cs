@@ -1,9 +1,11 @@
 // Stand-in for the native C++ PDF/DRM engine behind NativeReader: the PDF itself (pages, sizes,
-// rendering, text), which the engine read with its own MuPDF build. The stand-in reads PDFs that need
-// no key through PDFium (the Docnet.Core package) and never passes a password.
+// rendering, text, pictures), which the engine read with its own MuPDF build. The stand-in reads PDFs
+// that need no key through PDFium (the Docnet.Core package), and finds the pictures on a page with
+// PdfPig; it never passes a password.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Docnet.Core;
 using Docnet.Core.Exceptions;
 using Docnet.Core.Models;
@@ -81,6 +83,43 @@ namespace NativeEngine
             }
         }
 
+        /// <summary>The page's characters in text order, each with its box in points from the top left.</summary>
+        internal Character[] GetCharacters(int pageNumber)
+        {
+            using (IPageReader page = m_reader.GetPageReader(PageIndex(pageNumber)))
+            {
+                return page.GetCharacters().ToArray();
+            }
+        }
+
+        /// <summary>The bounds of the page's pictures in points from the top left, as left, top, right, bottom.</summary>
+        internal List<int[]> GetImageBounds(int pageNumber)
+        {
+            PageIndex(pageNumber);
+            using (UglyToad.PdfPig.PdfDocument document = UglyToad.PdfPig.PdfDocument.Open(m_bytes))
+            {
+                UglyToad.PdfPig.Content.Page page = document.GetPage(pageNumber);
+                return page.GetImages().Select(image => new[]
+                {
+                    (int)image.Bounds.Left, (int)(page.Height - image.Bounds.Top),
+                    (int)image.Bounds.Right, (int)(page.Height - image.Bounds.Bottom)
+                }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// How a page sits in a surface of width by height pixels: fitted, centred, scale pixels a
+        /// point, its top left corner at left, top.
+        /// </summary>
+        internal double Fit(int pageNumber, int width, int height, out int left, out int top)
+        {
+            GetPageSize(pageNumber, out int pageWidth, out int pageHeight);
+            double scale = Math.Min((double)width / pageWidth, (double)height / pageHeight);
+            left = (width - (int)(pageWidth * scale)) / 2;
+            top = (height - (int)(pageHeight * scale)) / 2;
+            return scale;
+        }
+
         /// <summary>
         /// Renders the page fitted and centred into a white Bgra32 buffer of width by height pixels
         /// (width * 4 bytes a row), then draws the page's images over it.
@@ -91,18 +130,11 @@ namespace NativeEngine
             Array.Fill(target, (byte)255, 0, width * height * 4);
             if (width <= 0 || height <= 0)
                 return;
-            GetPageSize(pageNumber, out int pageWidth, out int pageHeight);
-            double scale = Math.Min((double)width / pageWidth, (double)height / pageHeight);
-            int left;
-            int top;
+            double scale = Fit(pageNumber, width, height, out int left, out int top);
             using (IDocReader reader = DocLib.Instance.GetDocReader(m_bytes, new PageDimensions(scale)))
             using (IPageReader page = reader.GetPageReader(index))
             {
-                int renderedWidth = page.GetPageWidth();
-                int renderedHeight = page.GetPageHeight();
-                left = (width - renderedWidth) / 2;
-                top = (height - renderedHeight) / 2;
-                Draw(page.GetImage(RenderFlags.RenderAnnotations), renderedWidth, renderedHeight, target, width, height, left, top);
+                Draw(page.GetImage(RenderFlags.RenderAnnotations), page.GetPageWidth(), page.GetPageHeight(), target, width, height, left, top);
             }
             if (images == null)
                 return;
@@ -117,6 +149,22 @@ namespace NativeEngine
             if (pageNumber < 1 || pageNumber > PageCount)
                 throw new ArgumentOutOfRangeException("pageNumber", pageNumber, "no such page");
             return pageNumber - 1;
+        }
+
+        /// <summary>Blends a colour (blue, green, red) at alpha over a rectangle of the target, clipped to the target.</summary>
+        internal static void Tint(byte[] target, int width, int height, int x0, int y0, int x1, int y1, byte[] colour, int alpha)
+        {
+            for (int y = Math.Max(0, y0); y < Math.Min(height, y1); y++)
+            {
+                for (int x = Math.Max(0, x0); x < Math.Min(width, x1); x++)
+                {
+                    int t = (y * width + x) * 4;
+                    for (int c = 0; c < 3; c++)
+                    {
+                        target[t + c] = (byte)((colour[c] * alpha + target[t + c] * (255 - alpha)) / 255);
+                    }
+                }
+            }
         }
 
         /// <summary>Blends a Bgra32 image over the target at left, top, clipped to the target.</summary>

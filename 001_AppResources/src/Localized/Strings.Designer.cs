@@ -73,6 +73,12 @@ namespace AppResources.Localized
         public static string Force_Upgrade { get { return ResourceManager.GetString("Force_Upgrade", Culture); } }
         public static string Force_Upgrade_More { get { return ResourceManager.GetString("Force_Upgrade_More", Culture); } }
         public static string Glss { get { return ResourceManager.GetString("Glss", Culture); } }
+        public static string Highlights { get { return ResourceManager.GetString("Highlights", Culture); } }
+        public static string HighlightTypeDefinition { get { return ResourceManager.GetString("HighlightTypeDefinition", Culture); } }
+        public static string HighlightTypeForAssignment { get { return ResourceManager.GetString("HighlightTypeForAssignment", Culture); } }
+        public static string HighlightTypeImportant { get { return ResourceManager.GetString("HighlightTypeImportant", Culture); } }
+        public static string HighlightTypeKeyReference { get { return ResourceManager.GetString("HighlightTypeKeyReference", Culture); } }
+        public static string HighlightTypeNeedsClarification { get { return ResourceManager.GetString("HighlightTypeNeedsClarification", Culture); } }
         public static string ImportPdfAlreadyImportedMessageBody { get { return ResourceManager.GetString("ImportPdfAlreadyImportedMessageBody", Culture); } }
         public static string ImportPdfAppBarButtonLabel { get { return ResourceManager.GetString("ImportPdfAppBarButtonLabel", Culture); } }
         public static string ImportPdfBookTitelCannotBeEmptyMessageBody { get { return ResourceManager.GetString("ImportPdfBookTitelCannotBeEmptyMessageBody", Culture); } }

@@ -446,11 +446,34 @@ namespace Evvezo.TextBooks.Reader
                 {
                     _mPageProvider.CreateHighlightFromEditor();
                     _frameworkElement = null;
+
+                    // The first-time info is shown only once. Its first display stores a date in
+                    // the setting, and any non-blank value there suppresses it afterwards.
+                    var age = CommonSettings.Instance.GetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO) as string;
+                    if (_mPageProvider.IsLastHighlightInactive && _features.IsActive(Features.Highlights) &&
+                        (!_zoomedImage.IsOpen && (string.IsNullOrWhiteSpace(age))))
+                    {
+                        CommonSettings.Instance.SetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO, DateTime.UtcNow.ToLongDateString());
+                        MainWindow.Instance.SetModalBehind();
+                        _firstTimeHighlightInfo = new FirstTimeHighlightInfo();
+                        _firstTimeHighlightInfo.OnFirstTimeHighlightInfoClosed += FirstTimeHighlightInfo_OnFirstTimeHighlightInfoClosed;
+                        MainWindow.Instance.ShowModal(_firstTimeHighlightInfo);
+                    }
                 }
-                else if (_mPageProvider.AddNewHighlight(_pressPosition, e.GetPosition(this), CurrentMode))
+                else if (_mPageProvider.AddNewHighlight(_pressPosition, e.GetPosition(PageSurface), CurrentMode))
                 {
                     _frameworkElement = null;
 
+                    var age = CommonSettings.Instance.GetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO) as string;
+                    if (_mPageProvider.IsLastHighlightInactive && _features.IsActive(Features.Highlights) &&
+                        (!_zoomedImage.IsOpen && (string.IsNullOrWhiteSpace(age))))
+                    {
+                        CommonSettings.Instance.SetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO, DateTime.UtcNow.ToLongDateString());
+                        MainWindow.Instance.SetModalBehind();
+                        _firstTimeHighlightInfo = new FirstTimeHighlightInfo();
+                        _firstTimeHighlightInfo.OnFirstTimeHighlightInfoClosed += FirstTimeHighlightInfo_OnFirstTimeHighlightInfoClosed;
+                        MainWindow.Instance.ShowModal(_firstTimeHighlightInfo);
+                    }
                 }
                 else
                 {
@@ -480,6 +503,16 @@ namespace Evvezo.TextBooks.Reader
                         && _features.IsActive(Features.Highlights))
                     {
                         leftRight = true;
+                        var age = CommonSettings.Instance.GetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO) as string;
+                        if (_mPageProvider.IsLastHighlightInactive && _features.IsActive(Features.Highlights) &&
+                            (!_zoomedImage.IsOpen && (string.IsNullOrWhiteSpace(age))))
+                        {
+                            CommonSettings.Instance.SetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO, DateTime.UtcNow.ToLongDateString());
+                            MainWindow.Instance.SetModalBehind();
+                            _firstTimeHighlightInfo = new FirstTimeHighlightInfo();
+                            _firstTimeHighlightInfo.OnFirstTimeHighlightInfoClosed += FirstTimeHighlightInfo_OnFirstTimeHighlightInfoClosed;
+                            MainWindow.Instance.ShowModal(_firstTimeHighlightInfo);
+                        }
                     }
                     else if ((swipe.FirstOrDefault(p => p.Direction == SwipeDirect.Left) != null || swipe.FirstOrDefault(p => p.Direction == SwipeDirect.Right) != null) && _swipeInfo.SwipeDirection == SwipeDirect.None)
                     {
@@ -526,6 +559,16 @@ namespace Evvezo.TextBooks.Reader
                     }
                     else if (_mPageProvider.AddNewHighlight(_pressPosition, e.GetPosition(this), CurrentMode))
                     {
+                        var age = CommonSettings.Instance.GetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO) as string;
+                        if (_mPageProvider.IsLastHighlightInactive && _features.IsActive(Features.Highlights) &&
+                            (!_zoomedImage.IsOpen && (string.IsNullOrWhiteSpace(age))))
+                        {
+                            CommonSettings.Instance.SetAppDataSettingsValue(Constants.FRIST_CLICK_HIGHLIGHT_INFO, DateTime.UtcNow.ToLongDateString());
+                            MainWindow.Instance.SetModalBehind();
+                            _firstTimeHighlightInfo = new FirstTimeHighlightInfo();
+                            _firstTimeHighlightInfo.OnFirstTimeHighlightInfoClosed += FirstTimeHighlightInfo_OnFirstTimeHighlightInfoClosed;
+                            MainWindow.Instance.ShowModal(_firstTimeHighlightInfo);
+                        }
                     }
                     if (leftRight)
                     {
@@ -551,7 +594,11 @@ namespace Evvezo.TextBooks.Reader
                 }
                 else if (_frameworkElement == PageSurface)
                 {
-                    ShowSmartLinksAt(e.GetPosition(PageSurface));
+                    // A tap on a highlight selects it; elsewhere it shows the smart links there.
+                    if (!_mPageProvider.SelectHighlightAt(e.GetPosition(PageSurface)))
+                    {
+                        ShowSmartLinksAt(e.GetPosition(PageSurface));
+                    }
                 }
                 // Both references are cleared after every release, so a later release without a
                 // press takes the early return above.
@@ -657,6 +704,7 @@ namespace Evvezo.TextBooks.Reader
 		{
 			await Dispatch(RefreshUIData);
 			await Dispatch(() => _bottomBar?.RebuildMarkers());
+			SoundPlayer.PlayRemoveHighlightSound();
 		}
 
 		private void _bottomBar_Searchs(object sender, SearchEventArgs e)

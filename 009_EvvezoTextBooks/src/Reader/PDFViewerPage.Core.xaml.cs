@@ -68,6 +68,7 @@ namespace Evvezo.TextBooks.Reader
         private VideoPlayerWindow videoPlayerWindow;
         private PubSubPopup pubSub;
         private FacetedSearchPopup _searchPopupControl;
+        private FirstTimeHighlightInfo _firstTimeHighlightInfo;
 
         private bool _isSyncing;
         private bool _shouldShowSyncPopup;
@@ -269,6 +270,8 @@ namespace Evvezo.TextBooks.Reader
             _copyController = CopyControllerFactory.Create(ToastNotificationService.Instance, NetworkConnectionHelper.Instance,
                 new Evvezo.Content.ViewModel.CopyPaste.Clipboard());
 
+            _mPageProvider.HighlightSelected -= ShowHighlightMenu;
+            _mPageProvider.HighlightSelected += ShowHighlightMenu;
             HightlightContextMenu.ParentContainer = BgContainer;
             HightlightContextMenu.ChangeColor -= HightlightContextMenu_ChangeColor;
             HightlightContextMenu.ChangeColor += HightlightContextMenu_ChangeColor;
@@ -546,11 +549,21 @@ namespace Evvezo.TextBooks.Reader
             {
                 return;
             }
-            // Dragging a grabber resizes the highlight; the release commits it.
-            if (_highlightStarted)
+            // Dragging a grabber resizes the highlight and the release commits it; another drag
+            // across the page makes a highlight on release.
+            var position = e.GetPosition(PageSurface);
+            if (_highlightStarted && _grabberToUpdate != null)
             {
                 _resizing = true;
+                _grabberToUpdate.ShowAt(grabberContainer, position);
+                _grabberController.CurrentGrabber = _grabberToUpdate;
                 return;
+            }
+            if (_frameworkElement == PageSurface && !_highlightStarted && _features.IsActive(Features.Highlights)
+                && (position - _pressPosition).Length > SystemParameters.MinimumHorizontalDragDistance)
+            {
+                _highlightStarted = true;
+                _grabberToUpdate = null;
             }
             _currentGesturePoints.Add(new GesturePoint(e.GetPosition(_frameworkElement)));
         }
@@ -647,6 +660,31 @@ namespace Evvezo.TextBooks.Reader
         #endregion
 
         #region Highlights
+
+        /// <summary>
+        /// Shows the grabbers at the ends of a highlight of the page and opens its menu there.
+        /// </summary>
+        private void ShowHighlightMenu(NativeReader.Highlight highlight)
+        {
+            var ends = _mPageProvider.GetHighlightGrabberPositions(highlight.highlightId);
+            leftGrabber.ShowAt(grabberContainer, ends.Item1);
+            rightGrabber.ShowAt(grabberContainer, ends.Item2);
+            var start = PageSurface.TranslatePoint(ends.Item1, BgContainer);
+            var end = PageSurface.TranslatePoint(ends.Item2, BgContainer);
+            HightlightContextMenu.ParentContainer = BgContainer;
+            HightlightContextMenu.Highlight = highlight;
+            HightlightContextMenu.HasStickyNote = _stickyNoteController.AssociatedStickyExists(highlight.highlightId);
+            HightlightContextMenu.OriginPoint = start;
+            HightlightContextMenu.GrabberPositions = new[] { (int)start.X, (int)start.Y, (int)end.X, (int)end.Y, (int)start.X, (int)start.Y };
+            HightlightContextMenu.IsOpen = true;
+        }
+
+        private void FirstTimeHighlightInfo_OnFirstTimeHighlightInfoClosed(object sender, EventArgs e)
+        {
+            _firstTimeHighlightInfo.OnFirstTimeHighlightInfoClosed -= FirstTimeHighlightInfo_OnFirstTimeHighlightInfoClosed;
+            MainWindow.Instance.HideModal(_firstTimeHighlightInfo);
+            _firstTimeHighlightInfo = null;
+        }
 
         private async void DeleteHighlight(int highlightId, bool associatedStickyExists)
         {

@@ -19,10 +19,9 @@ namespace Evvezo.TextBooks.Reader
     /// ImageData; the page on show gets a native page that renders into its buffer, and while the
     /// rendering loop runs the buffer is copied to the page's bitmap on each frame after the native
     /// page repainted it. Coordinates convert between page points (as the native page and the
-    /// stored notes use them) and surface pixels. Highlights the native page saves or deletes are
-    /// stored in the book database and queued for cloud sync.
-    /// The native engine's highlight editor, image hit test and search-term marking have no entry
-    /// points in the NativeReader wrappers, so those members only keep the page's state.
+    /// stored notes use them) and surface pixels. Highlights the native page makes, changes or
+    /// deletes are stored in the book database and queued for cloud sync, and the page draws the
+    /// stored highlights of the user whose notes are shown.
     /// </summary>
     public abstract class PageImageProvider : IDisposable
     {
@@ -63,6 +62,20 @@ namespace Evvezo.TextBooks.Reader
         protected NativeReader.Page CurrentPage { get; private set; }
 
         public HightlightGrabberControl CurrentGrabber { get; set; }
+
+        /// <summary>
+        /// Raised with a highlight of the current page that is made, changed or tapped, so the page
+        /// shows its grabbers and menu.
+        /// </summary>
+        public event Action<NativeReader.Highlight> HighlightSelected;
+
+        /// <summary>
+        /// True when the last gesture made a highlight that the reader has not tapped since.
+        /// </summary>
+        public bool IsLastHighlightInactive { get; private set; }
+
+        private NativeReader.Highlight _selectedHighlight;
+        private NativeReader.Highlight _editedHighlight;
 
         protected void InitBrushSrc(int numberOfPages)
         {
@@ -106,8 +119,7 @@ namespace Evvezo.TextBooks.Reader
                 // The native page counts from 1.
                 var page = new NativeReader.Page(_bookInstance.PdfBook, pageIndex + 1);
                 page.repaintHandler += imageData.repaintHandler;
-                page.saveHighlightHandler += SaveHighlight;
-                page.deleteHighlightHandler += DeleteHighlight;
+                AttachHighlights(page);
                 imageData.Page = page;
                 imageData.CreateBuffers();
             }
@@ -115,10 +127,21 @@ namespace Evvezo.TextBooks.Reader
             return Task.FromResult(true);
         }
 
+        /// <summary>
+        /// Lets the page draw the stored highlights and store the ones it makes, changes or deletes.
+        /// </summary>
+        internal void AttachHighlights(NativeReader.Page page)
+        {
+            page.getHighlightsHandler += LoadHighlights;
+            page.saveHighlightHandler += SaveHighlight;
+            page.deleteHighlightHandler += DeleteHighlight;
+        }
+
         private void ReleasePage(ImageData imageData)
         {
             var page = imageData.Page;
             page.repaintHandler -= imageData.repaintHandler;
+            page.getHighlightsHandler -= LoadHighlights;
             page.saveHighlightHandler -= SaveHighlight;
             page.deleteHighlightHandler -= DeleteHighlight;
             if (page == CurrentPage)
@@ -193,44 +216,117 @@ namespace Evvezo.TextBooks.Reader
 
         public void HighlightSearchTerm(string[] searchTerms)
         {
+            if (CurrentPage != null)
+            {
+                CurrentPage.setSearchTerms(searchTerms);
+            }
         }
 
         public void RemovePageSearchTermHiglights(int pageIndex)
         {
+            Maybe.Do(PagesImageData[pageIndex].Page, page => page.setSearchTerms(null));
         }
 
         /// <summary>
-        /// The image under a surface point; null, as the wrappers give no image hit test.
+        /// The picture of the current page under a surface point, or null.
         /// </summary>
         public object GetTappedImage(int x, int y)
         {
-            return null;
-        }
-
-        public Task<ZoomedImage> GetImageAtPoint(object tappedImage)
-        {
-            return Task.FromResult<ZoomedImage>(null);
+            return CurrentPage == null ? null : CurrentPage.getPictureAt(x, y);
         }
 
         /// <summary>
-        /// Starts a highlight between two points; false, as the wrappers have no highlight editor.
+        /// The tapped picture to zoom, at its page (zero-based) and place on it.
+        /// </summary>
+        public Task<ZoomedImage> GetImageAtPoint(object tappedImage)
+        {
+            var picture = tappedImage as NativeReader.PagePicture;
+            if (picture == null || CurrentPage == null)
+            {
+                return Task.FromResult<ZoomedImage>(null);
+            }
+            return Task.FromResult(new ZoomedImage
+            {
+                X = picture.x,
+                Y = picture.y,
+                OrigWidth = picture.width,
+                OrigHeight = picture.height,
+                Width = picture.pixelWidth,
+                Height = picture.pixelHeight,
+                DisplayWidth = picture.pixelWidth,
+                DisplayHeight = picture.pixelHeight,
+                PixelData = picture.pixels,
+                AbsPageNumber = CurrentPage.PageNumber - 1
+            });
+        }
+
+        /// <summary>
+        /// Highlights the text of the current page between two surface points; false when there is
+        /// none. The page hands the highlight to SaveHighlight.
         /// </summary>
         public bool AddNewHighlight(Point from, Point to, int mode)
         {
-            return false;
+            IsLastHighlightInactive = CurrentPage != null && CurrentPage.addHighlight((int)from.X, (int)from.Y, (int)to.X, (int)to.Y);
+            return IsLastHighlightInactive;
         }
 
+        /// <summary>
+        /// Selects the highlight under a surface point of the current page; false when there is none.
+        /// </summary>
+        public bool SelectHighlightAt(Point point)
+        {
+            var highlight = CurrentPage == null ? null : CurrentPage.getHighlightAt((int)point.X, (int)point.Y);
+            if (highlight == null)
+            {
+                return false;
+            }
+            IsLastHighlightInactive = false;
+            Select(highlight);
+            return true;
+        }
+
+        private void Select(NativeReader.Highlight highlight)
+        {
+            _selectedHighlight = highlight;
+            var handler = HighlightSelected;
+            if (handler != null)
+            {
+                handler(highlight);
+            }
+        }
+
+        /// <summary>
+        /// Starts changing the extent of the selected highlight: the grabber the reader drops
+        /// (CurrentGrabber) gives its new end.
+        /// </summary>
         public void EditHighlight()
         {
+            _editedHighlight = _selectedHighlight;
         }
 
+        /// <summary>
+        /// Drops the edit unless a grabber was dropped for it.
+        /// </summary>
         public void CancelEditHighlight()
         {
-            CurrentGrabber = null;
+            if (CurrentGrabber == null)
+            {
+                _editedHighlight = null;
+            }
         }
 
+        /// <summary>
+        /// Moves the edited highlight's end nearer to the dropped grabber to the text there; the page
+        /// hands the changed highlight to SaveHighlight.
+        /// </summary>
         public void CreateHighlightFromEditor()
         {
+            if (_editedHighlight != null && CurrentGrabber != null && CurrentPage != null)
+            {
+                var point = CurrentGrabber.Position;
+                IsLastHighlightInactive = CurrentPage.editHighlight(_editedHighlight.highlightId, (int)point.X, (int)point.Y);
+            }
+            _editedHighlight = null;
             CurrentGrabber = null;
         }
 
@@ -278,10 +374,38 @@ namespace Evvezo.TextBooks.Reader
                 return new Tuple<int, int>(0, 0);
             }
             int[] coordinates = CurrentPage.getHighlightSnapshotCoords(highlightId);
-            return ConvertPageToSurfaceCoordinates(coordinates[0], coordinates[1]);
+            return new Tuple<int, int>(coordinates[0], coordinates[1]);
+        }
+
+        /// <summary>
+        /// Where the grabbers of a highlight of the current page go on the surface: its start, then
+        /// its end.
+        /// </summary>
+        public Tuple<Point, Point> GetHighlightGrabberPositions(int highlightId)
+        {
+            int[] coordinates = CurrentPage == null ? new int[4] : CurrentPage.getHighlightGrabberCoords(highlightId);
+            return new Tuple<Point, Point>(new Point(coordinates[0], coordinates[1]), new Point(coordinates[2], coordinates[3]));
         }
 
         #region Highlights in the book database
+
+        /// <summary>
+        /// Hands the page the stored highlights of the user whose notes are shown.
+        /// </summary>
+        private void LoadHighlights(NativeReader.Page page)
+        {
+            page.setHighlights(CustomDataStore.Instance.GetActiveHighlights(page.PageNumber, _bookInstance.ProductId, CurrentUser)
+                .Cast<HighlightDAO>()
+                .Select(h => new NativeReader.Highlight
+                {
+                    highlightId = h.Id,
+                    highlightType = h.Type,
+                    text = h.Text,
+                    PageNumber = page.PageNumber,
+                    startPosition = h.Start_position,
+                    endPosition = h.End_position
+                }).ToArray());
+        }
 
         private async void SaveHighlight(NativeReader.Page page, NativeReader.Highlight highlight)
         {
@@ -291,6 +415,8 @@ namespace Evvezo.TextBooks.Reader
             {
                 stored.Type = highlight.highlightType;
                 stored.Text = highlight.text;
+                stored.Start_position = highlight.startPosition;
+                stored.End_position = highlight.endPosition;
                 stored.Modified_ts = DateTimeUtils.ConvertToUnixTimeSTamp(DateTime.Now);
                 CustomDataStore.Instance.UpdateHighlight(stored);
                 contentMarkupId = stored.Content_markup_id;
@@ -309,13 +435,24 @@ namespace Evvezo.TextBooks.Reader
                     Device_id = DeviceUtils.DeviceId,
                     UserId = DeviceUtils.UserId
                 };
-                contentMarkupId = CustomDataStore.Instance.InsertHighlightIntoDataBase(new HighlightDAO { Type = highlight.highlightType, Text = highlight.text }, contentMarkup);
+                contentMarkupId = CustomDataStore.Instance.InsertHighlightIntoDataBase(new HighlightDAO
+                {
+                    Type = highlight.highlightType,
+                    Text = highlight.text,
+                    Start_position = highlight.startPosition,
+                    End_position = highlight.endPosition
+                }, contentMarkup);
             }
 
             if (contentMarkupId > 0)
             {
-                var highlightId = StoreInUgcToCloud(contentMarkupId);
-                await ProcessHighlightSnapshot(highlightId, HighlightChangedState.Saved);
+                highlight.highlightId = StoreInUgcToCloud(contentMarkupId);
+                LoadHighlights(page);
+                if (page == CurrentPage)
+                {
+                    Select(highlight);
+                }
+                await ProcessHighlightSnapshot(highlight.highlightId, HighlightChangedState.Saved);
             }
         }
 
@@ -337,6 +474,7 @@ namespace Evvezo.TextBooks.Reader
             }
             BookReaderStore.Instance.UpdateContentMarkupDAO(stored.Content_markup_id, "status", (int)ContentMarkupStatus.Removed);
             StoreInUgcToCloud(stored.Content_markup_id);
+            Maybe.Do(CurrentPage, LoadHighlights);
             ProcessHighlightSnapshot(highlightId, HighlightChangedState.Deleted);
             return true;
         }
@@ -355,6 +493,7 @@ namespace Evvezo.TextBooks.Reader
             stored.Modified_ts = DateTimeUtils.ConvertToUnixTimeSTamp(DateTime.Now);
             CustomDataStore.Instance.UpdateHighlight(stored);
             StoreInUgcToCloud(stored.Content_markup_id);
+            Maybe.Do(CurrentPage, LoadHighlights);
             return true;
         }
 

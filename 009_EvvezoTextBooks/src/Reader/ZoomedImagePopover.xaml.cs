@@ -33,6 +33,11 @@ namespace Evvezo.TextBooks.Reader
         private readonly BookInstance m_bookInstance;
         private readonly string m_publisherName;
 
+        public bool IsOpen
+        {
+            get { return DT2ZoomPopup.IsOpen; }
+        }
+
         public ZoomedImagePopover(BookInstance bookInstance)
         {
             InitializeComponent();

@@ -29,12 +29,33 @@ namespace NativeReader
         public int height;
     }
 
+    /// <summary>
+    /// A highlight of a page's text. The positions are the text positions of its first and last
+    /// characters, as stored and synced: {"textTokenIndex":word,"textSpanIndex":character}.
+    /// </summary>
     public sealed class Highlight
     {
         public int highlightId;
         public int highlightType;
         public string text;
         public int PageNumber;
+        public string startPosition;
+        public string endPosition;
+    }
+
+    /// <summary>
+    /// A picture of a page: its bounds in page points and its Bgra32 pixels (pixelWidth * 4 bytes a
+    /// row).
+    /// </summary>
+    public sealed class PagePicture
+    {
+        public int x;
+        public int y;
+        public int width;
+        public int height;
+        public int pixelWidth;
+        public int pixelHeight;
+        public byte[] pixels;
     }
 
     /// <summary>

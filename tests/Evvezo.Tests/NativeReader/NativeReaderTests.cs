@@ -104,7 +104,7 @@ namespace Evvezo.Tests.NativeReader
         /// Writes a PDF of 200 x 300 point pages, one line of Helvetica text on each; an encrypted
         /// one has a user password, so it needs a key to open.
         /// </summary>
-        private static string WritePdf(bool encrypted, params string[] pageTexts)
+        internal static string WritePdf(bool encrypted, params string[] pageTexts)
         {
             var objects = new List<string>
             {

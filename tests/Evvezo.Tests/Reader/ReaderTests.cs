@@ -138,6 +138,44 @@ namespace Evvezo.Tests.Reader
             Assert.Equal(2, refused.PageNo);
         }
 
+        [Fact]
+        public async Task AHighlightDraggedAcrossTextIsStoredWithItsPositionsQueuedAndDrawn()
+        {
+            var productId = NewProductId();
+            var book = InstallBook(productId);
+            var folder = await WindowsStorageWrapperFactory.GetWrapper().GetBookFolderNameAsync(productId);
+            File.Copy(Evvezo.Tests.NativeReader.NativeReaderTests.WritePdf(false, "Introduction", "Cells divide"), Path.Combine(folder, productId + ".pdf"));
+            await book.Initialize();
+            var provider = new HighlightsOnlyProvider(book) { CurrentUser = DeviceUtils.UserId };
+
+            using (var page = new Page(book.PdfBook, 2))
+            {
+                provider.AttachHighlights(page);
+                // The surface is the page's size in points; the text's baseline is 150 points down.
+                page.setSurface(200, 300, new byte[200 * 300 * 4]);
+                Assert.False(page.addHighlight(25, 60, 140, 60));
+                Assert.True(page.addHighlight(25, 145, 140, 145));
+
+                var stored = Assert.Single(CustomDataStore.Instance.GetActiveHighlights(2, productId, DeviceUtils.UserId).Cast<HighlightDAO>());
+                Assert.Equal("Cells divide", stored.Text);
+                Assert.Equal("{\"textTokenIndex\":0,\"textSpanIndex\":0}", stored.Start_position);
+                Assert.Equal("{\"textTokenIndex\":1,\"textSpanIndex\":5}", stored.End_position);
+                var queued = Assert.Single(Queued(productId, "highlight"));
+                Assert.Contains("\"endPosition\":{\"textTokenIndex\":1,\"textSpanIndex\":5}", queued.Entity);
+                // The stored highlight is drawn on the page, where a tap finds it.
+                Assert.Equal(stored.Id, page.getHighlightAt(100, 145).highlightId);
+            }
+        }
+
+        private sealed class HighlightsOnlyProvider : PageImageProvider
+        {
+            public HighlightsOnlyProvider(BookInstance book) : base(book) { }
+            protected override global::NativeReader.Rect DeviceBoundary { get; set; }
+            public override global::NativeReader.Rect ImageBoundary { get; set; }
+            protected override Task AddLinkIndicatorToPage(string bookPath, SmartLinkBaseObject link) => Task.CompletedTask;
+            protected override Task ProcessHighlightSnapshot(int highlightId, HighlightChangedState state) => Task.CompletedTask;
+        }
+
         private static byte[] OnePagePdf()
         {
             var objects = new[]
