@@ -247,9 +247,8 @@ namespace EvvezoServer
                 {
                     // Without actionType: the server's actions the device has not acknowledged yet. With
                     // actionType=2: the device's own actions whose answer it has not confirmed yet.
-                    actions = _actions.Where(a => a.DeviceId == deviceId && (clientActions
-                            ? a.ActionType == ClientType && !a.Confirmed
-                            : a.ActionType != ClientType && a.Status != ACKNOWLEDGED && a.Status != FAILED_AND_ACKNOWLEDGED))
+                    actions = (clientActions ? _clientActions.Where(a => a.DeviceId == deviceId && !a.Confirmed)
+                            : _actions.Where(a => a.DeviceId == deviceId && a.Status != ACKNOWLEDGED && a.Status != FAILED_AND_ACKNOWLEDGED))
                         .Select(a => a.Copy()).ToList();
                 }
                 var root = new XElement("deviceActions", actions.Select(ActionXml));
@@ -311,6 +310,8 @@ namespace EvvezoServer
         /// A device's upload of one action. POST: a new action of the device (or a retry of one it sent before),
         /// answered at once (PROCESSED, or ERROR with ClientActionErrorCode). PUT: a status update of a known action
         /// (the device's acknowledgement of a server action, or its confirmation of the answer to its own).
+        /// The device's own actions are kept apart from the server's and go by the id the device numbered them
+        /// with: the answer gives that id back, the device keeps it, and finds the action by it in its answers.
         /// </summary>
         private ServerAction ReceiveAction(int deviceId, XElement element, bool isNew)
         {
@@ -321,7 +322,9 @@ namespace EvvezoServer
             var errorCode = (string)element.Element("errorCode");
             lock (_lock)
             {
-                var action = id > 0 ? _actions.FirstOrDefault(a => a.Id == id && a.DeviceId == deviceId) : null;
+                var ofDevice = isNew || actionType == ClientType;
+                var action = ofDevice ? _clientActions.FirstOrDefault(a => a.Id == id && a.DeviceId == deviceId && !a.Confirmed)
+                    : _actions.FirstOrDefault(a => a.Id == id && a.DeviceId == deviceId);
                 if (!isNew)
                 {
                     if (action == null)
@@ -329,31 +332,22 @@ namespace EvvezoServer
                     action.Status = status;
                     if (!string.IsNullOrEmpty(errorCode))
                         action.ErrorCode = errorCode;
-                    if (action.ActionType == ClientType)
-                        action.Confirmed = true;
+                    action.Confirmed = ofDevice;
                     return action.Copy();
                 }
                 if (action == null)
                 {
                     action = new ServerAction
                     {
-                        Id = _nextActionId++, DeviceId = deviceId, Service = (string)element.Element("service"),
-                        PayloadJson = (string)element.Element("payload"), ActionType = actionType == 0 ? ClientType : actionType,
+                        Id = id, DeviceId = deviceId, Service = (string)element.Element("service"),
+                        PayloadJson = (string)element.Element("payload"), ActionType = ClientType,
                         Priority = priority, TransactionType = (string)element.Element("transactionType") ?? "ContentDownload"
                     };
                     action.TransactionId = (int)action.Id;
-                    _actions.Add(action);
+                    _clientActions.Add(action);
                 }
-                if (action.ActionType == ClientType)
-                {
-                    action.Status = ClientActionErrorCode == null ? PROCESSED : ERROR;
-                    action.ErrorCode = ClientActionErrorCode;
-                    action.Confirmed = false;
-                }
-                else
-                {
-                    action.Status = status;
-                }
+                action.Status = ClientActionErrorCode == null ? PROCESSED : ERROR;
+                action.ErrorCode = ClientActionErrorCode;
                 return action.Copy();
             }
         }

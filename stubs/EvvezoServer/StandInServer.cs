@@ -32,6 +32,7 @@ namespace EvvezoServer
         private readonly Dictionary<string, int> _devicesByName = new Dictionary<string, int>();
         private readonly Dictionary<int, string> _deviceUsers = new Dictionary<int, string>();
         private readonly List<ServerAction> _actions = new List<ServerAction>();
+        private readonly List<ServerAction> _clientActions = new List<ServerAction>();
         private readonly Dictionary<string, List<UgcRecord>> _ugc = new Dictionary<string, List<UgcRecord>>();
         private readonly List<string> _ugcAcks = new List<string>();
         private int _nextDeviceId = 1001;
@@ -192,7 +193,7 @@ namespace EvvezoServer
             }
         }
 
-        /// <summary>The action's status as last set (StatusEnum integer), or -1 for an unknown id.</summary>
+        /// <summary>The status of an action the server queued as last set (StatusEnum integer), or -1 for an unknown id.</summary>
         public int GetActionStatus(long actionId)
         {
             lock (_lock)
@@ -202,10 +203,10 @@ namespace EvvezoServer
             }
         }
 
-        /// <summary>Every action of the device, queued by the server or uploaded by the device, oldest first.</summary>
+        /// <summary>Every action of the device: those queued by the server, then those uploaded by the device, each oldest first.</summary>
         public IReadOnlyList<ServerAction> GetActions(int deviceId)
         {
-            lock (_lock) return _actions.Where(a => a.DeviceId == deviceId).Select(a => a.Copy()).ToList();
+            lock (_lock) return _actions.Concat(_clientActions).Where(a => a.DeviceId == deviceId).Select(a => a.Copy()).ToList();
         }
 
         // ---- Uploads, UGC ----
@@ -246,6 +247,7 @@ namespace EvvezoServer
     /// <summary>One device action as the to-do server keeps it.</summary>
     public sealed class ServerAction
     {
+        /// <summary>For a device's action: the id the device gave it.</summary>
         public long Id { get; set; }
         public int DeviceId { get; set; }
         public string Service { get; set; }

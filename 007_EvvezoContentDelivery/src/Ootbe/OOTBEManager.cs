@@ -16,7 +16,7 @@ namespace Evvezo.ContentDelivery.Ootbe
     /// Out-of-box experience: fetches the list of packages every new installation gets (for the
     /// user's culture), queues them on the download manager and reports the books it installs.
     /// Once the whole queue has been installed the OOBE download is stored as complete and is not
-    /// fetched again.
+    /// fetched again: later starts only report the books installed and the download's success.
     /// </summary>
     public class OOTBEManager
     {
@@ -38,9 +38,13 @@ namespace Evvezo.ContentDelivery.Ootbe
         /// </summary>
         public async Task GetOotbeBooks()
         {
+            DownloadManager.Instance.AddBookDataToModel -= DownloadManagerAddBookDataToModel;
+            DownloadManager.Instance.AddBookDataToModel += DownloadManagerAddBookDataToModel;
+
             var storageWrapper = WindowsStorageWrapperFactory.GetWrapper();
             if (Equals(storageWrapper.CheckOOBEDownloadComplete(), AppResourceManager.Instance.LocalSettings_OOBEDownloadCompleteStatusYES))
             {
+                OnOOTBEDownloadSucceeded();
                 return;
             }
 
@@ -94,8 +98,6 @@ namespace Evvezo.ContentDelivery.Ootbe
                 return;
             }
 
-            DownloadManager.Instance.AddBookDataToModel -= DownloadManagerAddBookDataToModel;
-            DownloadManager.Instance.AddBookDataToModel += DownloadManagerAddBookDataToModel;
             DownloadManager.Instance.QueueEmptied -= DownloadManagerQueueEmptied;
             DownloadManager.Instance.QueueEmptied += DownloadManagerQueueEmptied;
 
@@ -117,7 +119,11 @@ namespace Evvezo.ContentDelivery.Ootbe
         {
             DownloadManager.Instance.QueueEmptied -= DownloadManagerQueueEmptied;
             WindowsStorageWrapperFactory.GetWrapper().SetOOBEDownloadComplete(true);
+            OnOOTBEDownloadSucceeded();
+        }
 
+        private void OnOOTBEDownloadSucceeded()
+        {
             if (OOTBEDownloadSucceeded != null)
             {
                 OOTBEDownloadSucceeded(this, EventArgs.Empty);

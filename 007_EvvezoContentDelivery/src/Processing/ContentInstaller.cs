@@ -64,14 +64,21 @@ namespace Evvezo.ContentDelivery.Processing
 
 		/// <summary>
 		/// BookPath is the PDF's path from the Books folder on, like the thumbnail path the meta
-		/// installer stores, so callers prefix it with the application data folder.
+		/// installer stores, so callers prefix it with the application data folder. A package that
+		/// left no PDF in the book folder (none inside, or no archive at all) marks the book failed
+		/// and throws, so the download manager reports the install failed.
 		/// </summary>
 		public async Task<BookData> setContentData(BookDownloadModel model)
 		{
 			LoggerFactory.Logger.LogInfo("Setting content data for " + ToString());
-			string bookState = EnumStringValue.GetStringValue(BookState.BookInstalled);
+			bool installed = await isInstallCompleted();
+			string bookState = EnumStringValue.GetStringValue(installed ? BookState.BookInstalled : BookState.Failed);
 			ContentManagerStore.Instance.UpdateContentDAOByProductID(_prodId, "status", bookState);
 			BookReaderStore.Instance.UpdateContentDAOByProductID(_prodId, "status", bookState);
+			if (!installed)
+			{
+				throw new FileNotFoundException("The content package held no PDF for " + _prodId);
+			}
 
 			string bookFile = Path.Combine(await WindowsStorageWrapperFactory.GetWrapper().GetBookFolderNameAsync(_prodId), _prodId + ".pdf");
 			string booksPart = Path.DirectorySeparatorChar + "Books" + Path.DirectorySeparatorChar;

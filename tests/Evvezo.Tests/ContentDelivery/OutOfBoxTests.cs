@@ -36,6 +36,7 @@ namespace Evvezo.Tests.ContentDelivery
             {
                 server.Start();
                 await ContentDeliveryTestSupport.OpenStores();
+                WindowsStorageWrapperFactory.GetWrapper().SetOOBEDownloadComplete(false);
                 var reported = new ConcurrentQueue<BookData>();
                 var succeeded = 0;
                 var ootbeManager = new OOTBEManager(CultureInfo.GetCultureInfo("en-US"));
@@ -45,11 +46,38 @@ namespace Evvezo.Tests.ContentDelivery
                 await ootbeManager.GetOotbeBooks();
                 await ootbeManager.GetOotbeBooks();
 
-                Assert.Equal(1, succeeded);
+                Assert.Equal(2, succeeded);
                 var installed = EnumStringValue.GetStringValue(BookState.BookDownloadComplete);
                 Assert.Contains(reported, data => data.ProductId == productId && data.State == installed);
                 Assert.Equal(installed, ContentManagerStore.Instance.GetContentDAO(productId).Status);
                 Assert.Equal("sample", ContentManagerStore.Instance.GetBookAttribute("documentType", ContentManagerStore.Instance.GetContentDAO(productId).Id));
+            }
+        }
+
+        [Fact]
+        public async Task LaterStartPassesInstalledBooksOnAndReportsSuccess()
+        {
+            const string productId = "txt879000000003";
+            var packages = ContentDeliveryTestSupport.NewFolder();
+            ContentDeliveryTestSupport.WriteDeb(Path.Combine(packages, "later.deb"), ("var/data/books/" + productId + ".pdf", ContentDeliveryTestSupport.Pdf(1)));
+
+            using (var server = new StandInServer(packages))
+            {
+                server.Start();
+                await ContentDeliveryTestSupport.OpenStores();
+                var registration = await ContentDeliveryTestSupport.RegisterDevice();
+                WindowsStorageWrapperFactory.GetWrapper().SetOOBEDownloadComplete(true);
+                var installed = EnumStringValue.GetStringValue(BookState.BookInstalled);
+                var inLibrary = false;
+                var backupsStarted = 0;
+                var laterStart = new OOTBEManager(CultureInfo.GetCultureInfo("en-US"));
+                laterStart.AddBookDataToModel += data => inLibrary |= data.ProductId == productId && data.State == installed;
+                laterStart.OOTBEDownloadSucceeded += (sender, args) => backupsStarted++;
+
+                await laterStart.GetOotbeBooks();
+                Assert.Equal(1, backupsStarted);
+                server.QueueDeviceAction(DeviceUtils.DeviceId, "com.evvezo.UpdateContent", ToDoTests.UpdateContent(productId, "content", "later.deb"));
+                await ContentDeliveryTestSupport.RunToDoLoop(registration, id => Task.CompletedTask, () => inLibrary);
             }
         }
     }

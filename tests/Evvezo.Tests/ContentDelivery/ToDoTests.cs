@@ -38,7 +38,7 @@ namespace Evvezo.Tests.ContentDelivery
             }.ToString();
         }
 
-        private static string UpdateContent(string productId, string type, string fileName)
+        internal static string UpdateContent(string productId, string type, string fileName)
         {
             return new JObject
             {
