@@ -230,9 +230,6 @@ namespace Evvezo.ContentDelivery.Download
 
                 string error = string.Format("ticket download error {0} \n {1}", ticket.ToString(), downloadTask.Exception.ToString());
                 LoggerFactory.Logger.LogError(error);
-                // Only transfer failures count toward the three-attempt limit. Failures during
-                // unpacking or installing, caught below, return Failed without raising DLAttempts.
-                ticket.DLAttempts++;
             }
             else
             {
@@ -295,7 +292,9 @@ namespace Evvezo.ContentDelivery.Download
                 LoggerFactory.Logger.LogInfo(completeMessage);
             }
 
-            // On every failure path the registration is removed and the pausing waiter gets false.
+            // On every failure path, of the transfer or of unpacking and installing, the ticket uses
+            // one of its three attempts, the registration is removed and the pausing waiter gets false.
+            ticket.DLAttempts++;
             _mCancellationTokenSources.TryRemove(ticket, out var removedInfo);
             tcs.SetResult(false);
             return DeviceActionHandlingResult.Failed;
