@@ -1,4 +1,5 @@
 using Evvezo.ContentDelivery.Oath;
+using Evvezo.ContentDelivery.Registration;
 using EvvezoServer;
 using Misc;
 using Xunit;
@@ -26,15 +27,22 @@ namespace Evvezo.Tests.ContentDelivery
         }
 
         [Fact]
-        public async Task SignInAssociatesTheUserWithTheDevice()
+        public async Task AnAccountIsCreatedAndSignedInOnTheDevice()
         {
             using (var server = new StandInServer())
             {
                 server.Start();
-                server.AddUser("reader@example.com", "open sesame+1");
                 await ContentDeliveryTestSupport.OpenStores();
                 var registration = await ContentDeliveryTestSupport.RegisterDevice();
 
+                // As RegisterUserControl joins them: the account is made, then signed in.
+                var joined = await registration.Register(new RegistrationData
+                {
+                    Email = "reader@example.com", Password = "open sesame+1", FirstName = "Ann", LastName = "Reader",
+                    University = "Evvezo College", GraduationYear = 2030, Gender = "Female"
+                });
+                Assert.True(joined.Result);
+                Assert.True(registration.IsRegistered);
                 registration.SignIn("reader@example.com", "open sesame+1");
                 await registration.WaitOnSignInCompleted().WaitAsync(TimeSpan.FromMinutes(1));
 

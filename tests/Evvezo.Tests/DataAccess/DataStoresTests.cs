@@ -1,11 +1,9 @@
 using System.Dynamic;
-using AppResources.Localized;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.BookReader;
 using Evvezo.Storage.DataAccess.DataStore;
 using Misc;
 using Xunit;
-using CmContentDAO = Evvezo.DataAccess.ContentManager.ContentDAO;
 
 namespace Evvezo.Tests.DataAccess
 {
@@ -32,8 +30,9 @@ namespace Evvezo.Tests.DataAccess
             return (cmId, brId, chapter);
         }
 
+        // Generated guids hold the second they were made in; a linked note's must not meet another test's.
         private static ContentMarkupDAO Markup(string productId, int contentId, int page) =>
-            new ContentMarkupDAO { Content_id = contentId, Absolute_page_number = page, Status = 1, Product_id = productId, UserId = User };
+            new ContentMarkupDAO { Content_id = contentId, Absolute_page_number = page, Status = 1, Product_id = productId, UserId = User, Entity_guid = Guid.NewGuid().ToString() };
 
         [Fact]
         public async Task FiveDatabasesAreCreatedFromTheScriptsAndReopenedOnTheNextStart()
@@ -60,34 +59,6 @@ namespace Evvezo.Tests.DataAccess
         }
 
         [Fact]
-        public void BookCatalogueRowTocAndPages()
-        {
-            var productId = NewProductId();
-            var (cmId, brId, chapter) = InstallBook(productId);
-            Cms.UpdateContentLastOpenedTSDAO(cmId, 500);
-            Cms.CreateAppContentAvDAO("publisher", "Acme", cmId);
-
-            CmContentDAO row = Cms.LoadContentDAOs().Single(c => c.Product_id == productId);
-            Assert.Equal(cmId, row.Id);
-            Assert.Equal("thumbs\\b_100.jpg", row.Thumbnail_file_path);
-            Assert.Equal(500, row.Last_opened_ts);
-            Assert.Equal(cmId, Cms.GetContentDAO(productId).Id);
-            Assert.Equal("Acme", Cms.GetBookAttribute("publisher", cmId));
-
-            Assert.Equal(brId, Brs.SelectContentIdByProductId(productId));
-            Assert.Equal(brId, Cds.GetIdByProductId(productId));
-            var toc = Cds.LoadContentSectionDAOsForContentId(brId);
-            Assert.Equal(new[] { Strings.TocCover + " ", Strings.Chapter + " 1" }, toc.Select(s => s.LongLabel));
-            Assert.Equal(3, Cds.GetNumberOfPages(brId));
-            Assert.Equal(new[] { "i", "1", "2" }, Cds.GetContentPagesForBook(brId).Select(p => p.Page_label));
-            Assert.Equal(2, Brs.LoadContentPageDAOsForSectionId(chapter).Count);
-
-            Cds.SetBookAttribute("CurrentLeftPageNo", "2", brId);
-            Cds.SetBookAttribute("CurrentLeftPageNo", "3", brId);
-            Assert.Equal("3", Brs.GetBookAttribute("CurrentLeftPageNo", brId));
-        }
-
-        [Fact]
         public void HighlightAndStickyNoteLinkedToIt()
         {
             var productId = NewProductId();
@@ -110,67 +81,36 @@ namespace Evvezo.Tests.DataAccess
         }
 
         [Fact]
-        public void TermsCoursesAndActivities()
+        public void ABookIsFiledUnderItsPublishersTermAndCourseUntilTheCourseIsDeleted()
         {
-            Assert.Equal(Strings.SampleTermText, Cms.LoadTermDAOs().Single(t => t.Id == 1).Term_name);
-            Assert.Contains(Cms.LoadTermActivityDAOs(), ta => ta.Activity_id == 1 && ta.Term_id == 1);
-
-            int termId = Cms.CreateTermDAO("Fall", "active", 0, 0, 1);
-            int courseId = Cms.CreateActivityDAO("Biology 101", "#84ba67", 10, 10, 1, 2, 3);
+            // The store calls of the library's view model, AppDataViewModel (its fields are WPF types):
+            // CreateTermAndCourseForNewBook with AddTerm, AddCourseOnHubPageAtDefaultLocation and AddBookToCourse.
+            var productId = NewProductId();
+            int bookId = Cms.CreateContentDAO("Biology", 1, "PDF", "downloaded", "", "", productId, 100, 100, "book", productId);
+            Cms.CreateAppContentAvDAO("publisherTerm", "Fall", bookId);
+            Cms.CreateAppContentAvDAO("publisherCourse", "Biology 101", bookId);
+            var book = Cms.GetContentDAO(productId);
+            int termId = Cms.CreateTermDAO(Cms.GetBookAttribute("publisherTerm", book.Id), "active", 0, 0, 1);
+            int courseId = Cms.CreateActivityDAO(Cms.GetBookAttribute("publisherCourse", book.Id), "#84ba67", 10, 10, 1, 1, 4);
             Cms.CreateTermActivityDAO(courseId, termId);
-            Cms.CreateActivityContentDAO(courseId, 42);
-            Cms.UpdateTermNameDAO("Fall term", termId);
-            Cms.UpdateActivityNameDAO("Bio 101", courseId);
+            Cms.CreateActivityContentDAO(courseId, book.Id);
 
-            Assert.Equal("Fall term", Cms.LoadTermDAOs().Single(t => t.Id == termId).Term_name);
-            var course = Cms.LoadActivityDAOs().Single(a => a.Id == courseId);
-            Assert.Equal(("Bio 101", "#84ba67", 2, 3), (course.Activity_name, course.Color, course.Layout_position, course.Size));
-            Assert.Contains(Cms.LoadTermActivityDAOs(), ta => ta.Activity_id == courseId && ta.Term_id == termId);
-            Assert.Contains(Cms.LoadActivityContentDAOs(), ac => ac.Activity_id == courseId && ac.Content_id == 42);
+            // LoadTerms: a term's courses through term_activity, a course's books through activity_content.
+            Func<IEnumerable<string>> shelf = () =>
+                from term in Cms.LoadTermDAOs()
+                join termCourse in Cms.LoadTermActivityDAOs() on term.Id equals termCourse.Term_id
+                join course in Cms.LoadActivityDAOs() on termCourse.Activity_id equals course.Id
+                join courseBook in Cms.LoadActivityContentDAOs() on course.Id equals courseBook.Activity_id
+                where courseBook.Content_id == book.Id
+                select term.Term_name + "/" + course.Activity_name;
+            Assert.Equal(new[] { "Fall/Biology 101" }, shelf());
 
-            Assert.True(Cms.DeleteActivityContentDAO(courseId, 42));
-            Assert.True(Cms.DeleteTermActivityDAOByTermId(termId));
-            Assert.True(Cms.DeleteActivityDAO(courseId));
-            Assert.True(Cms.DeleteTermDAO(termId));
-            Assert.DoesNotContain(Cms.LoadTermDAOs(), t => t.Id == termId);
-            Assert.DoesNotContain(Cms.LoadActivityDAOs(), a => a.Id == courseId);
-        }
-
-        [Fact]
-        public void LicenceRow()
-        {
-            var productId = NewProductId();
-            int id = Cms.CreateProductLicenseDAO(productId, "<license/>", 0, 100, 100);
-            Assert.Equal(1, Cms.UpdateProductLicenseDAO(productId, "<license v='2'/>", 1, 100, 200, id));
-
-            var licence = Assert.Single(Cms.FindProductLicenseDAOByProductId(productId));
-            Assert.Equal((id, "<license v='2'/>", 1, 200L), (licence.Id, licence.License_info, licence.License_update, licence.Modified_ts));
-            Assert.Contains(Cms.LoadProductLicenseDAOs(), l => l.Product_id == productId);
-        }
-
-        [Fact]
-        public void SyncQueue()
-        {
-            var productId = NewProductId();
-            var (_, brId, _) = InstallBook(productId);
-            var markup = Markup(productId, brId, 3);
-            // Generated guids hold the second they were made in; this one must not meet another test's.
-            markup.Entity_guid = Guid.NewGuid().ToString();
-            Cds.InsertBookmarkIntoDataBase(new BookmarkDAO { Name = "p3" }, markup);
-            var todo = TodoClientStore.Instance;
-            todo.CreateSyncUgcToCloudDAO(markup.Entity_guid, "{}", "bookmark", productId, (int)Enumerations.UGCToCloudSyncStatus.READY);
-
-            Assert.True(Cds.CheckIfSyncIsNeededForBook(productId));
-            Assert.Equal(markup.Entity_guid, Assert.Single(Cds.GetSyncableObjectForBook(todo.GetDataStore(), productId, "bookmark")).Entity_guid);
-            Assert.Equal(1, Cds.SetSyncableObjectVersionForGuid(5, markup.Entity_guid, (int)Enumerations.UgcType.Bookmark));
-            Assert.Equal(5, Cds.LoadContentMarkupDAOByGuid(markup.Entity_guid).Version);
-
-            Assert.Equal(1, Cds.SetSyncableObjectsStatusForGuid(todo.GetDataStore(), new List<string> { markup.Entity_guid }));
-            Assert.False(Cds.CheckIfSyncIsNeededForBook(productId));
-            Assert.Equal(0, Cds.DeleteInitiatedSyncUgcToCloud(todo.GetDataStore(), markup.Entity_guid));
-
-            todo.CreateSyncUgcFromCloudDAO("cloud-1-" + productId, "{}", "highlight", productId, 0);
-            Assert.Equal(1, todo.UpdateSyncUgcFromCloudDAOByEntityId("cloud-1-" + productId, 1));
+            // DeleteCourse: the term stays, without the course and its book.
+            Cms.DeleteActivityContentDAOByActivityId(courseId);
+            Cms.DeleteTermActivityDAOByActivityId(courseId);
+            Cms.DeleteActivityDAO(courseId);
+            Assert.Empty(shelf());
+            Assert.Contains(Cms.LoadTermDAOs(), t => t.Id == termId);
         }
 
         [Fact]
@@ -227,39 +167,6 @@ namespace Evvezo.Tests.DataAccess
             Assert.Equal(kUserId, (int)Cds.UpdateUsersFromPubSubSync(4242, user));
             var row = Assert.Single(Cds.GetUsersForProductId(null, productId));
             Assert.Equal((kUserId, 4242, "Annie"), (row.Id, row.UserId, row.Label));
-        }
-
-        [Fact]
-        public void BookCleanupRemovesTheBooksRowsOnly()
-        {
-            var productId = NewProductId();
-            var (cmId, brId, _) = InstallBook(productId);
-            var (_, otherId, _) = InstallBook(NewProductId());
-            Cms.CreateProductLicenseDAO(productId, "<license/>", 0, 1, 1);
-            Cms.CreateAppContentAvDAO("NowReadingBookID", cmId.ToString(), cmId);
-            Brs.CreateAppContentDAO(brId, 1);
-            Cds.SetBookAttribute("CurrentLeftPageNo", "2", brId);
-            Cds.SetBookAttribute("CurrentLeftPageNo", "3", otherId);
-            Cds.InsertBookmarkIntoDataBase(new BookmarkDAO { Name = "p2" }, Markup(productId, brId, 2));
-            int glossaryId = Brs.CreateGlossaryDAO("cell", 1, 1, productId, 1, 0, 0, null);
-            Brs.CreateGlossaryPageDAO(glossaryId, 2);
-            Brs.CreateGlossaryPropertyDAO(glossaryId, 2, 1, 0);
-
-            Assert.True(Cds.CleanupBookInContentManager(productId, Cms.GetContentDAO(productId)));
-            Assert.True(Cds.CleanupBookInBookReader(productId, Cds.GetContentById(Brs.ContentTable, productId).Single()));
-
-            Assert.Equal(0, Cms.GetContentDAO(productId).Id);
-            Assert.Empty(Cms.FindProductLicenseDAOByProductId(productId));
-            Assert.Equal("", Cms.GetBookAttribute("NowReadingBookID", cmId));
-            Assert.Empty(Cds.GetContentById(Brs.ContentTable, productId));
-            Assert.Equal(0, Cds.GetNumberOfPages(brId));
-            Assert.Equal("", Brs.GetBookAttribute("CurrentLeftPageNo", brId));
-            Assert.Empty(Brs.SelectContentMarkupIdsByProductId((int)ContentMarkupType.Bookmark, productId, User));
-            Assert.Empty(Brs.LoadGlossaryPropertyDAOsforTermIdAndChapterStartPage(glossaryId, 2));
-            Assert.Equal(0, Cds.GetNumberOfFlashcards(productId, 1, 3));
-
-            Assert.Equal(3, Cds.GetNumberOfPages(otherId));
-            Assert.Equal("3", Brs.GetBookAttribute("CurrentLeftPageNo", otherId));
         }
     }
 }

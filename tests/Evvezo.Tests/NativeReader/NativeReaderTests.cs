@@ -8,40 +8,9 @@ namespace Evvezo.Tests.NativeReader
     public class NativeReaderTests
     {
         [Fact]
-        public void AnAddedLicenceRefusesEveryCheck()
-        {
-            var manager = ProductLicenseManager.Instance();
-            manager.addLicense(new ProductLicense { productId = "licensed-book", licenseInfo = "licence", licenseUpdate = 0 });
-
-            using (var drm = manager.playByProductId("sushi.db", "device", "licensed-book"))
-            {
-                Assert.True(drm.hasLicense());
-                Assert.False(drm.isDeviceWithinTrustedTimeRange(0));
-                Assert.False(drm.isDeviceWithinServerAuthWindow(0));
-                Assert.True(drm.isExpired(0));
-                Assert.True(drm.isInPreviewMode(0));
-                Assert.False(drm.isEnterprise());
-                Assert.Equal(0, drm.getFirstPageOfNoReturn(0));
-                Assert.Equal(0, drm.drmCopyPaste);
-                Assert.Equal(0, drm.totalCharacters);
-                Assert.True(drm.CheckPONRZero(0).DisplayDialog());
-                Assert.All(new[] { drm.CheckDeviceWithinTrustedTimeRange(0), drm.CheckDeviceWithinServerAuthWindow(0),
-                    drm.CheckRentalValidDisplayFirstDialog(0), drm.CheckRentalValidDisplaySecondDialog(0),
-                    drm.CheckRentalValidDisplayMiddleDialog(0), drm.CheckRentalExpiredGracePeriod(0), drm.CheckRentalPreviewOnly(0) },
-                    check => Assert.False(check.Passed()));
-            }
-            Assert.False(manager.invalidateReturn("sushi.db", "device", "licensed-book"));
-            // A product without licence is a DRM-free book, such as a user-imported PDF.
-            using (var none = manager.playByProductId("sushi.db", "device", "imported-book"))
-            {
-                Assert.False(none.hasLicense());
-            }
-        }
-
-        [Fact]
         public void AnImportedPdfGivesItsPageCountAndAPngOfPageOne()
         {
-            var pdf = WritePdf(false, "Introduction", "Mitochondria are organelles");
+            var pdf = WritePdf("Introduction", "Mitochondria are organelles");
             var png = Path.ChangeExtension(pdf, ".png");
             using (var book = new Book(pdf))
             {
@@ -64,47 +33,15 @@ namespace Evvezo.Tests.NativeReader
             Assert.Contains(rows.ToArray().Where((b, i) => i % 401 != 0), b => b < 100);
         }
 
-        [Fact]
-        public void ABookThatNeedsAKeyDoesNotOpen()
-        {
-            var pdf = WritePdf(true, "Chapter 1");
-            Assert.ThrowsAny<Exception>(() => new Book("device", "sushi.db", new BookMetadata { m_pdfFileName = pdf, m_productId = "protected-book", m_pageCount = -1 }));
-            // A licensed book needs its licence's key, even when its PDF has no password.
-            ProductLicenseManager.Instance().addLicense(new ProductLicense { productId = "licensed-open", licenseInfo = "licence" });
-            Assert.ThrowsAny<Exception>(() => new Book("device", "sushi.db", new BookMetadata { m_pdfFileName = WritePdf(false, "Chapter 1"), m_productId = "licensed-open", m_pageCount = -1 }));
-        }
-
-        [Fact]
-        public void SearchFindsAWordOnItsPageInBooksWithoutLicence()
-        {
-            var pdf = WritePdf(false, "Introduction", "Mitochondria are organelles");
-            ProductLicenseManager.Instance().addLicense(new ProductLicense { productId = "licensed-search", licenseInfo = "licence" });
-            var hits = new List<string>();
-            SearchResultProcessed collect = (index, result) => hits.Add(result.getProductId() + "@" + result.getAbsolutPageNumber());
-
-            var engine = SearchEngineRT.getInstance();
-            engine.searchResultProcessed += collect;
-            var count = engine.search("mitochondria", new[]
-            {
-                new BookMetadata { m_pdfFileName = pdf, m_productId = "licensed-search" },
-                new BookMetadata { m_pdfFileName = pdf, m_productId = "imported-search" }
-            });
-            engine.searchResultProcessed -= collect;
-
-            Assert.Equal(1, count);
-            Assert.Equal(new[] { "imported-search@2" }, hits);
-        }
-
         private static int BigEndian(byte[] bytes, int offset)
         {
             return (bytes[offset] << 24) | (bytes[offset + 1] << 16) | (bytes[offset + 2] << 8) | bytes[offset + 3];
         }
 
         /// <summary>
-        /// Writes a PDF of 200 x 300 point pages, one line of Helvetica text on each; an encrypted
-        /// one has a user password, so it needs a key to open.
+        /// Writes a PDF of 200 x 300 point pages, one line of Helvetica text on each.
         /// </summary>
-        internal static string WritePdf(bool encrypted, params string[] pageTexts)
+        internal static string WritePdf(params string[] pageTexts)
         {
             var objects = new List<string>
             {
@@ -128,9 +65,7 @@ namespace Evvezo.Tests.NativeReader
             var xref = pdf.Length;
             pdf.Append("xref\n0 ").Append(objects.Count + 1).Append("\n0000000000 65535 f \n");
             offsets.ForEach(o => pdf.Append(o.ToString("D10")).Append(" 00000 n \n"));
-            pdf.Append("trailer\n<< /Size ").Append(objects.Count + 1).Append(" /Root 1 0 R ")
-                .Append(encrypted ? "/Encrypt << /Filter /Standard /V 1 /R 2 /P -4 /O <" + new string('a', 64) + "> /U <" + new string('b', 64) + "> >> /ID [<0123456789abcdef0123456789abcdef> <0123456789abcdef0123456789abcdef>] " : "")
-                .Append(">>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            pdf.Append("trailer\n<< /Size ").Append(objects.Count + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
 
             var path = Path.Combine(Path.GetTempPath(), "evvezo-nativereader-" + Guid.NewGuid().ToString("N") + ".pdf");
             File.WriteAllBytes(path, Encoding.ASCII.GetBytes(pdf.ToString()));

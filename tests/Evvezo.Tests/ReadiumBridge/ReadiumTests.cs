@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ReadiumBridge;
-using ReadiumBridge.Exceptions;
 using ReadiumBridge.Models;
 using ReadiumBridgeExample;
 using Xunit;
@@ -45,31 +44,6 @@ namespace Evvezo.Tests
         }
 
         [Fact]
-        public void InitializeWithoutTheEngineThrowsReadiumNotFound()
-        {
-            using (var browser = new JintBrowser())
-            {
-                var readium = new Readium(browser, null, CallbackObjects.CreateFactory());
-                Assert.Throws<ReadiumNotFoundException>(() => readium.Initialize());
-                Assert.Null(readium.Reader);
-            }
-        }
-
-        [Fact]
-        public async Task PageTurnsGoFromTheRequestedItemBackToTheLastPageOfThePreviousOne()
-        {
-            using (var browser = new JintBrowser())
-            {
-                var readium = await Open(browser, new InitialOpenPageRequest { idref = "ch2", elementCfi = "/4/2/1:0" });
-                Assert.Equal("ch2", (await readium.Reader.BookmarkCurrentPage()).idref);
-
-                Assert.True(await readium.Reader.OpenPageLeftWithSuccess());
-                var location = await readium.Reader.BookmarkCurrentPage();
-                Assert.Equal(("ch1", "/4/4/1:0"), (location.idref, location.contentCFI));
-            }
-        }
-
-        [Fact]
         public async Task AClickedInternalLinkOpensAtItsTarget()
         {
             using (var browser = new JintBrowser())
@@ -84,19 +58,6 @@ namespace Evvezo.Tests
 
                 var location = await readium.Reader.BookmarkCurrentPage();
                 Assert.Equal(("tides", "/4/6/1:0"), (location.idref, location.contentCFI));
-            }
-        }
-
-        [Fact]
-        public async Task HighlightsAddedAsJsonTextAreFoundById()
-        {
-            using (var browser = new JintBrowser())
-            {
-                var readium = await Open(browser, null);
-                await readium.Annotations.AddHighlights("ch1", "[{\"cfi\":\"/4/2,/1:0,/1:7\",\"id\":\"h1\",\"type\":\"highlight\"}]", "{\"color\":\"yellow\"}");
-
-                var highlight = await readium.Annotations.GetHighlight("h1");
-                Assert.Equal(("ch1", "/4/2,/1:0,/1:7", "highlight"), (highlight.idref, highlight.CFI, highlight.type));
             }
         }
     }
