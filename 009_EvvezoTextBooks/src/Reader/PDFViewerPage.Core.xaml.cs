@@ -662,10 +662,21 @@ namespace Evvezo.TextBooks.Reader
         #region Highlights
 
         /// <summary>
-        /// Shows the grabbers at the ends of a highlight of the page and opens its menu there.
+        /// Shows the grabbers at the ends of a highlight of the page and opens its menu there, with
+        /// the page's smart links whose region meets the highlight.
         /// </summary>
         private void ShowHighlightMenu(NativeReader.Highlight highlight)
         {
+            var bounds = _mPageProvider.GetHighlightCoordinates(highlight.highlightId);
+            var topLeft = _mPageProvider.ConvertSurfaceToPageCoordinates((int)bounds.Item1.X, (int)bounds.Item1.Y);
+            var bottomRight = _mPageProvider.ConvertSurfaceToPageCoordinates((int)bounds.Item2.X, (int)bounds.Item2.Y);
+            var region = new Rect(new Point(topLeft.Item1, topLeft.Item2), new Point(bottomRight.Item1, bottomRight.Item2));
+            HightlightContextMenu.SmartLinks.Clear();
+            foreach (var link in (slProvider.AllLinks ?? new List<SmartLinkBaseObject>()).Where(l => l.Frame.IntersectsWith(region)))
+            {
+                HightlightContextMenu.SmartLinks.Add(link);
+            }
+
             var ends = _mPageProvider.GetHighlightGrabberPositions(highlight.highlightId);
             leftGrabber.ShowAt(grabberContainer, ends.Item1);
             rightGrabber.ShowAt(grabberContainer, ends.Item2);
