@@ -96,7 +96,8 @@ namespace NativeReader
             muPage->pageNumber = pageNumber;
             muPage->images = Keep(new List<PdfDocument.PageImage>());
             muPage->book = &muBook->book;
-            muPage->marks = Keep(new PageMarks(document.GetCharacters(pageNumber)));
+            document.GetPageSize(pageNumber, out int pageWidth, out int pageHeight);
+            muPage->marks = Keep(new PageMarks(pageWidth, pageHeight, document.GetCharacters(pageNumber)));
             return muPage;
         }
 

@@ -14,20 +14,24 @@ namespace NativeReader
     internal static unsafe partial class Module1
     {
         /// <summary>
-        /// A page's characters with the text position of each (the word it is in, counted from 0, and
+        /// A page's size in points, its characters with the text position of each (the word it is in, counted from 0, and
         /// its place in that word; -1 for white space), the highlights drawn on it and the runs of
         /// search terms marked on it.
         /// </summary>
         internal sealed class PageMarks
         {
+            internal readonly int PageWidth;
+            internal readonly int PageHeight;
             internal readonly Character[] Characters;
             internal readonly int[] Tokens;
             internal readonly int[] Spans;
             internal readonly List<MarkedHighlight> Highlights = new List<MarkedHighlight>();
             internal readonly List<int[]> SearchHits = new List<int[]>();
 
-            internal PageMarks(Character[] characters)
+            internal PageMarks(int pageWidth, int pageHeight, Character[] characters)
             {
+                PageWidth = pageWidth;
+                PageHeight = pageHeight;
                 Characters = characters;
                 Tokens = new int[characters.Length];
                 Spans = new int[characters.Length];
@@ -302,17 +306,19 @@ namespace NativeReader
 
         private static double[] PagePoint(Kakai.MuPage* muPage, PageSurface* surface, int x, int y)
         {
-            double scale = Held<PdfDocument>(muPage->document).Fit(muPage->pageNumber, surface->width, surface->height, out int left, out int top);
+            PageMarks marks = Held<PageMarks>(muPage->marks);
+            double scale = PdfDocument.Fit(marks.PageWidth, marks.PageHeight, surface->width, surface->height, out int left, out int top);
             return new[] { (x - left) / scale, (y - top) / scale };
         }
 
         /// <summary>A character's box on the surface as left, top, right, bottom; null for white space.</summary>
         private static int[] SurfaceBox(Kakai.MuPage* muPage, PageSurface* surface, int character)
         {
-            Character c = Held<PageMarks>(muPage->marks).Characters[character];
+            PageMarks marks = Held<PageMarks>(muPage->marks);
+            Character c = marks.Characters[character];
             if (char.IsWhiteSpace(c.Char))
                 return null;
-            double scale = Held<PdfDocument>(muPage->document).Fit(muPage->pageNumber, surface->width, surface->height, out int left, out int top);
+            double scale = PdfDocument.Fit(marks.PageWidth, marks.PageHeight, surface->width, surface->height, out int left, out int top);
             return new[]
             {
                 left + (int)(c.Box.Left * scale), top + (int)(c.Box.Top * scale),

@@ -114,6 +114,12 @@ namespace NativeEngine
         internal double Fit(int pageNumber, int width, int height, out int left, out int top)
         {
             GetPageSize(pageNumber, out int pageWidth, out int pageHeight);
+            return Fit(pageWidth, pageHeight, width, height, out left, out top);
+        }
+
+        /// <summary>The same for a page of pageWidth by pageHeight points.</summary>
+        internal static double Fit(int pageWidth, int pageHeight, int width, int height, out int left, out int top)
+        {
             double scale = Math.Min((double)width / pageWidth, (double)height / pageHeight);
             left = (width - (int)(pageWidth * scale)) / 2;
             top = (height - (int)(pageHeight * scale)) / 2;

@@ -474,7 +474,6 @@ namespace Evvezo.TextBooks.Reader
             }
             BookReaderStore.Instance.UpdateContentMarkupDAO(stored.Content_markup_id, "status", (int)ContentMarkupStatus.Removed);
             StoreInUgcToCloud(stored.Content_markup_id);
-            Maybe.Do(CurrentPage, LoadHighlights);
             ProcessHighlightSnapshot(highlightId, HighlightChangedState.Deleted);
             return true;
         }
