@@ -112,10 +112,10 @@ namespace NativeReader
         }
 
         /// <summary>
-        /// The highlight with the end nearer to the surface point moved to the character there; null
-        /// when the highlight is not on the page, the point is on no text or nothing changes.
+        /// The highlight with its start, or else its end, moved to the character at the surface point;
+        /// null when the highlight is not on the page, the point is on no text or nothing changes.
         /// </summary>
-        internal static Highlight EditMuPageHighlight(Kakai.MuPage* muPage, PageSurface* surface, int highlightId, int x, int y)
+        internal static Highlight EditMuPageHighlight(Kakai.MuPage* muPage, PageSurface* surface, int highlightId, int x, int y, bool moveStart)
         {
             MarkedHighlight marked = FindHighlight(muPage, highlightId);
             int character = CharacterAt(muPage, surface, x, y);
@@ -123,7 +123,7 @@ namespace NativeReader
                 return null;
             int start = marked.Start;
             int end = marked.End;
-            if (Math.Abs(character - start) <= Math.Abs(character - end))
+            if (moveStart)
                 start = character;
             else
                 end = character;
@@ -189,12 +189,14 @@ namespace NativeReader
                 return null;
             PdfDocument document = Held<PdfDocument>(muPage->document);
             double[] point = PagePoint(muPage, surface, x, y);
+            document.GetPageSize(muPage->pageNumber, out int pageWidth, out int pageHeight);
+            // Each picture's box is clipped to the page, the part of it that is rendered.
             int[] bounds = document.GetImageBounds(muPage->pageNumber)
+                .Select(b => new[] { Math.Max(b[0], 0), Math.Max(b[1], 0), Math.Min(b[2], pageWidth), Math.Min(b[3], pageHeight) })
                 .FirstOrDefault(b => b[0] <= point[0] && point[0] <= b[2] && b[1] <= point[1] && point[1] <= b[3]);
             if (bounds == null)
                 return null;
             const int scale = 2;
-            document.GetPageSize(muPage->pageNumber, out int pageWidth, out int pageHeight);
             byte[] page = new byte[pageWidth * scale * pageHeight * scale * 4];
             document.Render(muPage->pageNumber, pageWidth * scale, pageHeight * scale, page, null);
             var picture = new PagePicture

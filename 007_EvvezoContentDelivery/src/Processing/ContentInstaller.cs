@@ -10,7 +10,8 @@ namespace Evvezo.ContentDelivery.Processing
 {
 	/// <summary>
 	/// Installs a book's content package: moves the PDF and its page thumbnails into the book
-	/// folder and marks the book installed in both databases.
+	/// folder and marks the book installed in both databases, or failed when the package is not an
+	/// archive or holds no PDF.
 	/// </summary>
 	public class ContentInstaller : IPackageInstaller
 	{

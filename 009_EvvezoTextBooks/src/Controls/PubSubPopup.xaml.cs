@@ -82,7 +82,7 @@ namespace Evvezo.TextBooks.Controls
 
             if (NetworkConnectionHelper.Instance.InternetConnectionIsOn)
             {
-                new HtmlLinksWindow().Show(new Uri(AppResourceManager.Instance.GroupsURL));
+                new HtmlLinksWindow { HideOnClose = false }.Show(new Uri(AppResourceManager.Instance.GroupsURL));
             }
         }
     }

@@ -444,7 +444,7 @@ namespace Evvezo.TextBooks.Reader
                 // is tried from the press point to the release point.
                 if (wasReasizing)
                 {
-                    _mPageProvider.CreateHighlightFromEditor();
+                    _mPageProvider.CreateHighlightFromEditor(_changeHighlightStartPos);
                     _frameworkElement = null;
 
                     // The first-time info is shown only once. Its first display stores a date in

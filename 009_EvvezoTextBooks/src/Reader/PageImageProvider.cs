@@ -316,15 +316,15 @@ namespace Evvezo.TextBooks.Reader
         }
 
         /// <summary>
-        /// Moves the edited highlight's end nearer to the dropped grabber to the text there; the page
-        /// hands the changed highlight to SaveHighlight.
+        /// Moves the edited highlight's start (the start grabber was dragged), or else its end, to the
+        /// text at the dropped grabber; the page hands the changed highlight to SaveHighlight.
         /// </summary>
-        public void CreateHighlightFromEditor()
+        public void CreateHighlightFromEditor(bool moveStart)
         {
             if (_editedHighlight != null && CurrentGrabber != null && CurrentPage != null)
             {
                 var point = CurrentGrabber.Position;
-                IsLastHighlightInactive = CurrentPage.editHighlight(_editedHighlight.highlightId, (int)point.X, (int)point.Y);
+                IsLastHighlightInactive = CurrentPage.editHighlight(_editedHighlight.highlightId, (int)point.X, (int)point.Y, moveStart);
             }
             _editedHighlight = null;
             CurrentGrabber = null;

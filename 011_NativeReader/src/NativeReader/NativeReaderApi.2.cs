@@ -104,12 +104,12 @@ namespace NativeReader
         }
 
         /// <summary>
-        /// Moves the end of the highlight nearer to the surface point to the text there, and raises
+        /// Moves the highlight's start, or else its end, to the text at the surface point, and raises
         /// saveHighlightHandler with the changed highlight; false when nothing changes.
         /// </summary>
-        public unsafe bool editHighlight(int highlightId, int x, int y)
+        public unsafe bool editHighlight(int highlightId, int x, int y, bool moveStart)
         {
-            return Save(Module1.EditMuPageHighlight(this.m_muPage, this.m_pageSurface, highlightId, x, y));
+            return Save(Module1.EditMuPageHighlight(this.m_muPage, this.m_pageSurface, highlightId, x, y, moveStart));
         }
 
         private bool Save(Highlight highlight)
