@@ -44,7 +44,7 @@ namespace AppResources {
                 // the default.
                 if (string.IsNullOrEmpty(_appInstalledPath))
                 {
-                    _appInstalledPath = new DirectoryInfo(Path.Combine(Assembly.GetEntryAssembly().GetName().CodeBase.Replace("file:///", ""), APP_DATA_FOLDER)).FullName;
+                    _appInstalledPath = new DirectoryInfo(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().GetName().CodeBase.Replace("file:///", "")), APP_DATA_FOLDER)).FullName;
                 }
                 return _appInstalledPath;
             }
