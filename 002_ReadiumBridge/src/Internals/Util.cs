@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -30,7 +31,7 @@ namespace ReadiumBridge.Internals
                     throw new Exceptions.JsEvaluationException(value.Message);
                 }
                 
-                return default(T);
+                throw t.Exception.InnerException;
             });
         }
 
@@ -78,7 +79,7 @@ namespace ReadiumBridge.Internals
                 return ((bool)obj == false) ? "false" : "true";
 
             if (IsNumeric(obj))
-                return obj.ToString();
+                return Convert.ToString(obj, CultureInfo.InvariantCulture);
 
             return ToJson(obj);
         }
