@@ -66,14 +66,14 @@ namespace Evvezo.Analytics
                 // treat it as optional.
                 if (!String.IsNullOrEmpty(Details))
                 {
-                    // Values are inserted without escaping. A quote or backslash inside Subfeature
-                    // or Details ends up verbatim in the output.
+                    // Subfeature and Details are escaped so that quotes, backslashes and control
+                    // characters keep the output valid.
                     jsonString = String.Format("\"ts\":\"{0}\", \"analyticsType\":\"{1}\", \"app\":\"{2}\", \"feature\":\"{3}\", \"subFeature\":\"{4}\", \"details\":\"{5}\"",
                                                  DateTimeUtils.ConvertToUnixTimeSTamp(TimestampStart),
                                                  AnalyticsDefs.GetAnalyticsItemType(AnalyticsType),
                                                  AnalyticsDefs.GetAnalyticsAppType(_appType),
                                                  AnalyticsDefs.GetAnalyticsFeatureType(_featureType),
-                                                 Subfeature, Details);
+                                                 EscapeJson(Subfeature), EscapeJson(Details));
                 }
                 else
                 {
@@ -82,7 +82,7 @@ namespace Evvezo.Analytics
                                                  AnalyticsDefs.GetAnalyticsItemType(AnalyticsType),
                                                  AnalyticsDefs.GetAnalyticsAppType(_appType),
                                                  AnalyticsDefs.GetAnalyticsFeatureType(_featureType),
-                                                 Subfeature);
+                                                 EscapeJson(Subfeature));
                 }
                 jsonString += SerializeProperties;
 
@@ -98,7 +98,7 @@ namespace Evvezo.Analytics
                 // Dictionary enumeration order determines the order of the fields.
                 return _propertiesDictionary.Aggregate("",
                                                        (current, entry) =>
-                                                       current + String.Format(", \"{0}\":\"{1}\"", entry.Key, entry.Value));
+                                                       current + String.Format(", \"{0}\":\"{1}\"", EscapeJson(entry.Key), EscapeJson(entry.Value)));
             }
         }
 
@@ -106,5 +106,33 @@ namespace Evvezo.Analytics
         private readonly AnalyticsDefs.FEATURE_TYPE _featureType;
 
         private readonly Dictionary<string, string> _propertiesDictionary;
+
+        protected static string EscapeJson(string value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+            var sb = new System.Text.StringBuilder(value.Length);
+            foreach (char c in value)
+            {
+                switch (c)
+                {
+                    case '\\': sb.Append("\\\\"); break;
+                    case '"': sb.Append("\\\""); break;
+                    default:
+                        if (c < ' ')
+                        {
+                            sb.Append("\\u").Append(((int)c).ToString("x4"));
+                        }
+                        else
+                        {
+                            sb.Append(c);
+                        }
+                        break;
+                }
+            }
+            return sb.ToString();
+        }
     }
 }

@@ -50,15 +50,18 @@ namespace Evvezo.Tests.Misc
             await AnalyticsLogger.PopBookReaderAppSession();
             await AnalyticsLogger.PopIdleSession();
             Assert.Equal(openBefore, AnalyticsLoggerFactory.Logger.GiveMeEveryThingOnStackWithOutPop());
+            await AnalyticsLogger.LogSearchAction("\"cell membrane\"");
             await AnalyticsLoggerFactory.StopConsumer();
 
             var folder = await WorkingFolders.Instance.AnalyticsLogsFolder();
             var lines = File.ReadAllLines(Path.Combine(folder.FullName, "Analytics.log"))
                             .Where(l => l.Length > 0).Select(JObject.Parse).ToList();
             // Lines that other tests queued before the consumer started come first.
-            lines = lines.Skip(lines.Count - 5).ToList();
+            lines = lines.Skip(lines.Count - 6).ToList();
+            // A quoted search phrase stays inside its JSON string.
+            Assert.Equal("\"cell membrane\"", (string)lines[5]["queryTerm"]);
             Assert.Equal(new[] { "bookSession/Open", "tap2zoomSession/Open", "/Reset", "tap2zoomSession/Close", "bookSession/Close" },
-                         lines.Select(l => (string)l["sessionType"] + "/" + (string)l["action"]));
+                         lines.Take(5).Select(l => (string)l["sessionType"] + "/" + (string)l["action"]));
             Assert.Equal((string)lines[0]["sessionId"], (string)lines[2]["bookSession"]);
             Assert.Equal("p1", (string)lines[1]["productId"]);
         }
