@@ -737,6 +737,10 @@ namespace DataViewModel
                             tempBook.Group.Add(course);
                             tempBook.IsInCourse = true;
                             book.IsInCourse = true;
+                            if (!book.Group.Contains(course))
+                            {
+                                book.Group.Add(course);
+                            }
                             course.Books.Add(tempBook);
                         }
                     }
