@@ -113,11 +113,13 @@ namespace DataViewModel
             }
             set
             {
-                // Width and Height are derived from Size, so bindings on them must be told it
-                // changed.
+                // Width, Height, BookHeight and BookWidth are derived from Size, so bindings on
+                // them must be told it changed.
                 SetProperty<int>(ref _size, value);
                 OnPropertyChanged("Width");
                 OnPropertyChanged("Height");
+                OnPropertyChanged("BookHeight");
+                OnPropertyChanged("BookWidth");
             }
         }
         /// <summary>
