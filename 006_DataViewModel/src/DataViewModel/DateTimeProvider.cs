@@ -17,7 +17,7 @@ namespace DataViewModel
             // instead of reading the clock directly.
             get
             {
-                return DateTime.Now;
+                return DateTime.UtcNow;
             }
         }
     }
