@@ -380,7 +380,7 @@ namespace DataViewModel.Helper
                 }
 
                 // for start of span
-                if (firstChunckString.IndexOf(START_SPAN, 0) > 0 && firstChunckString.Substring(1, 1) != FORWARD_SLASH)
+                if (firstChunckString.IndexOf(START_SPAN.TrimEnd('>'), 0) == 0 && firstChunckString.Substring(1, 1) != FORWARD_SLASH)
                 {
                     // check for font family
                     attributeIndex = firstChunckString.IndexOf(FONT_FAMILY, 0);
@@ -478,7 +478,7 @@ namespace DataViewModel.Helper
                     }
 
                     targetString = firstChunckString.Substring(attributeIndex + FONT_WEIGHT.Length, nValue - (attributeIndex + FONT_WEIGHT.Length)).Replace(CONSECUTIVE_FORWARD_SLASH, BLANK_STRING);
-                    targetString.Trim();
+                    targetString = targetString.Trim();
 
                     if (targetString != string.Empty)
                     {
@@ -502,7 +502,7 @@ namespace DataViewModel.Helper
                         nValue = firstChunckString.IndexOf(GREATERTHAN_TAG, attributeIndex + TEXT_DECORATION.Length);
                     }
                     targetString = firstChunckString.Substring(attributeIndex + TEXT_DECORATION.Length, nValue - (attributeIndex + TEXT_DECORATION.Length)).Replace(CONSECUTIVE_FORWARD_SLASH, BLANK_STRING);
-                    targetString.Trim();
+                    targetString = targetString.Trim();
 
                     if (targetString != string.Empty)
                     {
@@ -525,7 +525,7 @@ namespace DataViewModel.Helper
                         nValue = firstChunckString.IndexOf(GREATERTHAN_TAG, attributeIndex + FONT_STYLE.Length);
                     }
                     targetString = firstChunckString.Substring(attributeIndex + FONT_STYLE.Length, nValue - (attributeIndex + FONT_STYLE.Length)).Replace(CONSECUTIVE_FORWARD_SLASH, BLANK_STRING);
-                    targetString.Trim();
+                    targetString = targetString.Trim();
 
                     if (targetString != string.Empty)
                     {
@@ -651,10 +651,11 @@ namespace DataViewModel.Helper
                 {
                     sTempString = sTempString.Substring(0, sTempString.Length);
                     sTempString = sTempString.Replace(TWO_BACK_SLASH, FOUR_BACK_SLASH);
+                    sTempString = sTempString.Replace(FOUR_BACK_SLASH + "~", COMMENT_WITH_TILDA);
                     sTempString = sTempString.Replace(OPEN_CURLY, SLASH_OPEN_CURLY);
                     sTempString = sTempString.Replace(CLOSE_CURLY, SLASH_CLOSE_CURLY);
-                    sTempString = sTempString.Replace(RTF_FOR_LESSER, LESSTHAN_TAG);
-                    sTempString = sTempString.Replace(RTF_FOR_GREATER, GREATERTHAN_TAG);
+                    sTempString = sTempString.Replace(RTF_FOR_GREATER + SEPARATOR, LESSTHAN_TAG);
+                    sTempString = sTempString.Replace(RTF_FOR_LESSER + SEPARATOR, GREATERTHAN_TAG);
                     RTFString = RTFString + SLASH_FS + (FontSize * 2) + " " + sTempString;
                 }
 
@@ -773,6 +774,7 @@ namespace DataViewModel.Helper
             }
             catch (Exception)
             {
+                tempString = "-1";
             }
 
             return tempString;
