@@ -264,7 +264,7 @@ namespace DataViewModel.Model
         {
             // no book only one chapter means the book itself
             // return the whole book
-            if (Chapters.Count == 0 && pageId < 0)
+            if (Chapters.Count == 0)
             {
                 return null;
             }
@@ -314,7 +314,7 @@ namespace DataViewModel.Model
         {
             // no book only one chapter means the book itself
             // return the whole book
-            if (Chapters.Count == 0 && pageId < 0)
+            if (Chapters.Count == 0)
             {
                 return null;
             }
