@@ -75,25 +75,30 @@ namespace DataViewModel
 		}
 
         /// <summary>
-        /// Starts initialization on a worker thread without EndInit and returns StreamSource, which
-        /// is never set when UriSource is used, so the result is null.
+        /// Loads the image on a worker thread and returns it as a PNG-encoded stream positioned at
+        /// the start.
         /// </summary>
         public async Task<Stream> ImageStreamRef()
         {
-            BitmapImage img = new BitmapImage();
-
-            await Task.Run(
+            return await Task.Run<Stream>(
                 () =>
                 {
 
                     Uri uri = new Uri(_baseUri, this._imagePath);
 
+                    BitmapImage img = new BitmapImage();
                     img.BeginInit();
                     img.UriSource = uri;
                     img.CacheOption = BitmapCacheOption.OnLoad;
-                });
+                    img.EndInit();
 
-            return img.StreamSource;
+                    PngBitmapEncoder encoder = new PngBitmapEncoder();
+                    encoder.Frames.Add(BitmapFrame.Create(img));
+                    MemoryStream ms = new MemoryStream();
+                    encoder.Save(ms);
+                    ms.Position = 0;
+                    return ms;
+                });
         }
 
 		public ImageSource Image
