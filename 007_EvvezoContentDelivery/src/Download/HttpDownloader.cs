@@ -58,10 +58,11 @@ namespace Evvezo.ContentDelivery.Download
                     httpClient.MaxResponseContentBufferSize = _maxResponseContentBufferSize;
                     DownloadSize = await httpClient.GetContentLength();
 
-                    // The copy buffer is the smaller of the content length and the cap: a
+                    // The copy buffer is the smaller of the content length and the cap, or the
+                    // cap when the length is unknown: a
                     // 300000-byte file gets a 300000-byte buffer, a 5000000-byte file gets
                     // 1024000.
-                    int read = (DownloadSize < _maxResponseContentBufferSize) ? DownloadSize : _maxResponseContentBufferSize;
+                    int read = (DownloadSize > 0 && DownloadSize < _maxResponseContentBufferSize) ? DownloadSize : _maxResponseContentBufferSize;
                     byte[] bytes = new byte[read];
 
                     using (Stream responseStream = await httpClient.ReadAsStreamAsync())
