@@ -56,9 +56,10 @@ namespace Evvezo.ContentDelivery.Model
                 // of the getter.
                 if ((this._image == null) && (_imagePath != null))
                 {
-                    // The path is resolved against the ms-appx base and only the AbsolutePath part
-                    // is opened as a file.
-                    this._image = LoadBitmap(new Uri(BookData._baseUri, _imagePath).AbsolutePath);
+                    // The path is resolved against the ms-appx base; file URIs are opened by their
+                    // local path, others by their unescaped path under the application directory.
+                    Uri uri = new Uri(BookData._baseUri, _imagePath);
+                    this._image = LoadBitmap(uri.IsFile ? uri.LocalPath : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Uri.UnescapeDataString(uri.AbsolutePath).TrimStart('/')));
                 }
                 return this._image;
             }
@@ -78,7 +79,7 @@ namespace Evvezo.ContentDelivery.Model
             System.Windows.Media.Imaging.BitmapImage bitmapImage=null;
             try
             {
-                fs = new FileStream(inputPath, FileMode.Open);
+                fs = new FileStream(inputPath, FileMode.Open, FileAccess.Read, FileShare.Read);
                 bitmapImage = new System.Windows.Media.Imaging.BitmapImage();
                 bitmapImage.BeginInit();
                 // OnLoad reads the whole stream in EndInit, which is why the file can be closed
