@@ -399,7 +399,7 @@ namespace Evvezo.ContentDelivery.Processing
 			string thumbnailDir = Path.Combine(_destinationLocation, "thumbnails");
 			if (await WindowsStorageWrapperFactory.GetWrapper().DoesFolderExists(thumbnailDir))
 			{
-				if (await WindowsStorageWrapperFactory.GetWrapper().DoesFileExists(thumbnailDir, "_thumbnail_100.jpg"))
+				if (await WindowsStorageWrapperFactory.GetWrapper().DoesFileExists(thumbnailDir, _prodId + "_thumbnail_100.jpg"))
 				{
 
 					return await WindowsStorageWrapperFactory.GetWrapper().DoesFileExists(_destinationLocation, _prodId + "_snapshot.json");
