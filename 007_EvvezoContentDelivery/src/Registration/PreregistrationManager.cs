@@ -81,18 +81,18 @@ namespace Evvezo.ContentDelivery.Registration
                 using (IEvvezoHttpClient httpClient = EvvezoHttpClientFactory.GetHttpClientForUrl(url))
                 {
                     var content = new StringContent(postContents);
-                    // Both caches are written before the response is parsed. Data that lacks
-                    // "deviceName" still stays cached, and later calls will return early.
+                    // The shared cache is written only after "deviceName" has been read from the response.
                     string preregistrationData = await httpClient.PostAsync(content);
-                    DeviceUtils.PreregistrationStringData = preregistrationData;
                     preregistrationUtils.PreregistrationStringData = preregistrationData;
                     var preregistrationFinalData = preregistrationUtils.PreregistrationData;
                     DeviceUtils.DeviceName = preregistrationFinalData["deviceName"].ToString();
+                    DeviceUtils.PreregistrationStringData = preregistrationData;
                     LoggerFactory.Logger.LogInfo("Personalization finished for " + deviceId + ", deviceName: " + DeviceUtils.DeviceName);
                 }
             }
             catch (Exception e)
             {
+                preregistrationUtils.PreregistrationStringData = null;
                 Misc.ToastHelper.DisplayTextToastWithHeaderAndBody(AppResources.Localized.Strings.ErrorTitle_Huston, AppResources.Localized.Strings.ErrorMessage_SomethingIsUp);
                 Misc.LoggerFactory.Logger.LogError(e.Message);
             }

@@ -62,6 +62,7 @@ namespace Evvezo.ContentDelivery.Registration
             set
             {
                 _preregStringData = value;
+                _preregistrationData = null;
                 DeviceUtils.SetValue(PreregInfoKey, value);
             }
         }
@@ -139,8 +140,7 @@ namespace Evvezo.ContentDelivery.Registration
         {
             get
             {
-                // Parsed once and cached; setting PreregistrationStringData later does not refresh
-                // this dictionary.
+                // Parsed once and cached until PreregistrationStringData is set again.
                 _preregistrationData = _preregistrationData ?? GetPreregistrationData();
                 return _preregistrationData;
             }
