@@ -17,7 +17,7 @@ namespace Evvezo.ContentDelivery.ToDo.Handlers
 
 		/// <summary>
 		/// Returns false on the first failed step. An exception is logged and the method returns
-		/// whatever the last completed step left in result, true if it came before the first check.
+		/// false.
 		/// </summary>
 		public async Task<bool> CleanupBook(string productId, bool deleteFromCache)
 		{
@@ -69,6 +69,7 @@ namespace Evvezo.ContentDelivery.ToDo.Handlers
 			catch (Exception e)
 			{
 				LoggerFactory.Logger.LogError(e);
+				result = false;
 			}
 
 			return result;
