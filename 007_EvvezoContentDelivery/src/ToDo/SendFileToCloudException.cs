@@ -10,15 +10,16 @@ namespace Evvezo.ContentDelivery.ToDo
         private readonly Exception exch;
 
         public SendFileToCloudException(Exception exch)
+            : base(null, exch)
         {
             this.exch = exch;
         }
 
         /// <summary>
-        /// This hides the base Message rather than overriding it, so reading Message through an
-        /// Exception reference gives the base text.
+        /// This overrides the base Message, so reading Message through an
+        /// Exception reference gives the wrapped exception's text.
         /// </summary>
-        public string Message
+        public override string Message
         {
             get { return exch.Message; }
         }
