@@ -80,15 +80,22 @@ namespace Evvezo.ContentDelivery.ToDo
 
         public void Start()
         {
-            // A new loop is started only when none has run yet or the previous one has fully
-            // stopped, so Start never runs two loops together.
-            if (!_started || _stopManager.Task.IsCompleted)
+            // A new loop is started only when none has run yet or the previous one has stopped or
+            // been asked to stop; a loop asked to stop exits on its own token, so two loops never
+            // poll together.
+            if (!_started || _stopManager.Task.IsCompleted || _cancellationTokenSource.IsCancellationRequested)
             {
-                _stopManager = new TaskCompletionSource<bool>();
-                _cancellationTokenSource = new CancellationTokenSource();
+                var stopManager = _stopManager = new TaskCompletionSource<bool>();
+                var cancellationTokenSource = _cancellationTokenSource = new CancellationTokenSource();
                 Task.Run(async () =>
                 {
                     await Task.Delay(TimeSpan.FromSeconds(1));
+
+                    if (cancellationTokenSource.IsCancellationRequested)
+                    {
+                        stopManager.TrySetResult(true);
+                        return;
+                    }
 
                     await OnTick();
                 });
@@ -120,12 +127,15 @@ namespace Evvezo.ContentDelivery.ToDo
 
         /// <summary>
         /// One polling cycle: upload queued local actions, fetch pending device actions and run
-        /// them, then wait and run again. It loops by awaiting itself, so it only ends when it sees
-        /// _cancellationTokenSource cancelled, and then it completes _stopManager so Stop's
-        /// returned task finishes.
+        /// them, then wait and run again. It loops back to its start, so it only ends when it sees
+        /// the _cancellationTokenSource it started with cancelled, and then it completes the
+        /// _stopManager it started with so Stop's returned task finishes.
         /// </summary>
         private async Task OnTick()
         {
+            var cancellationTokenSource = _cancellationTokenSource;
+            var stopManager = _stopManager;
+        nextCycle:
 
             var actions = new List<DeviceAction>();
             // Seconds to wait before the next cycle. It stays 3 until more than five cycles in a
@@ -135,11 +145,11 @@ namespace Evvezo.ContentDelivery.ToDo
 
             try
             {
-                if (_cancellationTokenSource.Token.IsCancellationRequested)
+                if (cancellationTokenSource.Token.IsCancellationRequested)
                 {
-                    if (!_stopManager.Task.IsCompleted)
+                    if (!stopManager.Task.IsCompleted)
                     {
-                        _stopManager.SetResult(true);
+                        stopManager.SetResult(true);
                     }
                     return;
                 }
@@ -147,9 +157,9 @@ namespace Evvezo.ContentDelivery.ToDo
                 {
                     await SendActionsToCloud();
 
-                    if (_cancellationTokenSource.Token.IsCancellationRequested)
+                    if (cancellationTokenSource.Token.IsCancellationRequested)
                     {
-                        _stopManager.SetResult(true);
+                        stopManager.SetResult(true);
                         return;
                     }
 
@@ -169,9 +179,9 @@ namespace Evvezo.ContentDelivery.ToDo
                         tryInterval = 3;
                         foreach (var action in actions)
                         {
-                            if (_cancellationTokenSource.Token.IsCancellationRequested)
+                            if (cancellationTokenSource.Token.IsCancellationRequested)
                             {
-                                _stopManager.SetResult(true);
+                                stopManager.SetResult(true);
                                 return;
                             }
 
@@ -215,7 +225,7 @@ namespace Evvezo.ContentDelivery.ToDo
 
             // Runs even after an exception was logged above, so one failed cycle does not stop
             // polling.
-            await OnTick();
+            goto nextCycle;
         }
 
         /// <summary>
@@ -496,10 +506,10 @@ namespace Evvezo.ContentDelivery.ToDo
 
                     try
                     {
-                        // The device serial and file name are HTML-encoded before going into the
+                        // The device serial and file name are URL-encoded before going into the
                         // query string.
-                        var uploadUrl = url + "?device=" + System.Net.WebUtility.HtmlEncode(deviceSerial) + "&file=" +
-                                        System.Net.WebUtility.HtmlEncode(filename);
+                        var uploadUrl = url + "?device=" + System.Net.WebUtility.UrlEncode(deviceSerial) + "&file=" +
+                                        System.Net.WebUtility.UrlEncode(filename);
 
                         using (var httpClient = EvvezoHttpClientFactory.GetHttpClientForUrl(uploadUrl, username, password))
                         {
