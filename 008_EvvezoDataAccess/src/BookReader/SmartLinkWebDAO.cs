@@ -134,8 +134,10 @@ namespace Evvezo.DataAccess.BookReader
                 {
                     IsWebPage = false;
                     IsVideoLink = false;
-                    // Audio sets IsWebVideo, not IsAudioLink; IsAudioLink is never set here.
+                    // Audio is played in the web video window, so it sets IsWebVideo as well as
+                    // IsAudioLink.
                     IsWebVideo = true;
+                    IsAudioLink = true;
                 }
             }
             catch (Exception ex)
