@@ -754,6 +754,7 @@ namespace Evvezo.DataAccess {
 				term_id = term_id,
 				chapter_start_page = chapter_start_page,
 				rating_value = rating_value,
+				mode_value = mode_value,
 				first_prev_chapter_start_page = first_prev_chapter_start_page,
 				first_prev_rating_value = first_prev_rating_value,
 				sec_prev_chapter_start_page = sec_prev_chapter_start_page,
