@@ -34,7 +34,7 @@ namespace Evvezo.DataAccess
             " from content_markup Cm1 Join (select cml_p.parent_entity_guid, cml_p.child_entity_guid, h.*"+
             " from highlight h join content_markup cm on(h.content_markup_id =cm.id) join content_markup_link cml_p"+
             " on(cm.entity_guid=cml_p.parent_entity_guid) ) as Source On (Cm1.entity_guid=Source.child_entity_guid) join "+
-            " sticky_note sn on (sn.content_markup_id = cm1.id)) as ChildInfo On (ParentInfo.Parent = ChildInfo.Parent)";
+            " sticky_note sn on (sn.content_markup_id = cm1.id)) as ChildInfo On (ParentInfo.Parent = ChildInfo.Parent and ParentInfo.Child = ChildInfo.Child)";
 
            // The arguments bind in order to @0..@3: @0=2 is the content_markup_type_id of
            // highlights, @1=1 the status, then product and user. Reordering them silently changes

@@ -234,7 +234,7 @@ namespace Evvezo.DataAccess
                                             JOIN sticky_note sn 
                                             ON ( sn.content_markup_id = cm1.id )
                                             WHERE Cm1.status = @1) AS ChildInfo 
-                                        ON ( ParentInfo.parent = ChildInfo.parent ) ";
+                                        ON ( ParentInfo.parent = ChildInfo.parent AND ParentInfo.child = ChildInfo.child ) ";
 		
 			// The page numbers are formatted into the IN list as text. The four values fill @0 to
 			// @3 in order: highlight type and active status filter the parent markup, and @1 also

@@ -70,14 +70,22 @@ namespace Evvezo.Tests.DataAccess
             Assert.Equal("mitosis", highlight.Text);
             Assert.Equal(highlightMarkup.Entity_guid, Cds.GetContentMarkupGuidByHighlightId(highlight.Id));
 
+            var stickyMarkup = Markup(productId, brId, 2);
             int stickyMarkupId = Cds.InsertStickyIntoDataBase(new StickyNoteDAO { Text = "remember", Left_position = "10", Top_position = "20", Width = 100, Height = 50, Note_type = "1" },
-                Markup(productId, brId, 2), highlightMarkup.Entity_guid);
+                stickyMarkup, highlightMarkup.Entity_guid);
             Assert.True(stickyMarkupId > 0);
             var sticky = Assert.Single(Cds.GetStickiesOnPage(productId, 2, User));
             Assert.Equal("remember", sticky.TextBoxText);
             Assert.Equal(3, sticky.HighlightType);
             Assert.Equal(highlight.Id, sticky.Highlight_id);
             Assert.Equal("10", Cds.LoadStickyDAOByMarkupID(null, stickyMarkupId).Left_position);
+
+            // A second note on the same highlight: the journal pairs each note with its own text.
+            var secondMarkup = Markup(productId, brId, 2);
+            Cds.InsertStickyIntoDataBase(new StickyNoteDAO { Text = "review", Left_position = "10", Top_position = "80", Width = 100, Height = 50, Note_type = "1" },
+                secondMarkup, highlightMarkup.Entity_guid);
+            var pairs = new JournalDataStore().GetHighlightsWithStickyNotes(productId, User, 2).Select(h => (h.StickyNoteGUID, h.StickyNoteText));
+            Assert.Equal(new[] { (stickyMarkup.Entity_guid, "remember"), (secondMarkup.Entity_guid, "review") }, pairs.OrderBy(p => p.StickyNoteText));
         }
 
         [Fact]
