@@ -159,11 +159,12 @@ namespace Evvezo.DataAccess
         }
 
         /// <summary>
-        /// Drops the Database reference only; _isOpen stays true and _massive is kept.
+        /// Drops the Database reference and marks the store closed; _massive is kept.
         /// </summary>
         public void Close()
         {
             sqliteDB = null;
+            _isOpen = false;
         }
 
         public Database Database
