@@ -314,10 +314,14 @@ namespace Evvezo.DataAccess
                                 createdTablesCount++;
                             }            
                         }
+                        if (createdTablesCount != tablesCount)
+                        {
+                            conn.Rollback();
+                            return false;
+                        }
                         conn.Commit();
                     }
-                    // Returns true whenever tables were found, regardless of how many were created
-                    // or already existed.
+                    // Returns true only when every table was created or already existed.
                     return true;
                 }
                 else
