@@ -185,9 +185,8 @@ namespace Evvezo.DataAccess
         {
             if (anchorterm != null)
             {
-                // Only the first media link found for the term is used to clear properties;
-                // properties of any further links for that term are not deleted here.
-                var mediaLinkDao = LoadMediaLinkByAnchorTermId(anchorterm.Id);
+                // Every media link found for the term is used to clear properties.
+                var mediaLinkDaos = LoadMediaLinksByAnchorTermId(anchorterm.Id);
 
 
                 var transactionResult =
@@ -199,7 +198,7 @@ namespace Evvezo.DataAccess
                             // Properties are deleted through the media link id, so they go first
                             // while the media link row still exists; terms with no media link skip
                             // this step.
-                            if(mediaLinkDao != null)
+                            foreach (var mediaLinkDao in mediaLinkDaos)
                                 DeleteMediaLinkPropertiesByMediaLinkId(mediaLinkDao.Id);
                             // Child rows are removed before the anchor_term row they reference by
                             // term_id.
@@ -246,10 +245,10 @@ namespace Evvezo.DataAccess
             return BookReaderStore.Instance.MediaLinkPropertiesTable.Delete(null, "WHERE media_link_id=@0", id);
         }
 
-        private MediaLinkDAO LoadMediaLinkByAnchorTermId(int id)
+        private List<MediaLinkDAO> LoadMediaLinksByAnchorTermId(int id)
         {
             var rows = BookReaderStore.Instance.MediaLinkTable.All("WHERE term_id=@0", string.Empty, 0, "*", id);
-            return rows.Select(x => new MediaLinkDAO(x)).FirstOrDefault();
+            return rows.Select(x => new MediaLinkDAO(x)).ToList();
         }
 
         public int UpdateUsersFromPubSubSync(int userId, dynamic userInfoDto)
