@@ -93,6 +93,7 @@ namespace Evvezo.Storage.DataAccess
                 }
                 catch(Exception ex)
                 {
+                    result = false;
                     LoggerFactory.Logger.LogError(ex);
                     SQLiteConnection.Rollback();
                 }
