@@ -29,8 +29,15 @@ namespace Evvezo.TextBooks.Common
             // before downloading, so later taps skip the dialog.
             Action onTapAction = async delegate
             {
-                DeviceUtils.SetBookExtendedState(book.ProductId, NotificationType.DownloadBookForceUpdate.ToString(), false);
-                await DownloadBook(book);
+                try
+                {
+                    DeviceUtils.SetBookExtendedState(book.ProductId, NotificationType.DownloadBookForceUpdate.ToString(), false);
+                    await DownloadBook(book);
+                }
+                catch (Exception ex)
+                {
+                    LoggerFactory.Logger.LogError(ex);
+                }
             };
 
             try
