@@ -4,6 +4,7 @@ using SharpDX.Direct3D11;
 using SharpDX.WIC;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -89,25 +90,25 @@ namespace Evvezo.TextBooks
                                             if (args[1] == "EvvezoInitrot")
                                             {
                                                 // Degrees to radians, so 90 becomes about 1.5708.
-                                                _baseRot[0] = (float)(float.Parse(args[2]) * Math.PI / 180.0);
-                                                _baseRot[1] = (float)(float.Parse(args[3]) * Math.PI / 180.0);
-                                                _baseRot[2] = (float)(float.Parse(args[4]) * Math.PI / 180.0);
+                                                _baseRot[0] = (float)(float.Parse(args[2], CultureInfo.InvariantCulture) * Math.PI / 180.0);
+                                                _baseRot[1] = (float)(float.Parse(args[3], CultureInfo.InvariantCulture) * Math.PI / 180.0);
+                                                _baseRot[2] = (float)(float.Parse(args[4], CultureInfo.InvariantCulture) * Math.PI / 180.0);
                                             }
                                             if (args[1] == "EvvezoBgcolor")
                                             {
-                                                _bgColor.Red = float.Parse(args[2]);
-                                                _bgColor.Green = float.Parse(args[3]);
-                                                _bgColor.Blue = float.Parse(args[4]);
-                                                _bgColor.Alpha = float.Parse(args[5]);
+                                                _bgColor.Red = float.Parse(args[2], CultureInfo.InvariantCulture);
+                                                _bgColor.Green = float.Parse(args[3], CultureInfo.InvariantCulture);
+                                                _bgColor.Blue = float.Parse(args[4], CultureInfo.InvariantCulture);
+                                                _bgColor.Alpha = float.Parse(args[5], CultureInfo.InvariantCulture);
                                             }
                                             if (args[1] == "EvvezoInitrotvel")
                                             {
                                                 _hasInitialRot = true;
 
-                                                _initRotAxis[0] = float.Parse(args[2]);
-                                                _initRotAxis[1] = float.Parse(args[3]);
-                                                _initRotAxis[2] = float.Parse(args[4]);
-                                                _initAngVel = float.Parse(args[5]);
+                                                _initRotAxis[0] = float.Parse(args[2], CultureInfo.InvariantCulture);
+                                                _initRotAxis[1] = float.Parse(args[3], CultureInfo.InvariantCulture);
+                                                _initRotAxis[2] = float.Parse(args[4], CultureInfo.InvariantCulture);
+                                                _initAngVel = float.Parse(args[5], CultureInfo.InvariantCulture);
 
                                                 // The speed is read in degrees, so 45 becomes about
                                                 // 0.785 radians.
@@ -120,11 +121,11 @@ namespace Evvezo.TextBooks
                                             // w defaults to 1 when the line has only three
                                             // coordinates. The bounds use x, y and z only.
                                             float x, y, z, w = 1.0f;
-                                            x = float.Parse(args[1]);
-                                            y = float.Parse(args[2]);
-                                            z = float.Parse(args[3]);
+                                            x = float.Parse(args[1], CultureInfo.InvariantCulture);
+                                            y = float.Parse(args[2], CultureInfo.InvariantCulture);
+                                            z = float.Parse(args[3], CultureInfo.InvariantCulture);
                                             if (args.Count() == 5)
-                                                w = float.Parse(args[4]);
+                                                w = float.Parse(args[4], CultureInfo.InvariantCulture);
 
                                             _vertices.Add(new Vector4(x, y, z, w));
 
@@ -140,16 +141,16 @@ namespace Evvezo.TextBooks
                                         break;
                                     case "vn":
                                         {
-                                            float x = float.Parse(args[1]);
-                                            float y = float.Parse(args[2]);
-                                            float z = float.Parse(args[3]);
+                                            float x = float.Parse(args[1], CultureInfo.InvariantCulture);
+                                            float y = float.Parse(args[2], CultureInfo.InvariantCulture);
+                                            float z = float.Parse(args[3], CultureInfo.InvariantCulture);
                                             _normals.Add(new Vector4(x, y, z, 1));
                                         }
                                         break;
                                     case "vt":
                                         {
-                                            float u = float.Parse(args[1]);
-                                            float v = float.Parse(args[2]);
+                                            float u = float.Parse(args[1], CultureInfo.InvariantCulture);
+                                            float v = float.Parse(args[2], CultureInfo.InvariantCulture);
                                             // V is flipped vertically, so v=0.25 is stored as
                                             // 0.75.
                                             _texcoords.Add(new Vector2(u, 1.0f - v));
