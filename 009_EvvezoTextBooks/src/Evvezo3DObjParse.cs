@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.IO;
 using System.Diagnostics;
+using System.Globalization;
 using Misc;
 using SharpDX;
 using SharpDX.Direct3D;
@@ -122,30 +123,33 @@ namespace Evvezo.TextBooks
                         switch (words[0])
                         {
                             case "Ka":
-                                currentMat._ambient[0] = float.Parse(words[1]);
-                                currentMat._ambient[1] = float.Parse(words[2]);
-                                currentMat._ambient[2] = float.Parse(words[3]);
+                                currentMat._ambient[0] = float.Parse(words[1], CultureInfo.InvariantCulture);
+                                currentMat._ambient[1] = float.Parse(words[2], CultureInfo.InvariantCulture);
+                                currentMat._ambient[2] = float.Parse(words[3], CultureInfo.InvariantCulture);
                                 break;
 
                             case "Kd":
-                                currentMat._diffuse[0] = float.Parse(words[1]);
-                                currentMat._diffuse[1] = float.Parse(words[2]);
-                                currentMat._diffuse[2] = float.Parse(words[3]);
+                                currentMat._diffuse[0] = float.Parse(words[1], CultureInfo.InvariantCulture);
+                                currentMat._diffuse[1] = float.Parse(words[2], CultureInfo.InvariantCulture);
+                                currentMat._diffuse[2] = float.Parse(words[3], CultureInfo.InvariantCulture);
                                 break;
 
                             case "Ks":
-                                currentMat._specular[0] = float.Parse(words[1]);
-                                currentMat._specular[1] = float.Parse(words[2]);
-                                currentMat._specular[2] = float.Parse(words[3]);
+                                currentMat._specular[0] = float.Parse(words[1], CultureInfo.InvariantCulture);
+                                currentMat._specular[1] = float.Parse(words[2], CultureInfo.InvariantCulture);
+                                currentMat._specular[2] = float.Parse(words[3], CultureInfo.InvariantCulture);
                                 break;
 
                             case "Tr":
+                                currentMat._alpha = 1f - float.Parse(words[1], CultureInfo.InvariantCulture);
+                                break;
+
                             case "d":
-                                currentMat._alpha = float.Parse(words[1]);
+                                currentMat._alpha = float.Parse(words[1], CultureInfo.InvariantCulture);
                                 break;
 
                             case "Ns":
-                                currentMat._shininess = float.Parse(words[1]);
+                                currentMat._shininess = float.Parse(words[1], CultureInfo.InvariantCulture);
                                 break;
 
                             case "illum":
