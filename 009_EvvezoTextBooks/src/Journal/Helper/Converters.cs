@@ -18,7 +18,7 @@ namespace Evvezo.TextBooks.Journal.Helper
     public class PenNoteImageValueConverter : IValueConverter
     {
         /// <summary>
-        /// A null path yields an empty BitmapImage rather than null.
+        /// A null path or a missing file yields an empty BitmapImage rather than null.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
@@ -29,6 +29,7 @@ namespace Evvezo.TextBooks.Journal.Helper
                 // Forward slashes are turned into backslashes so paths stored in either form open
                 // on Windows.
                 imgPath = imgPath.Replace("/", "\\");
+                if (!System.IO.File.Exists(imgPath)) return bitmapImage;
                 FileStream fs = System.IO.File.OpenRead(imgPath);
                 // The file is copied into memory and closed before decoding, so the image file is
                 // not kept open by the bitmap.
