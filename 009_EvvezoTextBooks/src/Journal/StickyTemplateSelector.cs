@@ -41,8 +41,9 @@ namespace Evvezo.TextBooks.Journal
                     case HighlightType.Pink:
                         return PinkTemplate;
                     case HighlightType.Red:
-                    case HighlightType.Purple:
                         return RedTemplate;
+                    case HighlightType.Purple:
+                        return PurpleTemplate;
                     default:
                         return YellowTemplate;
                 }
