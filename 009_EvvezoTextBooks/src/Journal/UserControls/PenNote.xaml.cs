@@ -297,7 +297,7 @@ namespace Evvezo.TextBooks.Journal.UserControls
                 PenNoteCanvas.UpdateLayout();
                 PenNoteCanvas.Height = PenNoteCanvas.MinHeight;
             }
-            else
+            else if (!string.IsNullOrEmpty(existingJournalNote.PenNoteImagePath))
             {
                 string penNotePath = existingJournalNote.PenNoteImagePath;
                 penNotePath = penNotePath.Replace("/", "\\");
