@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -79,7 +80,7 @@ namespace Evvezo.TextBooks.Journal
         {
             slider.Value = videoPagePreview.Position.TotalSeconds;
             // Whole minutes plus the seconds field, without zero padding: 125 s gives "2:5".
-            txtTotalDuration.Text = videoPagePreview.Position.TotalMinutes.ToString().Split('.')[0] + ":" + videoPagePreview.Position.Seconds;
+            txtTotalDuration.Text = videoPagePreview.Position.TotalMinutes.ToString(CultureInfo.InvariantCulture).Split('.')[0] + ":" + videoPagePreview.Position.Seconds;
             // NaturalDuration has no TimeSpan until the media is open, and reading it before that
             // throws.
             if (videoPagePreview.NaturalDuration.HasTimeSpan)
@@ -88,7 +89,7 @@ namespace Evvezo.TextBooks.Journal
                 double remainingSeconds = temp % SIXTY;
                 double remainingMinutes = temp / SIXTY;
                 // Duration 200 s at position 75 s leaves 125 s, shown as "-2:5".
-                txtRemainingDuration.Text = "-" + remainingMinutes.ToString().Split('.')[0] + ":" + remainingSeconds.ToString().Split('.')[0];
+                txtRemainingDuration.Text = "-" + remainingMinutes.ToString(CultureInfo.InvariantCulture).Split('.')[0] + ":" + remainingSeconds.ToString(CultureInfo.InvariantCulture).Split('.')[0];
             }
         }
         /// <summary>
@@ -97,6 +98,10 @@ namespace Evvezo.TextBooks.Journal
         /// </summary>
         private void SetupTimer()
         {
+            if (timer != null)
+            {
+                StopTimer();
+            }
             timer = new DispatcherTimer();
             timer.Interval = new TimeSpan(0, 0, 0, 1);
             StartTimer();
