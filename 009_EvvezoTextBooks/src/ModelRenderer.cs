@@ -205,6 +205,14 @@ namespace Evvezo.TextBooks
             _model.LoadResources(devices, device);
 
             // turn model verts into vertex buffers to be used for rendering later
+            foreach (var oldBinding in _vertexBufferBinding)
+            {
+                if (oldBinding.Buffer != null)
+                {
+                    oldBinding.Buffer.Dispose();
+                }
+            }
+            _vertexBufferBinding.Clear();
             foreach (var group in _model._groups)
             {
                 // Buffers are added in group order. Render looks them up by the same index as
