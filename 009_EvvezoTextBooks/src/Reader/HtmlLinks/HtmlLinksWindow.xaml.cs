@@ -64,7 +64,7 @@ namespace Evvezo.TextBooks.Reader.HtmlLinks
                         {
                             // The version and build strings are spliced into the script text
                             // unescaped, so they must not contain a single quote.
-                            string script = "eval((function(){ document.getElementById('version').innerHTML = '" + AppResources.AppResourceManager.Instance.AppVersion + "'; document.getElementById('build').innerHTML = '" + AppResources.AppResourceManager.Instance.BuildNumber + "';})(););";
+                            string script = "eval((function(){ document.getElementById('version').innerHTML = '" + AppResources.AppResourceManager.Instance.AppVersion + "'; document.getElementById('build').innerHTML = '" + AppResources.AppResourceManager.Instance.BuildNumber + "';})());";
                             webView.ExecuteScript(script);
                         }
                         else if (!string.IsNullOrEmpty(webView.Address))
