@@ -124,9 +124,15 @@ namespace Evvezo.TextBooks.Reader
             CleanBrush();
             try {
                 var image = new BitmapImage();        
-                image.StreamSource = _bmpEncoderStream;
                 if (_bmpEncoderStream != null) {
+                    _bmpEncoderStream.Position = 0;
+                    image.BeginInit();
+                    image.CacheOption = BitmapCacheOption.OnLoad;
+                    image.StreamSource = _bmpEncoderStream;
+                    image.EndInit();
+                    PageBrush = new WriteableBitmap(image);
                     _bmpEncoderStream.Dispose();                   
+                    _bmpEncoderStream = null;
                 }
             }
             catch (Exception ex) {
