@@ -115,6 +115,7 @@ namespace Evvezo.TextBooks.Reader
             }
 
             _gestureTimer.Interval = TimeSpan.FromMilliseconds(100);
+            _gestureTimer.Tick -= GestureTimerTick;
             _gestureTimer.Tick += GestureTimerTick;
 
             SetupViewForCurrentUser();
@@ -572,7 +573,7 @@ namespace Evvezo.TextBooks.Reader
                     }
                     if (leftRight)
                     {
-                        if (_swipeInfo.SwipeDirection != SwipeDirect.None)
+                        if (_swipeInfo.SwipeDirection == SwipeDirect.None)
                         {
                             await ExecuteSwipe(e, swipePointFrom, swipePointTo);
                         }
