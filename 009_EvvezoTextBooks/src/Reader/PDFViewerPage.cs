@@ -40,9 +40,9 @@ namespace Evvezo.TextBooks.Reader
             // the proxy address.
             var proxyUrl = string.Format (urlFormat, new PreregistrationUtils ().OathToken, BookModel.ProductId,System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName, embeddedUrl);
             
-            // The open is logged with the proxy address and fully awaited before the viewer is
+            // The open is logged with the link URL and fully awaited before the viewer is
             // shown.
-            await AnalyticsLogger.LogOpenSmartlinkAssessment (proxyUrl, dao.UserCreated);
+            await AnalyticsLogger.LogOpenSmartlinkAssessment (url, dao.UserCreated);
 
             var viewModel = new WebViewerViewModel(WebViewerFeature.Assessment, proxyUrl, BookModel.Title)
             {
