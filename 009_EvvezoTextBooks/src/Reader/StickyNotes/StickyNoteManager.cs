@@ -280,10 +280,9 @@ namespace Evvezo.TextBooks.Reader.StickyNotes
                     ContentMarkupDAO cmDAO = UpdateStickiesCollectionWithNewSticky(stickyNote, insertedSticky);
 
                     //Send to Cloud
-                    StoreInUgcToCloud(insertedSticky.Content_markup_id, cmDAO.Entity_guid);
                     // True only once the note is inserted, read back, added to Stickies and queued
                     // for sync.
-                    result = true;
+                    result = StoreInUgcToCloud(insertedSticky.Content_markup_id, cmDAO.Entity_guid);
                 }
             }
 
@@ -315,7 +314,7 @@ namespace Evvezo.TextBooks.Reader.StickyNotes
             return cmDAO;
         }
 
-        private void StoreInUgcToCloud(int content_markup_id, string entityGuid)
+        private bool StoreInUgcToCloud(int content_markup_id, string entityGuid)
         {
             // Reads the note and its markup back from the store, so the queued JSON holds the
             // stored values rather than the caller's copy.
@@ -326,7 +325,7 @@ namespace Evvezo.TextBooks.Reader.StickyNotes
             String entityJson = SyncUtils.GetJsonFromUgc(stickyNote, cmDAO);
             // The queue row is written in a transaction that succeeds only when a row was
             // inserted.
-            TodoClientStore.Instance.GetDataStore().ExecuteStatementInTransaction(() =>
+            return TodoClientStore.Instance.GetDataStore().ExecuteStatementInTransaction(() =>
             {
                 int insertedId = TodoClientStore.Instance.CreateSyncUgcToCloudDAO(entityGuid, entityJson, Enumerations.GetUgcType(Enumerations.UgcType.Sticky), cmDAO.Product_id, 1);
                 return insertedId > 0 ? true : false;
@@ -355,10 +354,10 @@ namespace Evvezo.TextBooks.Reader.StickyNotes
             CustomDataStore.Instance.DeleteInitiatedSyncUgcToCloud(TodoClientStore.Instance.GetDataStore(), cmDAO.Entity_guid);
 
             //Send to Cloud
-            StoreInUgcToCloud(stickyNote.Content_markup_id, cmDAO.Entity_guid);
+            bool queued = StoreInUgcToCloud(stickyNote.Content_markup_id, cmDAO.Entity_guid);
             AnalyticsLogger.LogUpdateStickyAction(stickyNote.ToString().Length);
           
-            return true;
+            return queued;
         }
 
         public bool DeleteStickyNote(EnhancedStickyNoteDAO note)
@@ -404,9 +403,7 @@ namespace Evvezo.TextBooks.Reader.StickyNotes
             //Remove existing sync_ugc_to_cloud
             CustomDataStore.Instance.DeleteInitiatedSyncUgcToCloud(TodoClientStore.Instance.GetDataStore(), cmDAO.Entity_guid);
 
-            StoreInUgcToCloud(note.Content_markup_id, cmDAO.Entity_guid);
-
-            return true;
+            return StoreInUgcToCloud(note.Content_markup_id, cmDAO.Entity_guid);
 
         }
 
