@@ -37,6 +37,7 @@ namespace Evvezo.TextBooks.Reader.VideoPlayer
         private ApplicationShell _app = (ApplicationShell)Application.Current;
         private ProgressBar progressWaiting;
         private bool _isPlaying;
+        private bool _isTimerUpdatingSlider;
         
         public VideoPlayerPopup(ProgressBar progressWaiting)
         {
@@ -269,15 +270,15 @@ namespace Evvezo.TextBooks.Reader.VideoPlayer
         }
 
         /// <summary>
-        /// This runs both on user drags and when the timer moves the slider. Slider values are
-        /// milliseconds, so 65000 seeks to 01:05.
+        /// This runs both on user drags and when the timer moves the slider; only a drag seeks.
+        /// Slider values are milliseconds, so 65000 seeks to 01:05.
         /// </summary>
         private void SeekToMediaPosition(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             var i = (int)timelineSlider.Value;
             var time = new TimeSpan(0, 0, 0, 0, i);
 
-            if(mediaPlayer != null)
+            if(mediaPlayer != null && !_isTimerUpdatingSlider)
                  mediaPlayer.Position = time;
 
             SetElapsedTime();
@@ -287,7 +288,15 @@ namespace Evvezo.TextBooks.Reader.VideoPlayer
         {
             if (mediaPlayer != null)
             {
-                timelineSlider.Value = mediaPlayer.Position.TotalMilliseconds;
+                _isTimerUpdatingSlider = true;
+                try
+                {
+                    timelineSlider.Value = mediaPlayer.Position.TotalMilliseconds;
+                }
+                finally
+                {
+                    _isTimerUpdatingSlider = false;
+                }
             }
 
             SetElapsedTime();
