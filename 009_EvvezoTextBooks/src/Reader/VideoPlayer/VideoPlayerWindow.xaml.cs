@@ -192,9 +192,11 @@ namespace Evvezo.TextBooks.Reader.VideoPlayer
 
         private void SeekTimer_Tick(object sender, EventArgs eventArgs)
         {
-            // Setting the slider raises TimelineSlider_ValueChanged, which writes the same
-            // position back to the player.
+            // The slider's ValueChanged handler is detached while the slider follows the player,
+            // so the position is not written back to the player.
+            TimelineSlider.ValueChanged -= TimelineSlider_ValueChanged;
             if(MediaPlayer != null) TimelineSlider.Value = MediaPlayer.Position.TotalMilliseconds;
+            TimelineSlider.ValueChanged += TimelineSlider_ValueChanged;
             SetElapsedTime();
         }
 
