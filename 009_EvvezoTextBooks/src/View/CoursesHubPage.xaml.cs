@@ -76,7 +76,8 @@ namespace Evvezo.TextBooks.View
 
             else
             {
-                bookid = int.Parse(e.Data.GetData("book_id") as string);
+                if (!int.TryParse(e.Data.GetData("book_id") as string, out bookid))
+                    return;
                 sourceType = e.Data.GetData("source_type") as string;
 
             }
