@@ -20,6 +20,12 @@ namespace Evvezo.TextBooks.View
             InitializeComponent();
             Evvezo.TextBooks.Helpers.NavigationController.Instance.LoadCompleted -= NavigationServiceLoadCompleted;
             Evvezo.TextBooks.Helpers.NavigationController.Instance.LoadCompleted += NavigationServiceLoadCompleted;
+            Loaded += (s, args) =>
+            {
+                Evvezo.TextBooks.Helpers.NavigationController.Instance.LoadCompleted -= NavigationServiceLoadCompleted;
+                Evvezo.TextBooks.Helpers.NavigationController.Instance.LoadCompleted += NavigationServiceLoadCompleted;
+            };
+            Unloaded += (s, args) => Evvezo.TextBooks.Helpers.NavigationController.Instance.LoadCompleted -= NavigationServiceLoadCompleted;
             DataContext = this;
         }
 
