@@ -129,7 +129,7 @@ namespace Evvezo.TextBooks.View.Registration.ForPage
 		#region event handler
 		public bool IsValidEmail(string emailaddress)
 		{
-			var regex = new Regex(@"^([\w\d\+_\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+			var regex = new Regex(@"^([\w\d\+_\.\-]+)@([\w\-]+)((\.[\w\-]+)*(\.(\w){2,}))$");
 			var match = regex.Match(emailaddress);
 			return match.Success;
 		}
