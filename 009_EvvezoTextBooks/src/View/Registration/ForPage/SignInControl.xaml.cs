@@ -259,6 +259,7 @@ namespace Evvezo.TextBooks.View.Registration.ForPage
                 catch (Exception ex)
                 {
                     Misc.LoggerFactory.Logger.LogError(ex);
+                    ControlsToDisable.IsEnabled = true;
                     BusyIndicator.ToggleBusyIndicator(false);
                 }
             }
