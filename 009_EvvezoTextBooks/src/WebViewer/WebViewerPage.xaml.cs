@@ -135,6 +135,9 @@ namespace Evvezo.TextBooks.WebViewer
                 ApplicationShell.Instance.MainWindow.ShowInBottomBar(WebViewerPageBottomAppBar);
             ApplicationShell.Instance.MainWindow.ShowAppBars();
 
+            NavigationController.Instance.Navigating -= NavWindowNavigating;
+            NavigationController.Instance.Navigating += NavWindowNavigating;
+
             WebViewerPageBottomAppBar.NavigateBackButton.IsEnabled = false;
             WebViewerPageBottomAppBar.NavigateButton.IsEnabled = false;
             WebViewerPageBottomAppBar.RefreshButton.IsEnabled = true;
@@ -144,6 +147,8 @@ namespace Evvezo.TextBooks.WebViewer
         {
             WebView.LoadHtml(string.Empty);
             ViewModel.OnClosing();
+            NavigationController.Instance.Navigating -= NavWindowNavigating;
+            NavigationController.Instance.Navigated -= InstanceNavigated;
         }
 
         private void HookUpEvents()
