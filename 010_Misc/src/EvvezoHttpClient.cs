@@ -369,10 +369,10 @@ namespace Misc
             // unread and can later be streamed by ReadAsStreamAsync instead of being buffered.
             this._responseMessage = await this._innerClient.GetAsync(this._uri, HttpCompletionOption.ResponseHeadersRead);
             this._responseMessage.EnsureSuccessStatusCode();
-            // The header is a nullable long. The cast throws InvalidOperationException when the
-            // server sends no Content-Length, and a length above int.MaxValue does not fit in the
+            // The header is a nullable long. -1 is returned when the server sends no
+            // Content-Length, and a length above int.MaxValue does not fit in the
             // result.
-            var length = (int)this._responseMessage.Content.Headers.ContentLength;
+            var length = (int)(this._responseMessage.Content.Headers.ContentLength ?? -1);
             return length;
         }
 
