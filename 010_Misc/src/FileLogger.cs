@@ -104,6 +104,14 @@ namespace Misc
             }
             catch (Exception)
             {
+                try
+                {
+                    // Reopen the log file so that later writes are not lost.
+                    await Initialize();
+                }
+                catch (Exception)
+                {
+                }
             }
         }
     }
