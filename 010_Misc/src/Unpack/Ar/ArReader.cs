@@ -58,7 +58,7 @@ namespace Misc.Unpack.Ar
                     throw new Exception("Invalid entry name");
                 }
                 
-                using (Stream destination = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+                using (Stream destination = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite))
                 {
                     await Read(destination);
                 }
