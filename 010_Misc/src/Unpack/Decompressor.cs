@@ -31,7 +31,7 @@ namespace Misc.Unpack
                 // name the tar step opens.
                 var filename = Path.GetFileNameWithoutExtension(archiveName);
                 using (var zipStream = new System.IO.Compression.GZipStream(gzip, CompressionMode.Decompress))
-                using (Stream outStream = new FileStream(Path.Combine(outFolder.FullName, filename), FileMode.OpenOrCreate, FileAccess.Write))
+                using (Stream outStream = new FileStream(Path.Combine(outFolder.FullName, filename), FileMode.Create, FileAccess.Write))
                 {
                     // A failed copy is only logged, so later steps still run on whatever was
                     // written.
