@@ -41,7 +41,7 @@ namespace Misc
         {
             string targetFilePath = Path.Combine(WorkingFolders.Instance.TemporaryFolder.FullName, tmpFName);
 
-            using (FileStream targetFileStream = new FileStream(targetFilePath, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+            using (FileStream targetFileStream = new FileStream(targetFilePath, FileMode.Create, FileAccess.ReadWrite))
             {
                 using (BinaryWriter targetFileWriter = new BinaryWriter(targetFileStream))
                 {
@@ -219,8 +219,13 @@ namespace Misc
                 foreach (var file in files.Where(x => x != null))
                 {
                     // FileInfo.MoveTo does not overwrite, so a thumbnail with the same name
-                    // already in the destination makes this throw.
-                    file.MoveTo(Path.Combine(destThumbFolder.FullName, file.Name));
+                    // already in the destination is deleted first.
+                    var destThumbPath = Path.Combine(destThumbFolder.FullName, file.Name);
+                    if (File.Exists(destThumbPath))
+                    {
+                        File.Delete(destThumbPath);
+                    }
+                    file.MoveTo(destThumbPath);
                 }
             }
 
@@ -603,6 +608,7 @@ namespace Misc
                 // The user's PDF is copied, not moved, and is renamed to <prodId>.pdf, the name
                 // that CopyBookFilesForContent looks for.
                 sourcePdf.CopyTo(Path.Combine(pdfBookFolder.FullName, pdfName), true);
+                return true;
             }
 
             return false;
