@@ -312,9 +312,9 @@ namespace Misc
         // Delete all folders inside current folder, but keep all files
         public async Task DeleteAllFolders(DirectoryInfo inFolder)
         {
-            // Each subfolder is deleted with the non-recursive DirectoryInfo.Delete(), which
-            // throws IOException if the subfolder still holds files or folders. Only empty
-            // subfolders can be removed. Folders deleted before the first failure stay deleted,
+            // Each subfolder is deleted with DirectoryInfo.Delete(true), which also removes the
+            // files and folders it holds. Files directly inside inFolder are kept. Folders deleted
+            // before the first failure stay deleted,
             // and the exception surfaces when the task is awaited.
             await Task.Run(() =>
             {
@@ -322,7 +322,7 @@ namespace Misc
                 // Delete all subdirectories
                 foreach (DirectoryInfo dirInfo in subFolders)
                 {
-                    dirInfo.Delete();
+                    dirInfo.Delete(true);
                 }
             });
         }
