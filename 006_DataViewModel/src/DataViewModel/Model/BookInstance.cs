@@ -284,7 +284,7 @@ namespace DataViewModel.Model
                 // if between them return the range
                 if (pageId >= Chapters[index].FirstAbsPageForSection && pageId < Chapters[index + 1].FirstAbsPageForSection)
                 {
-                    // tuple containing the page offset, the range start from the given id!(issue #2785)
+                    // tuple containing the page offset, the range start from the given id
                     int pageOffset = Chapters[index].FirstAbsPageForSection;
                     //there are at least two chapters
                     int range = 0;

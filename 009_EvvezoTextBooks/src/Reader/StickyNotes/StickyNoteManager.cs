@@ -328,7 +328,7 @@ namespace Evvezo.TextBooks.Reader.StickyNotes
             return TodoClientStore.Instance.GetDataStore().ExecuteStatementInTransaction(() =>
             {
                 int insertedId = TodoClientStore.Instance.CreateSyncUgcToCloudDAO(entityGuid, entityJson, Enumerations.GetUgcType(Enumerations.UgcType.Sticky), cmDAO.Product_id, 1);
-                return insertedId > 0 ? true : false;
+                return insertedId > 0;
             });
         }
 
