@@ -198,8 +198,8 @@ namespace DataViewModel.Helper
         private const string RTF_POINT_COLOR = " pt; color: #";
         private const string RTF_GREATER_BREAK = " \">";
         private const string RTF_BOLD = "<b>";
-        private const string RTF_FOR_GREATER = "&lt";
-        private const string RTF_FOR_LESSER = "&gt";
+        private const string RTF_FOR_LESSER = "&lt";
+        private const string RTF_FOR_GREATER = "&gt";
         private const string RTF_ITALIC = "<i>";
         private const string RTF_BOLD_CLOSE = "</b>";
         private const string RTF_ITALIC_CLOSE = "</i>";
@@ -654,8 +654,8 @@ namespace DataViewModel.Helper
                     sTempString = sTempString.Replace(FOUR_BACK_SLASH + "~", COMMENT_WITH_TILDA);
                     sTempString = sTempString.Replace(OPEN_CURLY, SLASH_OPEN_CURLY);
                     sTempString = sTempString.Replace(CLOSE_CURLY, SLASH_CLOSE_CURLY);
-                    sTempString = sTempString.Replace(RTF_FOR_GREATER + SEPARATOR, LESSTHAN_TAG);
-                    sTempString = sTempString.Replace(RTF_FOR_LESSER + SEPARATOR, GREATERTHAN_TAG);
+                    sTempString = sTempString.Replace(RTF_FOR_LESSER + SEPARATOR, LESSTHAN_TAG);
+                    sTempString = sTempString.Replace(RTF_FOR_GREATER + SEPARATOR, GREATERTHAN_TAG);
                     RTFString = RTFString + SLASH_FS + (FontSize * 2) + " " + sTempString;
                 }
 
