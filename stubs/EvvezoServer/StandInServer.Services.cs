@@ -1,6 +1,6 @@
 // Stand-in for the back-end services (see StandInServer.cs): the endpoints, with the request and reply formats
-// the program's client code sends and parses (007 Registration, Oath, ToDo, Download, Sync; 005 uploads;
-// 009 update check). Base paths as in EnvResources: /perso /auth/ /todo /cds /content /ugc /appsvc /logs /oobe /web.
+// the program's client code sends and parses (ContentDelivery Registration, Oath, ToDo, Download, Sync; BackUpAndRestore uploads;
+// the program's update check). Base paths as in EnvResources: /perso /auth/ /todo /cds /content /ugc /appsvc /logs /oobe /web.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -266,7 +266,7 @@ namespace Evvezo.TextBooks.Reader
                 }
             };
 
-            // Copying text goes through the publisher's limits (006).
+            // Copying text goes through the publisher's limits (DataViewModel).
             _copyController = CopyControllerFactory.Create(ToastNotificationService.Instance, NetworkConnectionHelper.Instance,
                 new Evvezo.Content.ViewModel.CopyPaste.Clipboard());
 
