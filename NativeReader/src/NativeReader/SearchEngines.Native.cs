@@ -43,7 +43,7 @@ namespace NativeReader
             return numResults;
         }
 
-        private unsafe void bqu()
+        private unsafe void Cleanup()
         {
             if (this.m_searchResultObserver != null)
             {
@@ -70,7 +70,7 @@ namespace NativeReader
 
     public sealed partial class SmartSearchEngineRT
     {
-        private unsafe void bqw()
+        private unsafe void Cleanup()
         {
             if (this.m_searchResultObserver != null)
             {
@@ -90,7 +90,7 @@ namespace NativeReader
         /// <summary>
         /// Frees the container only; the engine belongs to whoever created it.
         /// </summary>
-        private unsafe void bqx()
+        private unsafe void Cleanup()
         {
             if (this.m_searchResultContainerCPP != null)
             {

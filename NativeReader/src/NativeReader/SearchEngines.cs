@@ -1006,7 +1006,7 @@ namespace NativeReader
         {
             if (disposing)
             {
-                bqu();
+                Cleanup();
             }
         }
 
@@ -1100,7 +1100,7 @@ namespace NativeReader
         {
             if (disposing)
             {
-                bqw();
+                Cleanup();
             }
         }
 
@@ -1120,7 +1120,7 @@ namespace NativeReader
         {
             if (disposing)
             {
-                bqx();
+                Cleanup();
             }
         }
 
