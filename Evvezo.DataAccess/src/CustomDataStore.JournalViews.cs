@@ -36,11 +36,10 @@ namespace Evvezo.DataAccess
             " on(cm.entity_guid=cml_p.parent_entity_guid) ) as Source On (Cm1.entity_guid=Source.child_entity_guid) join "+
             " sticky_note sn on (sn.content_markup_id = cm1.id)) as ChildInfo On (ParentInfo.Parent = ChildInfo.Parent and ParentInfo.Child = ChildInfo.Child)";
 
-           // The arguments bind in order to @0..@3: @0=2 is the content_markup_type_id of
-           // highlights, @1=1 the status, then product and user. Reordering them silently changes
-           // the filter.
+           // The arguments bind in order to @0..@3: the content_markup_type_id of highlights, the
+           // active status, then product and user. Reordering them silently changes the filter.
            IEnumerable<dynamic> entries = BookReaderStore.Instance.HighlightTable.Query(queryString,
-                                                            2, 1, productId, userId);
+                                                            (int)Misc.ContentMarkupType.Highlight, (int)ContentMarkupStatus.Active, productId, userId);
 
            // The LINQ query is deferred. The mapping runs each time the result is enumerated, not
            // when this method returns.

@@ -241,12 +241,12 @@ namespace Evvezo.TextBooks.Reader.StickyNotes
             ContentMarkupDAO contentMarkup = new ContentMarkupDAO()
             {
                 Content_id = this.ContentId,
-                Content_markup_type_id = 1,
+                Content_markup_type_id = (int)ContentMarkupType.Sticky,
                 Absolute_page_number = this.PageNo,
                 Product_id = BookCache.ProductId,
                 Product_version = 1,
                 Version = 1,
-                Status = 1, //Active
+                Status = (int)ContentMarkupStatus.Active,
                 Device_id = DeviceUtils.DeviceId,
                 UserId = DeviceUtils.UserId                
             };
@@ -398,7 +398,7 @@ namespace Evvezo.TextBooks.Reader.StickyNotes
 
             // Marks the markup inactive rather than deleting it, so the sync entry can still be
             // built from the stored row.
-            BookReaderStore.Instance.UpdateContentMarkupDAO(note.Content_markup_id, "status", 2);
+            BookReaderStore.Instance.UpdateContentMarkupDAO(note.Content_markup_id, "status", (int)ContentMarkupStatus.Deleted);
             ContentMarkupDAO cmDAO = CustomDataStore.Instance.LoadContentMarkupDAOByID(note.Content_markup_id);
             //Remove existing sync_ugc_to_cloud
             CustomDataStore.Instance.DeleteInitiatedSyncUgcToCloud(TodoClientStore.Instance.GetDataStore(), cmDAO.Entity_guid);
