@@ -61,10 +61,9 @@ namespace Evvezo.ContentDelivery.Processing
                     string[] pair = comp.Split(delimiter2, StringSplitOptions.RemoveEmptyEntries);
                     if (pair.Length == 2)
                     {
-                        // Parsing uses the current culture, so a decimal comma locale reads "1.5"
-                        // differently. Text that is not a number throws FormatException out of
-                        // this method.
-                        float val = (float)Convert.ToDouble(pair[1].Trim());
+                        // Numbers are read with a decimal point whatever the culture. Text that is
+                        // not a number throws FormatException out of this method.
+                        float val = (float)Convert.ToDouble(pair[1].Trim(), System.Globalization.CultureInfo.InvariantCulture);
                         if (pair[0].Trim().Equals("x1", StringComparison.CurrentCultureIgnoreCase))
                         {
                             x1 = val;

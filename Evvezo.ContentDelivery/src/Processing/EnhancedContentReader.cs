@@ -274,12 +274,12 @@ namespace Evvezo.ContentDelivery.Processing
                         // width
                         if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Width]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Width]] != null)
                         {
-                            content.Width = Convert.ToDouble(element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Width]]);
+                            content.Width = Convert.ToDouble(element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Width]], System.Globalization.CultureInfo.InvariantCulture);
                         }
                         // height
                         if (element.ContainsKey(Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Height]) && element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Height]] != null)
                         {
-                            content.Height = Convert.ToDouble(element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Height]]);
+                            content.Height = Convert.ToDouble(element[Misc.Enumerations.EnhancedFieldsDescription[EnhancedFields.Height]], System.Globalization.CultureInfo.InvariantCulture);
                         }
 
                         // pronunciation

@@ -196,8 +196,8 @@ namespace Evvezo.DataAccess.BookReader
                 int userCreated = someInfo.ContainsKey("user created") ? System.Convert.ToInt32(someInfo["user created"]) : 0;
                 UserCreated = (userCreated == 1);
 
-                Width = someInfo.ContainsKey("width") ? System.Convert.ToDouble(someInfo["width"]) : (double?)null;
-                Height = someInfo.ContainsKey("height") ? System.Convert.ToDouble(someInfo["height"]) : (double?)null;
+                Width = someInfo.ContainsKey("width") ? System.Convert.ToDouble(someInfo["width"], System.Globalization.CultureInfo.InvariantCulture) : (double?)null;
+                Height = someInfo.ContainsKey("height") ? System.Convert.ToDouble(someInfo["height"], System.Globalization.CultureInfo.InvariantCulture) : (double?)null;
 
                 // The indicator can be shown only in two cases
                 // we just want to avoid any mistake on the backend
