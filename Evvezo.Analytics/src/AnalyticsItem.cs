@@ -73,7 +73,7 @@ namespace Evvezo.Analytics
                                                  AnalyticsDefs.GetAnalyticsItemType(AnalyticsType),
                                                  AnalyticsDefs.GetAnalyticsAppType(_appType),
                                                  AnalyticsDefs.GetAnalyticsFeatureType(_featureType),
-                                                 EscapeJson(Subfeature), EscapeJson(Details));
+                                                 JsonUtils.EscapeJson(Subfeature), JsonUtils.EscapeJson(Details));
                 }
                 else
                 {
@@ -82,7 +82,7 @@ namespace Evvezo.Analytics
                                                  AnalyticsDefs.GetAnalyticsItemType(AnalyticsType),
                                                  AnalyticsDefs.GetAnalyticsAppType(_appType),
                                                  AnalyticsDefs.GetAnalyticsFeatureType(_featureType),
-                                                 EscapeJson(Subfeature));
+                                                 JsonUtils.EscapeJson(Subfeature));
                 }
                 jsonString += SerializeProperties;
 
@@ -98,7 +98,7 @@ namespace Evvezo.Analytics
                 // Dictionary enumeration order determines the order of the fields.
                 return _propertiesDictionary.Aggregate("",
                                                        (current, entry) =>
-                                                       current + String.Format(", \"{0}\":\"{1}\"", EscapeJson(entry.Key), EscapeJson(entry.Value)));
+                                                       current + String.Format(", \"{0}\":\"{1}\"", JsonUtils.EscapeJson(entry.Key), JsonUtils.EscapeJson(entry.Value)));
             }
         }
 
@@ -106,33 +106,5 @@ namespace Evvezo.Analytics
         private readonly AnalyticsDefs.FEATURE_TYPE _featureType;
 
         private readonly Dictionary<string, string> _propertiesDictionary;
-
-        protected static string EscapeJson(string value)
-        {
-            if (value == null)
-            {
-                return null;
-            }
-            var sb = new System.Text.StringBuilder(value.Length);
-            foreach (char c in value)
-            {
-                switch (c)
-                {
-                    case '\\': sb.Append("\\\\"); break;
-                    case '"': sb.Append("\\\""); break;
-                    default:
-                        if (c < ' ')
-                        {
-                            sb.Append("\\u").Append(((int)c).ToString("x4"));
-                        }
-                        else
-                        {
-                            sb.Append(c);
-                        }
-                        break;
-                }
-            }
-            return sb.ToString();
-        }
     }
 }

@@ -32,7 +32,7 @@ namespace Evvezo.Analytics
                                                 GetParameter("analyticsType") ?? AnalyticsDefs.GetAnalyticsItemType(AnalyticsType),
                                                 GetParameter("app") ?? AnalyticsDefs.GetAnalyticsAppType(AnalyticsDefs.APP_TYPE.WEB),
                                                 GetParameter("feature") ?? AnalyticsDefs.GetAnalyticsFeatureType(AnalyticsDefs.FEATURE_TYPE.APP),
-                                                GetParameter("subFeature") ?? EscapeJson(Subfeature));
+                                                GetParameter("subFeature") ?? JsonUtils.EscapeJson(Subfeature));
                 var parameters = GetSerializedParameters();
                 // No separator is added when no parameters remain, which keeps the output free of
                 // a dangling comma.
@@ -48,7 +48,7 @@ namespace Evvezo.Analytics
             // These keys are already written in the header above and are removed here so the
             // output has no duplicate fields.
             string[] excludedKeys = new string[] { "analyticsType", "app", "feature", "subFeature" };
-            var result = Parameters.Where(p => !excludedKeys.Contains(p.Key)).Select(p => String.Format("\"{0}\":\"{1}\"", EscapeJson(p.Key), EscapeJson(p.Value)));
+            var result = Parameters.Where(p => !excludedKeys.Contains(p.Key)).Select(p => String.Format("\"{0}\":\"{1}\"", JsonUtils.EscapeJson(p.Key), JsonUtils.EscapeJson(p.Value)));
             var compounded = String.Join(", ", result);
             return compounded;
         }
@@ -59,7 +59,7 @@ namespace Evvezo.Analytics
             // key present with a null value also falls back.
             if (!Parameters.ContainsKey(name))
                 return null;
-            return EscapeJson(Parameters[name]);
+            return JsonUtils.EscapeJson(Parameters[name]);
         }
     }
 }

@@ -57,5 +57,18 @@ namespace Misc
             }
             return valuesOut;
         }
+
+        /// <summary>
+        /// Escapes text for use inside a JSON string literal, without the quotes. Null stays null.
+        /// </summary>
+        public static string EscapeJson(string value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+            var quoted = JsonConvert.ToString(value);
+            return quoted.Substring(1, quoted.Length - 2);
+        }
     }
 }

@@ -89,11 +89,11 @@ namespace Evvezo.ContentDelivery.ToDo
             // The template leaves the JSON object open so the optional statusMessage can be
             // appended before the closing brace.
             var payload = string.Format(TO_DO_AFTER_ASSSET_DOWNLOAD_TEMPLATE, DeviceUtils.DeviceId,
-                EscapeJson(productId), GetEntitlementId(productId), EscapeJson(assetPath), EscapeJson(assetType), status);
+                JsonUtils.EscapeJson(productId), GetEntitlementId(productId), JsonUtils.EscapeJson(assetPath), JsonUtils.EscapeJson(assetType), status);
             if (statusMessage != null)
             {
                 // statusMessage is escaped before it is inserted into the JSON string.
-                payload += string.Format(",\"statusMessage\":\"{0}\"}}", EscapeJson(statusMessage));
+                payload += string.Format(",\"statusMessage\":\"{0}\"}}", JsonUtils.EscapeJson(statusMessage));
             }
             else
             {
@@ -104,16 +104,6 @@ namespace Evvezo.ContentDelivery.ToDo
             // acknowledging this action carries no payload.
             deviceAction.Payload = payload;
             return deviceAction;
-        }
-
-        private static string EscapeJson(string value)
-        {
-            if (value == null)
-            {
-                return string.Empty;
-            }
-            var quoted = JsonConvert.ToString(value);
-            return quoted.Substring(1, quoted.Length - 2);
         }
 
         private static readonly string INVALIDATE_PAGENUMBER_TEMPLATE =
