@@ -280,7 +280,15 @@ namespace Evvezo.ContentDelivery.Registration
             {
                 _signInCompleted = new TaskCompletionSource<bool>();
                 OnSigningIn(true);
-                await DoSignIn(username, password);
+                try
+                {
+                    await DoSignIn(username, password);
+                }
+                catch (Exception ex)
+                {
+                    LoggerFactory.Logger.LogError(ex);
+                    OnSigningIn(false);
+                }
                 _signInCompleted.SetResult(true);
                 Interlocked.Decrement(ref _signInStarted);
             }
