@@ -108,7 +108,7 @@ namespace DataViewModel
                     var imgHeight = highRes ? HIGH_RES_IMAGE_HEIGHT : PAGE_IMAGE_HEIGHT;
                     // TryAdd keeps the first entry for a key, so reprocessing a book never changes
                     // an existing record.
-                    _thumbnailsPaths.TryAdd(productId + page.Absolute_page_number, new ThumbnailData
+                    _thumbnailsPaths.TryAdd(productId + "_" + page.Absolute_page_number, new ThumbnailData
                     {
                         AbsolutePageNumber = page.Absolute_page_number,
                         height = imgHeight,
@@ -136,6 +136,8 @@ namespace DataViewModel
                 }
                 await stream.CopyToAsync(streamToClose);
             }
+            // The image decodes from the stream's position, so it starts again at the beginning.
+            streamToClose.Position = 0;
 
             tcs.BeginInit();
             tcs.StreamSource = streamToClose;
@@ -150,18 +152,24 @@ namespace DataViewModel
             var filepath = filePath;
             T stream = null;
 
-            // The key is productId concatenated with the page number, the same form LoadChapters
-            // uses; for example "abc" and page 12 give "abc12", which "abc1" with page 2 also
-            // gives.
-            _thumbnailsPaths.TryGetValue(productId + pageNo, out var thumbnail);
-            // Polls every 100 ms until the background loop has recorded this page, re-queuing the
-            // book each pass; a page that never gets recorded keeps this loop running
-            // indefinitely.
-            while (thumbnail == null)
+            // The key is productId and the page number joined by "_", the same form LoadChapters
+            // uses, so "abc" with page 12 and "abc1" with page 2 stay apart.
+            _thumbnailsPaths.TryGetValue(productId + "_" + pageNo, out var thumbnail);
+            // Queues the book once, then polls every 100 ms while it is queued or being processed;
+            // a page still not recorded after that has no thumbnail.
+            if (thumbnail == null)
             {
                 AddBookToQueue(productId);
+            }
+            while (thumbnail == null && _booksDictionary.ContainsKey(productId))
+            {
                 await Task.Delay(100);
-                _thumbnailsPaths.TryGetValue(productId + pageNo, out thumbnail);
+                _thumbnailsPaths.TryGetValue(productId + "_" + pageNo, out thumbnail);
+            }
+            if (thumbnail == null && !_thumbnailsPaths.TryGetValue(productId + "_" + pageNo, out thumbnail))
+            {
+                tcs.SetResult(null);
+                return tcs.Task;
             }
 
             // Only the file name is passed to the storage wrapper; the full path is kept for

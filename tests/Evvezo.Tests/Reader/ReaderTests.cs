@@ -1,3 +1,4 @@
+using DataViewModel;
 using DataViewModel.Model;
 using Evvezo.DataAccess;
 using Evvezo.DataAccess.BookReader;
@@ -128,6 +129,16 @@ namespace Evvezo.Tests.Reader
             var free = await new DRMValidator(() => book, () => 0).CheckLicenseNextPage(3);
             Assert.False(free.ExitRequested);
             Assert.Equal(3, free.PageNo);
+        }
+
+        [Fact]
+        public async Task APageTheBookDoesNotHaveGetsNoThumbnailOnceTheBookIsRead()
+        {
+            var productId = NewProductId();
+            InstallBook(productId);
+            var thumbnail = ThumbnailsGenerator.Instance.GetStreamForThumbnail<Stream>(productId, 9);
+            Assert.Same(thumbnail, await Task.WhenAny(thumbnail, Task.Delay(10000)));
+            Assert.Null(await await thumbnail);
         }
 
         [Fact]
