@@ -56,7 +56,15 @@ namespace Misc
 
                         foreach (var writer in _writers)
                         {
-                            await writer.WriteLogs(message);
+                            // One failed write loses only that message for that writer; the loop
+                            // goes on with the next one.
+                            try
+                            {
+                                await writer.WriteLogs(message);
+                            }
+                            catch (Exception)
+                            {
+                            }
                         }
                     }
 
@@ -70,7 +78,13 @@ namespace Misc
 
                             foreach (var writer in _writers)
                             {
-                                await writer.WriteLogs(message);
+                                try
+                                {
+                                    await writer.WriteLogs(message);
+                                }
+                                catch (Exception)
+                                {
+                                }
                             }
                         }
 
@@ -80,8 +94,11 @@ namespace Misc
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    // A writer that fails to initialize ends the start with its error instead of
+                    // leaving it waiting.
+                    _initializationDone.TrySetException(ex);
                 }
 
                 // Reached even when a writer throws, so the task from Close always completes.

@@ -37,6 +37,40 @@ namespace Evvezo.Tests.Misc
             }
         }
 
+        private class FailingWriter : ILogWriter
+        {
+            public bool FailToInitialize, Closed;
+            public readonly List<string> Written = new List<string>();
+            public Task Initialize() => FailToInitialize ? Task.FromException(new IOException("locked")) : Task.CompletedTask;
+            public Task WriteLogs(params string[] messages)
+            {
+                if (messages.Contains("bad")) throw new IOException("disk full");
+                Written.AddRange(messages);
+                return Task.CompletedTask;
+            }
+            public event Action OnLogsRotated { add { } remove { } }
+            public void Close() => Closed = true;
+        }
+
+        [Fact]
+        public async Task AWriterThatFailsEndsTheStartOrLosesOnlyTheMessageItFailedOn()
+        {
+            var start = new LogConsumer(new BufferBlock<string>(), new List<ILogWriter> { new FailingWriter { FailToInitialize = true } }).StartConsumerIfNeeded();
+            Assert.Same(start, await Task.WhenAny(start, Task.Delay(10000)));
+            await Assert.ThrowsAsync<IOException>(() => start);
+
+            var queue = new BufferBlock<string>();
+            var writer = new FailingWriter();
+            var consumer = new LogConsumer(queue, new List<ILogWriter> { writer });
+            await consumer.StartConsumerIfNeeded();
+            queue.Post("bad");
+            queue.Post("good");
+            var close = consumer.Close();
+            Assert.Same(close, await Task.WhenAny(close, Task.Delay(10000)));
+            Assert.Contains("good", writer.Written);
+            Assert.True(writer.Closed);
+        }
+
         [Fact]
         public async Task AnalyticsSessionsPushAndPopAsJsonLines()
         {
