@@ -121,8 +121,10 @@ namespace Evvezo.ContentDelivery.Download
                         if (ticket.FromOotbe)
                         {
                             // The key and the value are both the hash of the ticket's string form,
-                            // so a ticket that was finished once maps to a stable settings entry.
-                            CommonSettings.Instance.SetAppDataSettingsValue("OOTBETicket" + ticket.ToString().GetHashCode().ToString(), ticket.ToString().GetHashCode().ToString(), false);
+                            // so a ticket that was finished once maps to a stable settings entry. The
+                            // hash is SHA-256, which, unlike string.GetHashCode, is the same in every process.
+                            var ticketHash = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(ticket.ToString())));
+                            CommonSettings.Instance.SetAppDataSettingsValue("OOTBETicket" + ticketHash, ticketHash, false);
                         }
                     }
                     // Any non-success, including Postponed, makes the whole run report false, even
@@ -155,8 +157,11 @@ namespace Evvezo.ContentDelivery.Download
         {
             // A paused product is skipped before any state change, so its stored status is not
             // moved to BookDownloading.
-            if (_mPausedTickets.Any(t => t == ticket.ProdId))
-                return DeviceActionHandlingResult.Postponed;
+            lock (_mPausedTickets)
+            {
+                if (_mPausedTickets.Any(t => t == ticket.ProdId))
+                    return DeviceActionHandlingResult.Postponed;
+            }
 
             HttpDownloader downloader = new HttpDownloader();
 
@@ -277,6 +282,9 @@ namespace Evvezo.ContentDelivery.Download
                     }
 
                     _mCancellationTokenSources.TryRemove(ticket, out var dummy);
+                    // A pause that came during unpacking or installing gets false: the ticket
+                    // finished instead.
+                    tcs.SetResult(false);
                     return DeviceActionHandlingResult.Succeeded;
                 }
                 catch (Exception e)
@@ -425,7 +433,15 @@ namespace Evvezo.ContentDelivery.Download
             bool result = false;
             // Only one loop runs at a time. Tickets enqueued during a run are picked up by that
             // loop, and this call then returns false at once, not the outcome of its own tickets.
-            if (m_working==false)
+            // The flag is tested and set under one lock, so two calls close together cannot both
+            // start a loop.
+            bool start;
+            lock (syncRoot)
+            {
+                start = m_working == false;
+                m_working = true;
+            }
+            if (start)
             {
                 result = await Task.Run(async () => await DoWork(), cancellationToken);
             }
