@@ -42,6 +42,11 @@ namespace Evvezo.Tests.DataViewModel
 
             Assert.Equal(new[] { (metadata[0].m_productId, 2, "1"), (metadata[1].m_productId, 3, "2") }, hits.Select(h => (h.ProductId, h.PageNumber, h.PageLabel)));
             Assert.All(hits, h => Assert.Equal(Strings.Chapter + " 1", h.Chapter.Title));
+
+            // A hit in a book the store doesn't hold gets no chapter or page label.
+            var unknown = new SearchResult { ProductId = ReaderTests.NewProductId(), PageNumber = 2 };
+            enhancer.UpdateSearchResultWithDbInfo(unknown);
+            Assert.Equal(string.Empty, unknown.PageLabel);
         }
     }
 }

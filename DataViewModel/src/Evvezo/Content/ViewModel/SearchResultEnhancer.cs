@@ -57,10 +57,14 @@ namespace Evvezo.Content.ViewModel
         /// <summary>
         /// Returns the first section whose inclusive absolute page range covers pageNumber. With
         /// nested sections that means the first listed wins, so pages 10–20 and 12–15 both match
-        /// page 12. Returns an empty string when no section matches.
+        /// page 12. Returns an empty string when no section matches or the book is not cached.
         /// </summary>
         protected string GetTitleForPageNumber(string productId, int pageNumber)
         {
+            if (!_resultsChapterCache.ContainsKey(productId))
+            {
+                return string.Empty;
+            }
             EnhancedContentSectionDAOView contentSection = _resultsChapterCache[productId].
                 FirstOrDefault(p => pageNumber >= p.FirstAbsPageForSection 
                 && pageNumber <= p.LastAbsPageForSection);
@@ -79,6 +83,10 @@ namespace Evvezo.Content.ViewModel
         protected string GetPageLabelFromPageNumber(string productId, int pageNumber)
         {
             string pageLabel = string.Empty;
+            if (!_resultsPagesCache.ContainsKey(productId))
+            {
+                return pageLabel;
+            }
             ContentPageDAO contentPage = _resultsPagesCache[productId].
                 FirstOrDefault(p => p.Absolute_page_number == pageNumber);
 
