@@ -178,13 +178,12 @@ namespace Evvezo.DataAccess.BookReader
                 float.TryParse(someInfo.ContainsKey("x2") ? someInfo["x2"] : "0", out maxX);
                 float.TryParse(someInfo.ContainsKey("y2") ? someInfo["y2"] : "0", out maxY);
 
-                // Corners become origin plus size, e.g. x1=10, x2=30 gives width 20; reversed
-                // corners give a negative size, which Rect rejects, so the catch leaves Frame
-                // unchanged.
-                Frame = new Rect(minX, minY, maxX - minX, maxY - minY);
+                // The two corners span the frame, e.g. x1=10, x2=30 gives width 20; reversed
+                // corners give the same frame.
+                Frame = new Rect(new Point(minX, minY), new Point(maxX, maxY));
 
-                // Later steps are skipped if any Convert call throws; fields set before it keep
-                // their new values.
+                // Later steps are skipped if any Convert call throws, and the error is logged;
+                // fields set before it keep their new values.
                 PerPageLink = someInfo.ContainsKey("pageOnly") && System.Convert.ToBoolean(someInfo["pageOnly"]);
 
                 Permission = someInfo.ContainsKey("permission") ? System.Convert.ToInt32(someInfo["permission"]) : 0;
@@ -219,8 +218,9 @@ namespace Evvezo.DataAccess.BookReader
                     }
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                LoggerFactory.Logger.LogError(ex);
             }
         }
 

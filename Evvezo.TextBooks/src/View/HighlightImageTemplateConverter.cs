@@ -41,9 +41,9 @@ namespace Evvezo.TextBooks.View
                     case HighlightType.Pink:
                         return PinkTemplate;
                     case HighlightType.Red:
-                    // Purple highlights are shown with the red template.
-                    case HighlightType.Purple:
                         return RedTemplate;
+                    case HighlightType.Purple:
+                        return PurpleTemplate;
                     // Highlight types without a case fall back to yellow.
                     default:
                         return YellowTemplate;

@@ -543,7 +543,7 @@ internal partial class Module1
 							IntPtr ptrNew = Marshal.ReAllocHGlobal(new IntPtr((void*)beginptr),size);
 							endptr = (delegate*<void>*)((long)ptrNew.ToPointer() - (long)beginptr + (long)endptr);
 							beginptr = (delegate*<void>*)ptrNew.ToPointer();
-							*__pexit_list_size = *__pexit_list_size + 4u;
+							*__pexit_list_size = *__pexit_list_size + 2u;
 						}
 					}
 					*endptr = func;

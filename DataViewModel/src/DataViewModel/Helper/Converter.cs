@@ -541,7 +541,7 @@ namespace DataViewModel.Helper
                 // check for the color
                 attributeIndex = firstChunckString.IndexOf(COLOR, 0);
                 // A color value ends at a space or '>', and '#' is stripped, so the six hex digits
-                // remain.
+                // remain; a named color such as "red" is written as its six hex digits.
                 if (attributeIndex > 0)
                 {
                     nValue = firstChunckString.IndexOf(" ", attributeIndex + COLOR.Length);
@@ -552,6 +552,11 @@ namespace DataViewModel.Helper
                     targetString = firstChunckString.Substring(attributeIndex + COLOR.Length, nValue - (attributeIndex + COLOR.Length));
                     targetString = targetString.Replace(CONSECUTIVE_FORWARD_SLASH, BLANK_STRING);
                     targetString = targetString.Replace(HASH_CHECK, string.Empty);
+                    var namedColor = System.Drawing.Color.FromName(targetString);
+                    if (namedColor.IsKnownColor)
+                    {
+                        targetString = namedColor.R.ToString("x2") + namedColor.G.ToString("x2") + namedColor.B.ToString("x2");
+                    }
 
                     if (targetString != string.Empty)
                     {
