@@ -443,7 +443,16 @@ namespace Evvezo.ContentDelivery.Download
             }
             if (start)
             {
-                result = await Task.Run(async () => await DoWork(), cancellationToken);
+                try
+                {
+                    result = await Task.Run(async () => await DoWork(), cancellationToken);
+                }
+                catch (OperationCanceledException)
+                {
+                    // Cancelled before the loop started, so the flag set above is cleared here.
+                    m_working = false;
+                    throw;
+                }
             }
             return result;
         }
