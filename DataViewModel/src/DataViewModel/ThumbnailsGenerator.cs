@@ -154,7 +154,8 @@ namespace DataViewModel
 
             // The key is productId and the page number joined by "_", the same form LoadChapters
             // uses, so "abc" with page 12 and "abc1" with page 2 stay apart.
-            _thumbnailsPaths.TryGetValue(productId + "_" + pageNo, out var thumbnail);
+            var key = productId + "_" + pageNo;
+            _thumbnailsPaths.TryGetValue(key, out var thumbnail);
             // Queues the book once, then polls every 100 ms while it is queued or being processed;
             // a page still not recorded after that has no thumbnail.
             if (thumbnail == null)
@@ -164,9 +165,9 @@ namespace DataViewModel
             while (thumbnail == null && _booksDictionary.ContainsKey(productId))
             {
                 await Task.Delay(100);
-                _thumbnailsPaths.TryGetValue(productId + "_" + pageNo, out thumbnail);
+                _thumbnailsPaths.TryGetValue(key, out thumbnail);
             }
-            if (thumbnail == null && !_thumbnailsPaths.TryGetValue(productId + "_" + pageNo, out thumbnail))
+            if (thumbnail == null && !_thumbnailsPaths.TryGetValue(key, out thumbnail))
             {
                 tcs.SetResult(null);
                 return tcs.Task;
